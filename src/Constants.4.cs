@@ -1,6 +1,6 @@
 using System;
 
-public static class Constants {
+public static partial class Constants {
 	public enum MatchOutcome {
 		Won,
 		Lost,

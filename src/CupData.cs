@@ -1,4 +1,3 @@
-using ES2;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using System.Runtime.Serialization.Formatters.Binary;

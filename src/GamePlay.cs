@@ -4,7 +4,6 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using ES2;
 
 /// <summary>
 /// Base for timed match events tied to one player.

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using ES2;
 
 /// <summary>
 /// Static player record, filled from delimited fields and then from a name pack.

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
-using ES2;
 using System.Xml.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using System.Collections.Generic;
-using ES2;
 using System.Runtime.Serialization.Formatters.Binary;
 
 /// <summary>

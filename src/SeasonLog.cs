@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using ES2;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using System.Runtime.Serialization.Formatters.Binary;

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using SeFixtureInfo;
+using static SeFixtureInfo;
 using UnityEngine;
 
 public class cCelebratingResult {

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using SeFixtureInfo;
+using static SeFixtureInfo;
 
 /// <summary>
 /// Slots are 1-based: index 0 of starting and currentLineUp is unused, so both arrays hold

@@ -1,0 +1,103 @@
+// Stand-in for what Unity's serializer does for a component: inspector fields that no asset
+// fills here get blank placeholders (named after the field), strings, arrays and lists start
+// empty, and Instantiate copies the serialized fields with references into the cloned hierarchy
+// pointed at the clones.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    static class Placeholders
+    {
+        static readonly Dictionary<Type, FieldInfo[]> fields = new Dictionary<Type, FieldInfo[]>();
+
+        static FieldInfo[] Serialized(Type t)
+        {
+            if (fields.TryGetValue(t, out FieldInfo[] f)) return f;
+            var list = new List<FieldInfo>();
+            for (Type b = t; b != null && b.Assembly == t.Assembly && b.Namespace != "UnityEngine" && !(b.Namespace ?? "").StartsWith("UnityEngine."); b = b.BaseType)
+                list.AddRange(b.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                    .Where(x => !x.IsInitOnly && !x.IsNotSerialized && (x.IsPublic || x.IsDefined(typeof(SerializeField), false))));
+            return fields[t] = list.ToArray();
+        }
+
+        static bool IsGameBehaviour(Type t)
+        {
+            return typeof(MonoBehaviour).IsAssignableFrom(t) && t.Namespace == null;
+        }
+
+        public static void Fill(Component c)
+        {
+            foreach (FieldInfo f in Serialized(c.GetType()))
+            {
+                if (f.GetValue(c) != null) continue;
+                Type t = f.FieldType;
+                object v = null;
+                if (t == typeof(string)) v = "";
+                else if (t.IsArray) v = Array.CreateInstance(t.GetElementType(), 0);
+                else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) v = Activator.CreateInstance(t);
+                else if (typeof(Events.UnityEventBase).IsAssignableFrom(t) && !t.IsAbstract) v = Activator.CreateInstance(t);
+                else if (typeof(Object).IsAssignableFrom(t)) v = Make(c, f.Name, t);
+                if (v != null) f.SetValue(c, v);
+            }
+        }
+
+        static object Make(Component owner, string name, Type t)
+        {
+            bool prefab = name.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0;
+            if (t == typeof(GameObject))
+                return prefab ? new GameObject(name, true) : Engine.Blank(name, owner.transform);
+            if (typeof(Component).IsAssignableFrom(t))
+            {
+                if (IsGameBehaviour(t) && !prefab) return Object.FindObjectOfType(t);
+                if (t.IsAbstract) return null;
+                GameObject g = prefab ? new GameObject(name, true) : Engine.Blank(name, owner.transform);
+                return t == typeof(Transform) || t == typeof(RectTransform) ? g.transform : g.GetComponent(t);
+            }
+            if (t.IsAbstract) return null;
+            var o = (Object)Activator.CreateInstance(t, true);
+            o.name = name;
+            return o;
+        }
+
+        public static void CopyFields(Component src, Component dst, Dictionary<Object, Object> map)
+        {
+            foreach (FieldInfo f in Serialized(src.GetType()))
+            {
+                object v = f.GetValue(src);
+                if (v is Events.UnityEventBase) v = Activator.CreateInstance(v.GetType());
+                else v = Map(v, map);
+                f.SetValue(dst, v);
+            }
+            if (src is Behaviour b) ((Behaviour)dst).enabledValue = b.enabledValue;
+            for (Type t = src.GetType(); t != typeof(Behaviour) && t != typeof(Component) && t != null; t = t.BaseType)
+            {
+                if (!(t.Namespace ?? "").StartsWith("UnityEngine")) continue;
+                foreach (PropertyInfo p in t.GetProperties(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
+                    if (p.CanRead && p.CanWrite && p.GetIndexParameters().Length == 0 && !typeof(Events.UnityEventBase).IsAssignableFrom(p.PropertyType))
+                        p.SetValue(dst, Map(p.GetValue(src), map));
+            }
+        }
+
+        static object Map(object v, Dictionary<Object, Object> map)
+        {
+            if (v is Object o) return map.TryGetValue(o, out Object m) ? m : o;
+            if (v is Array a)
+            {
+                Array copy = Array.CreateInstance(a.GetType().GetElementType(), a.Length);
+                for (int i = 0; i < a.Length; i++) copy.SetValue(Map(a.GetValue(i), map), i);
+                return copy;
+            }
+            if (v is IList l && v.GetType().IsGenericType && v.GetType().GetGenericTypeDefinition() == typeof(List<>))
+            {
+                var copy = (IList)Activator.CreateInstance(v.GetType());
+                foreach (object x in l) copy.Add(Map(x, map));
+                return copy;
+            }
+            return v;
+        }
+    }
+}
