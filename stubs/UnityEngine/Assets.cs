@@ -16,6 +16,7 @@ namespace UnityEngine
         public TextAsset(string text) { content = text; }
         public string text { get { return content; } }
         public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(content); } }
+        public override string ToString() { return content; }
     }
     public class Texture : Object
     {
