@@ -168,19 +168,19 @@ namespace UnityEngine
             foreach (MonoBehaviour m in GetComponentsInChildren<MonoBehaviour>(true)) m.CallByName(method, value);
         }
 
+        /// <summary>Unity's search by name; a name with '/' is a hierarchy path ending at the object, from a root when it starts with '/'.</summary>
         public static GameObject Find(string name)
         {
-            if (name.Contains("/"))
-            {
-                string[] parts = name.TrimStart('/').Split(new[] { '/' }, 2);
-                foreach (GameObject r in Engine.SceneObjects().Where(g => g.transformValue.parentValue == null && g.name == parts[0] && g.activeInHierarchy))
-                {
-                    Transform t = r.transformValue.Search(parts[1]);
-                    if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-                }
-                return null;
-            }
-            return Engine.SceneObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+            if (!name.Contains("/")) return Engine.SceneObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+            bool fromRoot = name.StartsWith("/");
+            string[] parts = name.Trim('/').Split('/');
+            return Engine.SceneObjects().FirstOrDefault(g => g.activeInHierarchy && Matches(g.transformValue, parts, fromRoot));
+        }
+        static bool Matches(Transform t, string[] parts, bool fromRoot)
+        {
+            for (int i = parts.Length - 1; i >= 0; i--, t = t.parentValue)
+                if (t == null || t.name != parts[i]) return false;
+            return !fromRoot || t == null;
         }
         public static GameObject FindWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
         public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
