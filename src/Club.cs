@@ -1405,7 +1405,7 @@ public class Club
 	{
 		foreach (int id in Game.instance.g_ManagerData.Keys)
 		{
-			Manager manager = Game.instance.g_ManagerData[id];
+			ManagerData manager = Game.instance.g_ManagerData[id];
 			if (manager.ClubID == clubID)
 				return id;
 		}

@@ -4,6 +4,7 @@ using UnityEngine.SceneManagement;
 
 public class Facilities
 {
+	public enum Ids { STADIUM = 0, YOUTH = 1, TRAINING = 2, SCOUTING = 4 } // as GetFaciityName and CONST_FACILITY_TECH_TREES key them
 	public Facilities()
 	{
 	}

@@ -109,7 +109,7 @@ public class League
         // The round-robin pairs clubs two per match, so an odd count leaves a club without a game
         // each week. This is only logged; scheduling continues.
         if (numberOfTeamsInLeague % 2 != 0)
-            Debug.LogError("LEAGUE_init() - ERROR - League :" + leagueIndex + " has " + numberOfTeamsInLeague + " teams!!");
+            UnityEngine.Debug.LogError("LEAGUE_init() - ERROR - League :" + leagueIndex + " has " + numberOfTeamsInLeague + " teams!!");
 
         // The shuffled 0..n-1 list becomes the initial table order, so the table starts in random
         // order.

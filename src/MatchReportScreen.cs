@@ -412,7 +412,7 @@ public class MatchReportScreen : MonoBehaviour
         int manofthematchID = fixture.manofmatch;
         // A goalkeeper man of the match uses the goalkeeper panel and shows goals conceded; any
         // other position shows goals and assists.
-        bool isGoal = (Player.GetPosition(manofthematchID) == (int)PlayerPosition.Goalkeeper) ? true : false;
+        bool isGoal = (Player.GetPosition(manofthematchID) == (int)Constants.PlayerPosition.PLAYER_POS_GK) ? true : false;
         // The man of the match is taken to be away whenever he is not a home key, so the id must
         // be in one of the two dictionaries.
         MatchReportTeam isHomeTeam = (homePlayers.ContainsKey(manofthematchID) == true) ? MatchReportTeam.Home : MatchReportTeam.Away;

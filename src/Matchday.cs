@@ -973,7 +973,7 @@ public class Matchday
     // Update the Career, History in ManagerProfile
     static void UpdateManagerProfile(int usersClubID, int oppClubID, MatchResult result)
     {
-        int seasonId = Game.instance.g_season.SeasonID;
+        string seasonId = Game.instance.g_season.SeasonID;
 
         var managedClubAverageRating = Club.GetAverageRating(usersClubID);
         var opponentClubAverageRating = Club.GetAverageRating(oppClubID);

@@ -397,7 +397,7 @@ public class Player {
 
     public static PlayerStatusInfo GetStatus(int playerID) 
     {
-		ManagedClub currUser = Game.GetCurrentUserClub();
+		ManagedClub currUser = Game.GetCurrentUserClub(Game.instance.g_currUser);
         int currUserClubID = currUser.ClubID;
         int playerClubID = Player.GetClubID(playerID, DateTime.MinValue);
 		PlayerStatusInfo playerStatus = null;
@@ -3625,7 +3625,7 @@ public class Player {
                 }
 
                 // we can now respawn the player at the new destination
-                int playerIdOut = Generator.RespawnPlayer(playerId, theDate, age, countryDataId);
+                int playerIdOut = Generator.RespawnPlayer(playerId, theDate, age, countryDataId, -1);
 
                 // need to re-cache the summary to not draw an additional spawn when we don't need it
                 preferedProfileType = PlayerRespawnProfile.GetRespawnProfileAgeCategory(age);

@@ -85,7 +85,7 @@ public class PlayerCard : MonoBehaviour
 		transform.Find("SmallPosition").GetComponent<Text>().text = Helpers.GetPlayerPositionString(Player.GetPosition(playerID, true));
 		transform.Find("PlayerAge").GetComponent<Text>().text = Player.GetAge(playerID).ToString();
 		transform.Find("CountryImage").GetComponent<Image>().sprite = ImageController.GetCountryFlag(CountryData.GetCode(PlayerData.GetCountryDataID(playerID)));
-        transform.Find("PlayerValue").GetComponent<Text>().text = Helpers.GetValueText(Player.GetValue(playerID));
+        transform.Find("PlayerValue").GetComponent<Text>().text = Helpers.GetValueText(Player.GetValue(playerID, false, Game.instance.CurrentDate));
 	}
 
 	public void GetPlayerImage(int playerID){

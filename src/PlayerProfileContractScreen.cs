@@ -994,7 +994,7 @@ public class PlayerProfileContractScreen : MonoBehaviour {
             return;
         }
 
-        if (!Player.PlayerBidAllowed(playerID))
+        if (!Player.PlayerBidAllowed(playerID, false))
         {
             return;
         }

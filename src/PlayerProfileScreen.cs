@@ -869,7 +869,7 @@ public class PlayerProfileScreen : MonoBehaviour
 				tabContent[PlayerTabs.Profile].transform.Find("PlayerBio/Foot/bothfeet").gameObject.SetActive(true);
 				break;
 		}
-		tabContent[PlayerTabs.Profile].transform.Find("PlayerBio/ContractBox/WageValue").GetComponent<Text>().text = Helpers.GetValueText(Player.GetWages(playerID, clubID), true);
+		tabContent[PlayerTabs.Profile].transform.Find("PlayerBio/ContractBox/WageValue").GetComponent<Text>().text = Helpers.GetValueText(Player.GetWages(playerID, clubID, Game.instance.CurrentDate), true);
 		tabContent[PlayerTabs.Profile].transform.Find("PlayerBio/AgeBox/Value").GetComponent<Text>().text = Player.GetAge(playerID).ToString();
 		tabContent[PlayerTabs.Profile].transform.Find("PlayerBio/AgeBox/Dob").GetComponent<Text>().text = PlayerData.GetDateOfBirth(playerID).ToString("dd/MM/yyyy");
 		tabContent[PlayerTabs.Profile].transform.Find("PlayerBio/Weight/Value").GetComponent<Text>().text = PlayerData.GetWeight(playerID) + " " + Translation.GetText("stat-kg");
@@ -1340,7 +1340,7 @@ public class PlayerProfileScreen : MonoBehaviour
 				panel.transform.Find("InProgress/InstantScout/CreditsText").GetComponent<Text>().text = Scouting.GetInstantReportCost().ToString();
 				panel.transform.Find("InProgress/InstantScout").GetComponent<Button>().onClick.AddListener(() =>
 				{
-					int searchid = Game.instance.g_ScoutingSearch[idx].searchid;
+					string searchid = Game.instance.g_ScoutingSearch[idx].searchid;
 					Scouting.BuyFinishReport(searchid, playerId);
 				});
 				panel.transform.Find("ReportText").gameObject.SetActive(false);
@@ -1465,7 +1465,7 @@ public class PlayerProfileScreen : MonoBehaviour
 			DrawScoutReportContent(playerID);
 
 			//scouting adds a player to the short list
-			Player.AddToShortList(playerID);
+			Player.AddToShortList(playerID, false);
 			playerActions[PlayerActions.AddToShortlist].gameObject.SetActive(false);
 			playerActions[PlayerActions.RemoveFromShortlist].gameObject.SetActive(true);
 		}
@@ -1484,7 +1484,7 @@ public class PlayerProfileScreen : MonoBehaviour
 			}
 			else
 			{
-				Player.ChangeMorale(playerID, -1);
+				Player.ChangeMorale(playerID, -1, false);
 			}
 
 			Helpers.ShowToast(Translation.GetText("added-to-transfer-list"));
@@ -1538,7 +1538,7 @@ public class PlayerProfileScreen : MonoBehaviour
 			// Loan listing costs 2 morale only for players over 21.
 			if (Player.GetAge(playerID) > 21)
 			{
-				Player.ChangeMorale(playerID, -2);
+				Player.ChangeMorale(playerID, -2, false);
 			}
 
 			Helpers.ShowToast(Translation.GetText("added-to-loan-list"));
@@ -1582,7 +1582,7 @@ public class PlayerProfileScreen : MonoBehaviour
 
 	private void AddToShortlist()
 	{
-		Player.AddToShortList(playerID);
+		Player.AddToShortList(playerID, false);
 		Helpers.ShowToast(Translation.GetText("added-to-shortlist"));
 		playerActions[PlayerActions.AddToShortlist].gameObject.SetActive(false);
 		playerActions[PlayerActions.RemoveFromShortlist].gameObject.SetActive(true);
@@ -1590,7 +1590,7 @@ public class PlayerProfileScreen : MonoBehaviour
 
 	private void RemoveFromShortlist()
 	{
-		Player.RemoveFromShortList(playerID);
+		Player.RemoveFromShortList(playerID, false);
 		Helpers.ShowToast(Translation.GetText("removed-from-shortlist"));
 		playerActions[PlayerActions.AddToShortlist].gameObject.SetActive(true);
 		playerActions[PlayerActions.RemoveFromShortlist].gameObject.SetActive(false);

@@ -22,7 +22,7 @@ public class StadiumScreen : FacilitiesTechTree
         // The tree is built only once per instance; later calls reuse it.
         if (!techTreeDrawn)
         {
-            DrawTechTree(stadiumScreen, tree);
+            DrawTechTree(stadiumScreen, tree, 0);
             techTreeDrawn = true;
         }
 

@@ -665,11 +665,11 @@ public class TacticsScreen : MonoBehaviour
                     currentPlyrGO.transform.Find("Suspended").gameObject.SetActive(isSuspended);
 
                     currentPlyrGO.transform.Find("PlayerShirt/progbar/Image").GetComponent<Image>().color = (isInjured) ? Color.red : Helpers.HexToColour("4CB439FF");
-                    currentPlyrGO.transform.Find("PlayerShirt/progbar").GetComponent<ProgressBar>().currentAmount = (int)Player.GetFitness(currentPlayerID);
+                    currentPlyrGO.transform.Find("PlayerShirt/progbar").GetComponent<ProgressBar>().currentAmount = (int)Player.GetFitness(currentPlayerID, Game.instance.CurrentDate);
                     currentPlyrGO.transform.Find("PlayerShirt/progbar").GetComponent<ProgressBar>().maxAmount = 100;
                     currentPlyrGO.transform.Find("PlayerShirt").GetComponent<DragDropElement>().playerID = currentPlayerID;
                     currentPlyrGO.transform.Find("PlayerShirt").GetComponent<DragDropElement>().lineupIndex = l;
-                    currentPlyrGO.transform.Find("PlayerShirt/progbar/pointstext").GetComponent<Text>().text = ((int)Player.GetFitness(currentPlayerID)).ToString() + "%";
+                    currentPlyrGO.transform.Find("PlayerShirt/progbar/pointstext").GetComponent<Text>().text = ((int)Player.GetFitness(currentPlayerID, Game.instance.CurrentDate)).ToString() + "%";
                     currentPlyrGO.transform.Find("PlayerShirt/PlayerNameBox/Text").GetComponent<Text>().text = Player.GetShortName(currentPlayerID);
                     currentPlyrGO.transform.Find("PlayerShirt/PlayerRatingAttack/PlayerRating").GetComponent<Text>().text = (isInPreferedPosition) ? attrs.groupedAttrs[(int)ePlayerRatingType.ATTACK].ToString() : attrs.groupedAttrs[(int)ePlayerRatingType.ATTACK].ToString();
                     currentPlyrGO.transform.Find("PlayerShirt/PlayerRatingDefence/PlayerRating").GetComponent<Text>().text = (isInPreferedPosition) ? attrs.groupedAttrs[(int)ePlayerRatingType.DEFENCE].ToString() : attrs.groupedAttrs[(int)ePlayerRatingType.DEFENCE].ToString();
@@ -718,11 +718,11 @@ public class TacticsScreen : MonoBehaviour
                 currentPlyrGO.transform.Find("Suspended").gameObject.SetActive(isSuspended);
 
                 currentPlyrGO.transform.Find("PlayerShirt/progbar/Image").GetComponent<Image>().color = (isInjured) ? Color.red : Helpers.HexToColour("4CB439FF");
-                currentPlyrGO.transform.Find("PlayerShirt/progbar").GetComponent<ProgressBar>().currentAmount = (int)Player.GetFitness(currentPlayerID);
+                currentPlyrGO.transform.Find("PlayerShirt/progbar").GetComponent<ProgressBar>().currentAmount = (int)Player.GetFitness(currentPlayerID, Game.instance.CurrentDate);
                 currentPlyrGO.transform.Find("PlayerShirt/progbar").GetComponent<ProgressBar>().maxAmount = 100;
                 currentPlyrGO.transform.Find("PlayerShirt").GetComponent<DragDropElement>().playerID = currentPlayerID;
                 currentPlyrGO.transform.Find("PlayerShirt").GetComponent<DragDropElement>().lineupIndex = l;
-                currentPlyrGO.transform.Find("PlayerShirt/progbar/pointstext").GetComponent<Text>().text = ((int)Player.GetFitness(currentPlayerID)).ToString() + "%";
+                currentPlyrGO.transform.Find("PlayerShirt/progbar/pointstext").GetComponent<Text>().text = ((int)Player.GetFitness(currentPlayerID, Game.instance.CurrentDate)).ToString() + "%";
                 currentPlyrGO.transform.Find("PlayerShirt/PlayerNameBox/Text").GetComponent<Text>().text = Player.GetShortName(currentPlayerID);
                 currentPlyrGO.transform.Find("PlayerShirt/PlayerRatingAttack/PlayerRating").GetComponent<Text>().text = (isInPreferedPosition) ? attrs.groupedAttrs[(int)ePlayerRatingType.ATTACK].ToString() : attrs.groupedAttrs[(int)ePlayerRatingType.ATTACK].ToString();
                 currentPlyrGO.transform.Find("PlayerShirt/PlayerRatingDefence/PlayerRating").GetComponent<Text>().text = (isInPreferedPosition) ? attrs.groupedAttrs[(int)ePlayerRatingType.DEFENCE].ToString() : attrs.groupedAttrs[(int)ePlayerRatingType.DEFENCE].ToString();
@@ -778,13 +778,13 @@ public class TacticsScreen : MonoBehaviour
                     currentSquadPlayer.transform.Find("Suspended").gameObject.SetActive(isSuspended);
 
                     currentSquadPlayer.transform.Find("PlayerShirt/progbar/Image").GetComponent<Image>().color = (isInjured) ? Color.red : Helpers.HexToColour("4CB439FF");
-                    currentSquadPlayer.transform.Find("PlayerShirt/progbar").GetComponent<ProgressBar>().currentAmount = (int)Player.GetFitness(playerId);
+                    currentSquadPlayer.transform.Find("PlayerShirt/progbar").GetComponent<ProgressBar>().currentAmount = (int)Player.GetFitness(playerId, Game.instance.CurrentDate);
                     currentSquadPlayer.transform.Find("PlayerShirt/progbar").GetComponent<ProgressBar>().maxAmount = 100;
                     currentSquadPlayer.transform.Find("PlayerShirt").GetComponent<DragDropElement>().playerID = playerId;
                     // Squad rows have no lineup slot, so -1 marks them for PositionsCanSwap and
                     // SwapPlayers.
                     currentSquadPlayer.transform.Find("PlayerShirt").GetComponent<DragDropElement>().lineupIndex = -1;
-                    currentSquadPlayer.transform.Find("PlayerShirt/progbar/pointstext").GetComponent<Text>().text = ((int)Player.GetFitness(playerId)).ToString() + "%";
+                    currentSquadPlayer.transform.Find("PlayerShirt/progbar/pointstext").GetComponent<Text>().text = ((int)Player.GetFitness(playerId, Game.instance.CurrentDate)).ToString() + "%";
                     currentSquadPlayer.transform.Find("PlayerShirt/PlayerNameBox/Text").GetComponent<Text>().text = Player.GetShortName(playerId);
                     currentSquadPlayer.transform.Find("PlayerShirt/PlayerRatingAttack/PlayerRating").GetComponent<Text>().text = (isInPreferedPosition) ? attrs.groupedAttrs[(int)ePlayerRatingType.ATTACK].ToString() : attrs.groupedAttrs[(int)ePlayerRatingType.ATTACK].ToString();
                     currentSquadPlayer.transform.Find("PlayerShirt/PlayerRatingDefence/PlayerRating").GetComponent<Text>().text = (isInPreferedPosition) ? attrs.groupedAttrs[(int)ePlayerRatingType.DEFENCE].ToString() : attrs.groupedAttrs[(int)ePlayerRatingType.DEFENCE].ToString();
@@ -855,7 +855,7 @@ public class TacticsScreen : MonoBehaviour
 
             PlayerAttributes attrs = Attributes.GetAttributesForDisplay(playerID);
 
-            playersFitness.Add(Player.GetFitness(playerID));
+            playersFitness.Add(Player.GetFitness(playerID, Game.instance.CurrentDate));
             playersMorale.Add(Player.GetMorale(playerID, Game.instance.CurrentDate));
             GameObject currentPlayerGO = formationGO.transform.GetChild(i).gameObject;
             currentPlayerGO.transform.name = "Player" + playerID;
@@ -863,9 +863,9 @@ public class TacticsScreen : MonoBehaviour
             currentPlayerGO.transform.Find("Injured").gameObject.SetActive(isInjured);
             currentPlayerGO.transform.Find("Suspended").gameObject.SetActive(isSuspended);
             currentPlayerGO.transform.Find("PlayerShirt/progbar/Image").GetComponent<Image>().color = (isInjured) ? Color.red : Helpers.HexToColour("4CB439FF");
-            currentPlayerGO.transform.Find("PlayerShirt/progbar").GetComponent<ProgressBar>().currentAmount = (int)Player.GetFitness(playerID);
+            currentPlayerGO.transform.Find("PlayerShirt/progbar").GetComponent<ProgressBar>().currentAmount = (int)Player.GetFitness(playerID, Game.instance.CurrentDate);
             currentPlayerGO.transform.Find("PlayerShirt/progbar").GetComponent<ProgressBar>().maxAmount = 100;
-            currentPlayerGO.transform.Find("PlayerShirt/progbar/pointstext").GetComponent<Text>().text = ((int)Player.GetFitness(playerID)).ToString() + "%";
+            currentPlayerGO.transform.Find("PlayerShirt/progbar/pointstext").GetComponent<Text>().text = ((int)Player.GetFitness(playerID, Game.instance.CurrentDate)).ToString() + "%";
             // GetOutOfPosition also appends to playerRatings, so it must be called exactly once
             // per slot.
             currentPlayerGO.transform.Find("PlayerShirt/PlayerNameBox/Text").GetComponent<Text>().color = GetOutOfPosition(playerPos, formPosX, formPosY);

@@ -3397,7 +3397,7 @@ public partial class cMatch
 			run.numSections++;
 		}
 		player.startPosition = player.getPosition();
-		player.startVelocity = player.getVelocity();
+		player.startVelocity = player.getVelocity(0f);
 	}
 
 	/// <summary>

@@ -1,0 +1,19 @@
+/// <summary>
+/// What a cup id stands for: a domestic cup (id = country code, rating = the country's cup index)
+/// or a continental one (id = competition id), plus the continent code, logo and name code of a
+/// cup card.
+/// </summary>
+public class CupTypeData
+{
+	public CupTypeID typeId;
+
+	public string id;
+
+	public int rating;
+
+	public string contCode;
+
+	public string logo;
+
+	public string nameCode;
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Saveable date type behind the Date alias in Constants.3.cs. Nothing constructs or reads one;
+/// dates are stored as System.DateTime.
+/// </summary>
+public class SerializableDateTime
+{
+}
