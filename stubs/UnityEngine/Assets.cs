@@ -403,6 +403,7 @@ namespace UnityEngine
         {
             public Color startColor { get; set; }
             public float startSpeed { get; set; }
+            public float simulationSpeed { get; set; }
             public bool loop { get; set; }
         }
         public MainModule main { get { return new MainModule(); } }

@@ -1,0 +1,4 @@
+public enum eScreens
+{
+	TACTICS = Constants.TACTICS_SCREEN
+}
