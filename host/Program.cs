@@ -59,7 +59,12 @@ public static class Host
         WWW.handlers[ServerUrl] = GameServer.Handle;
 
         Engine.RegisterPrefab("GameContainer", typeof(Game), typeof(FacebookManager));
-        Engine.RegisterPrefab("GameCanvas", typeof(Canvas), typeof(CanvasScaler));
+        Engine.RegisterPrefab("GameCanvas", g =>
+        {
+            Kid(g, "", typeof(Canvas), typeof(CanvasScaler));
+            Kid(g, "Toast", typeof(Image), typeof(Toast)).GetComponent<Image>().enabled = false;
+            Kid(g, "Toast/Text", typeof(Text));
+        });
         Engine.RegisterPrefab("OverlayCanvas", typeof(Canvas), typeof(CanvasScaler));
         Engine.RegisterPrefab("AudioController", typeof(AudioController));
         Engine.RegisterPrefab("AdsController", typeof(AdsController));
@@ -67,6 +72,7 @@ public static class Host
         Engine.RegisterPrefab("Overlay/TopBar", typeof(TopBar));
         Engine.RegisterPrefab("mobile", typeof(PrefabControllerMobile));
 
+        RegisterPrefabContent();
         Engine.RegisterScene("Splash", BuildSplash);
         Engine.RegisterScene("SP_Generated_Scene", BuildMain);
         Engine.RegisterScene("Scenes/Match", BuildMatch);
@@ -80,7 +86,15 @@ public static class Host
         Debug.writer.Flush();
     }
 
-    // ---- scenes ----
+    // ---- scenes and prefabs ----
+    /// <summary>The object at a path under a prefab or scene object (made blank where missing), with these components.</summary>
+    static GameObject Kid(GameObject g, string path, params Type[] components)
+    {
+        GameObject k = path.Length == 0 ? g : g.transform.Find(path).gameObject;
+        foreach (Type t in components) if (k.GetComponents<Component>().All(c => c.GetType() != t)) k.AddComponent(t);
+        return k;
+    }
+
     static GameObject Make(string name, Transform parent, params Type[] components)
     {
         var g = new GameObject(name);
@@ -88,6 +102,33 @@ public static class Host
         foreach (Type t in components) g.AddComponent(t);
         return g;
     }
+
+    /// <summary>What prefabs hold that the code counts on and no placeholder rule makes.</summary>
+    static void RegisterPrefabContent()
+    {
+        CoreScreens();
+        SquadScreens();
+        TransferScreens();
+        FacilityScreens();
+        CompetitionScreens();
+        ClubAndManagerScreens();
+    }
+
+    static void CoreScreens()
+    {
+        // Each facility box shows its progress as five star images.
+        Engine.RegisterPrefab("Screens/ClubOverviewScreenMobile", g =>
+        {
+            foreach (string box in new[] { "TrainingContainer", "ScoutContainer", "StadiumContainer", "YouthContainer" })
+                for (int i = 1; i <= 5; i++) Kid(g, "OverviewContainer3/Facilities/FacilitiesContainer/" + box + "/Rating/Star" + i, typeof(Image));
+        });
+    }
+
+    static void SquadScreens() { }
+    static void TransferScreens() { }
+    static void FacilityScreens() { }
+    static void CompetitionScreens() { }
+    static void ClubAndManagerScreens() { }
 
     static void BuildSplash()
     {
@@ -170,11 +211,10 @@ public static class Host
         {
             output.Append("error: " + e.Message);
         }
-        for (; reportedErrors < Engine.errors.Count; reportedErrors++)
-        {
-            Exception e = Engine.errors[reportedErrors];
-            output.Append((output.Length > 0 ? "\n" : "") + "! game error: " + e.GetType().Name + ": " + e.Message + " (details in game.log)");
-        }
+        // Each error the game's code threw during the command, once, with how often (Unity logs them and goes on).
+        foreach (var g in Engine.errors.Skip(reportedErrors).GroupBy(e => e.GetType().Name + ": " + e.Message + " at " + e.StackTrace?.Split('\n')[0].Trim()))
+            output.Append((output.Length > 0 ? "\n" : "") + "! game error: " + g.Key + (g.Count() > 1 ? " (x" + g.Count() + ")" : "") + " (details in game.log)");
+        reportedErrors = Engine.errors.Count;
         return output.ToString();
     }
 
@@ -266,7 +306,7 @@ public static class Host
         var mine = new StringBuilder();
         string info = Describe(g);
         var kids = new StringBuilder();
-        GameObject[] children = Children(g).Where(c => c.activeSelf).ToArray();
+        GameObject[] children = Children(g).Where(c => c.activeSelf && c.GetComponents<CanvasGroup>().All(x => x.alpha > 0)).ToArray();
         foreach (GameObject c in children) Print(c, Label(c, children), depth + 1, kids);
         if (info.Length == 0 && kids.Length == 0 && depth > 0) return false;
         sb.Append(new string(' ', depth * 2)).Append(label).Append(info).Append('\n').Append(kids);

@@ -94,7 +94,8 @@ public static class RandomEvent
 			return;
 
 		string msgID = type + "-" + Game.instance.CurrentDate.Ticks + "-" + Game.instance.Random.GetRand(99999);
-		int numAnswers = responses[type].Keys.Max() + 1;
+		// Rival-game questions have five answers, the cup draw four, discipline six.
+		int numAnswers = type == Constants.CONST_MESSAGE_RANDEV_CUP_DRAW ? 4 : type >= Constants.CONST_MESSAGE_RANDEV_DISCIPLINE_TRAINING ? 6 : 5;
 		m.ResponseRequired = true;
 		m.questions = new List<QuestionDetails>();
 		for (int i = 0; i < numAnswers; i++)

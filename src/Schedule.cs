@@ -266,7 +266,31 @@ public class Schedule
         foreach (int associd in game.g_association.Keys.ToList())
         {
             Association.BringUpToDate(associd, now);
+            if (DomesticSeasonFinished(associd))
+            {
+                Season.ProcessEndOfSeason(associd);
+            }
         }
+    }
+
+    /// <summary>
+    /// An association's season is over once all its league matches have been played, no other
+    /// domestic match is waiting, and no cup still has a round to draw (Cup.PostFixture sets
+    /// DrawIsDue when a round is complete; a cup with a winner has one club left).
+    /// </summary>
+    bool DomesticSeasonFinished(int associd)
+    {
+        Season season = Game.instance.g_season;
+        if (season.CountriesBetweenSeasons.Contains(associd))
+        {
+            return false;
+        }
+        List<Fixture> domestic = schedule.List.SelectMany(s => s.Fixtures).Where(f => f.countryid == associd).ToList();
+        if (!domestic.Any(Fixture.IsLeague) || domestic.Any(IsUnplayed))
+        {
+            return false;
+        }
+        return season.Cups.Where(c => c != null && c.AssocID == associd).All(c => c.InCup.Count <= 1 || !c.DrawIsDue);
     }
 
     int IndexOfDate(DateTime date)

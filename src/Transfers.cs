@@ -60,7 +60,11 @@ public class Transfers
 	const int NO_MORE_NEGOTIATIONS = Constants.CONST_TRANSFER_PROCESSED_CLUB_REJECTED_NO_MORE_NEGOTIATIONS;
 
 	const int MAX_NEGOTIATIONS = 3;
-	const int AI_DEALS_PER_DAY = 2;
+	const int AI_DEALS_PER_DAY = 1;
+	/// <summary>
+	/// A computer club signs at most one player in this many days.
+	/// </summary>
+	const int AI_DAYS_BETWEEN_SIGNINGS = 30;
 	const int MAX_LISTED_PER_CLUB = 5;
 	const int LOAN_RECALL_MIN_DAYS = 28;
 	const int RETURNED_FROM_LOAN_DAYS = 60;
@@ -654,10 +658,11 @@ public class Transfers
 	}
 
 	/// <summary>
-	/// Rebuilds the computer clubs' squad profiles, loan lists and transfer lists: players outside a
-	/// club's best are listed for sale (up to five, none too good to let go), and players clearly
-	/// below the best at their position are offered on loan. The managed club's lists are the
-	/// user's and are only given a profile.
+	/// Rebuilds the computer clubs' squad profiles, loan lists and transfer lists. Of the players
+	/// outside a club's best (CONST_TRANSFERS_NUMBER_OF_TOP_PLAYERS), the young ones clearly below
+	/// the best at their position are offered on loan to develop, and the rest that are not too
+	/// good to let go are listed for sale (up to five). The managed club's lists are the user's and are only given a
+	/// profile.
 	/// </summary>
 	static void RefreshClubLists()
 	{
@@ -680,11 +685,10 @@ public class Transfers
 			List<int> top = ranked.Take(Constants.CONST_TRANSFERS_NUMBER_OF_TOP_PLAYERS).ToList();
 			int[] topAverage = { profile.topKeeperRatingAverage, profile.topDefenderRatingAverage, profile.topMidfielderRatingAverage, profile.topForwardRatingAverage };
 			profile.loanCandidates = ranked.Where(p => !top.Contains(p) && !PlayerData.GetOnLoan(p)
-				&& Player.GetAge(p) < Constants.CONST_TRANSFERS_PLAYER_LOAN_CONSIDERATION_AGE
+				&& Player.GetAge(p) < Constants.CONST_TRANSFERS_BANDINGS_PLAYER_YOUNG_AGE
 				&& Rating(p) <= topAverage[BasicPosition(p)] - loanDifference[BasicPosition(p)]).ToList();
 
-			List<int> keep = ranked.Take(Constants.CONST_TRANSFERS_TOP_PLAYERS_FOR_TOP_CLUB_LOAN_CANDIDATES).ToList();
-			List<int> listed = ranked.Where(p => !keep.Contains(p) && !PlayerData.GetOnLoan(p) && !playerIsTransferBanned(p)
+			List<int> listed = ranked.Where(p => !top.Contains(p) && !profile.loanCandidates.Contains(p) && !PlayerData.GetOnLoan(p) && !playerIsTransferBanned(p)
 				&& Rating(p) < (Player.GetAge(p) < Constants.CONST_TRANSFERS_BANDINGS_PLAYER_YOUNG_AGE ? Constants.CONST_TRANSFERS_TRANSFER_LIST_MAX_RATING_FOR_YOUNG_PLAYERS : Constants.CONST_TRANSFERS_TRANSFER_LIST_MAX_RATING))
 				.Take(MAX_LISTED_PER_CLUB).ToList();
 			List<int> list = TransferList(clubId, true);
@@ -1568,15 +1572,17 @@ public class Transfers
 
 	/// <summary>
 	/// A computer club buys from another: first to fill a position below its minimum numbers,
-	/// otherwise now and then to strengthen one. It picks the best listed player it can use (rated
-	/// around its level); rich clubs may go for a star. The deal completes at once for the fee the
-	/// seller asks.
+	/// otherwise now and then to strengthen one. It picks the best listed player around its level
+	/// who beats one of its own at that position; rich clubs may go for a star. The deal completes
+	/// at once for the fee the seller asks, as long as the seller keeps a side of
+	/// CONST_MIN_NUM_FIRST_TEAM_PLAYERS and its minimum at the position.
 	/// </summary>
 	static void ComputerDeal(List<int> clubs)
 	{
 		Game game = Game.instance;
 		int buyer = clubs[game.Random.GetRand(clubs.Count - 1)];
-		if (clubSquadCapReached(buyer))
+		DateTime lastSigning = game.g_ClubData[buyer].LastTransferDate;
+		if (clubSquadCapReached(buyer) || (lastSigning != DateTime.MinValue && lastSigning > Now.AddDays(-AI_DAYS_BETWEEN_SIGNINGS)))
 			return;
 		List<int> squad = Club.GetPlayers(buyer);
 		int[] minimum = { Constants.CONST_TRANSFERS_MIN_NUM_GOALKEEPERS, Constants.CONST_TRANSFERS_MIN_NUM_DEFENDERS, Constants.CONST_TRANSFERS_MIN_NUM_MIDFIELDERS, Constants.CONST_TRANSFERS_MIN_NUM_FORWARDS };
@@ -1589,12 +1595,13 @@ public class Transfers
 		}
 
 		int level = ClubRating(buyer);
+		int weakest = squad.Where(p => BasicPosition(p) == position).Select(p => Rating(p)).DefaultIfEmpty(0).Min();
 		bool star = Club.GetRichOwners(buyer) && game.Random.GetRand(9) == 0;
 		List<int> candidates = new List<int>();
-		foreach (int seller in clubs.Where(c => c != buyer && Club.GetNumPlayers(c) > Constants.CONST_MIN_SQUADSIZE))
+		foreach (int seller in clubs.Where(c => c != buyer && Club.GetNumPlayers(c) > Constants.CONST_MIN_NUM_FIRST_TEAM_PLAYERS))
 		{
 			IEnumerable<int> pool = star ? Club.GetPlayers(seller).Where(p => Rating(p) >= Constants.CONST_TRANSFER_UNMANAGED_BID_RATING_THRESHOLD && Rating(p) <= level + 8)
-				: TransferList(seller, false).Where(p => Rating(p) >= level - 4 && Rating(p) <= level + 6);
+				: TransferList(seller, false).Where(p => Rating(p) >= level - 6 && Rating(p) <= level + 6 && Rating(p) > weakest);
 			candidates.AddRange(pool.Where(p => Player.GetClubID(p) == seller && BasicPosition(p) == position && !PlayerData.GetOnLoan(p)
 				&& !playerIsTransferBanned(p) && getPendingTransfer(p, Now) == null && getUnprocessedBidIndex(p, UserClubID) == -1));
 		}

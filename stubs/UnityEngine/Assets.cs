@@ -92,7 +92,7 @@ namespace UnityEngine
             if (type == typeof(GameObject))
             {
                 var g = new GameObject(Path.GetFileName(path), true);
-                foreach (Type t in Engine.PrefabComponents(path)) g.AddComponent(t);
+                Engine.BuildPrefab(path, g);
                 o = g;
             }
             else if (type.IsAbstract || !typeof(Object).IsAssignableFrom(type)) return null;

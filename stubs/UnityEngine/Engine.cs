@@ -19,7 +19,7 @@ namespace UnityEngine
         internal static readonly List<Invocation> invokes = new List<Invocation>();
         static readonly List<Object> toDestroy = new List<Object>();
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-        static readonly Dictionary<string, Type[]> prefabComponents = new Dictionary<string, Type[]>();
+        static readonly Dictionary<string, Action<GameObject>> prefabs = new Dictionary<string, Action<GameObject>>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         internal static List<Component> building;
         static string pendingScene;
@@ -34,10 +34,19 @@ namespace UnityEngine
         public static readonly List<Exception> errors = new List<Exception>();
 
         public static void RegisterScene(string name, Action builder) { scenes[name] = builder; }
-        public static void RegisterPrefab(string path, params Type[] components) { prefabComponents[path] = components; }
-        internal static Type[] PrefabComponents(string path)
+        /// <summary>The game's components that the prefab at this path carries and no code adds.</summary>
+        public static void RegisterPrefab(string path, params Type[] components)
         {
-            return prefabComponents.TryGetValue(path, out Type[] t) ? t : Type.EmptyTypes;
+            RegisterPrefab(path, g => { foreach (Type t in components) g.AddComponent(t); });
+        }
+        /// <summary>Builds what the prefab at this path holds that the code needs and finds by name.</summary>
+        public static void RegisterPrefab(string path, Action<GameObject> build)
+        {
+            prefabs[path] = prefabs.TryGetValue(path, out Action<GameObject> earlier) ? earlier + build : build;
+        }
+        internal static void BuildPrefab(string path, GameObject g)
+        {
+            if (prefabs.TryGetValue(path, out Action<GameObject> build)) build(g);
         }
 
         /// <summary>Every GameObject in the loaded scenes, depth first in sibling order.</summary>
@@ -90,7 +99,7 @@ namespace UnityEngine
 
         internal static Component AddComponent(GameObject g, Type t)
         {
-            var c = (Component)Activator.CreateInstance(t, true);
+            var c = New(t);
             c.gameObjectValue = g;
             c.name = g.name;
             g.components.Add(c);
@@ -98,6 +107,15 @@ namespace UnityEngine
             if (g.isAsset) return c;
             if (building != null) building.Add(c);
             else if (g.activeInHierarchy) Wake(c);
+            return c;
+        }
+        /// <summary>Unity makes a component even when its class has no parameterless constructor.</summary>
+        static Component New(Type t)
+        {
+            if (t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+                return (Component)Activator.CreateInstance(t, true);
+            var c = (Component)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
+            if (c is MonoBehaviour m) m.Reinit();
             return c;
         }
         static void Wake(Component c)
@@ -218,7 +236,7 @@ namespace UnityEngine
             foreach (Component c in o.components)
             {
                 if (c is Transform) continue;
-                var k = (Component)Activator.CreateInstance(c.GetType(), true);
+                var k = New(c.GetType());
                 k.gameObjectValue = g;
                 if (c is Behaviour b) ((Behaviour)k).enabledValue = b.enabledValue;
                 g.components.Add(k);

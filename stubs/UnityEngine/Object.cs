@@ -125,8 +125,9 @@ namespace UnityEngine
         public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
         public T GetComponentInChildren<T>(bool includeInactive)
         {
+            // A blank object lacks the child that the prefab would have held with it.
             T found = GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
-            return found != null ? found : GetComponent<T>();
+            return found != null ? found : Engine.Blank(typeof(T).Name, transformValue).GetComponent<T>();
         }
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive)
@@ -231,8 +232,9 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        internal readonly List<Coroutine> routines = new List<Coroutine>();
+        internal List<Coroutine> routines = new List<Coroutine>();
         internal bool started, awoken;
+        internal void Reinit() { routines = new List<Coroutine>(); enabledValue = true; }
 
         public bool useGUILayout { get; set; }
         public static void print(object message) { Debug.Log(message); }

@@ -1,12 +1,14 @@
-// Stand-in for what Unity's serializer does for a component: inspector fields that no asset
-// fills here get blank placeholders (named after the field), strings, arrays and lists start
-// empty, and Instantiate copies the serialized fields with references into the cloned hierarchy
-// pointed at the clones.
+// Stand-in for what Unity's serializer does for a component: inspector fields of Unity object
+// types that no asset fills here get blank placeholders (named after the field), arrays and lists
+// of them start empty, and Instantiate copies the serialized fields with references into the
+// cloned hierarchy pointed at the clones. A field that the game's code itself assigns (outside
+// constructors) was not filled in the inspector, so it starts null as the scene left it.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Reflection.Emit;
 
 namespace UnityEngine
 {
@@ -24,6 +26,46 @@ namespace UnityEngine
             return fields[t] = list.ToArray();
         }
 
+        static HashSet<FieldInfo> assigned;
+        static readonly Dictionary<short, OpCode> opcodes = typeof(OpCodes).GetFields(BindingFlags.Public | BindingFlags.Static)
+            .Select(f => (OpCode)f.GetValue(null)).ToDictionary(o => o.Value);
+
+        /// <summary>The fields that some method of the game (not a constructor) stores into.</summary>
+        static bool AssignedByCode(FieldInfo field)
+        {
+            if (assigned == null)
+            {
+                assigned = new HashSet<FieldInfo>();
+                foreach (Type t in field.DeclaringType.Assembly.GetTypes())
+                    foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                        Scan(m);
+            }
+            return assigned.Contains(field);
+        }
+        static void Scan(MethodInfo m)
+        {
+            byte[] il;
+            try { il = m.GetMethodBody()?.GetILAsByteArray(); } catch { return; }
+            if (il == null) return;
+            for (int i = 0; i < il.Length;)
+            {
+                short v = il[i] == 0xFE && i + 1 < il.Length ? (short)(0xFE00 | il[i + 1]) : il[i];
+                if (!opcodes.TryGetValue(v, out OpCode op)) return;
+                i += op.Size;
+                if (op == OpCodes.Stfld)
+                    try { assigned.Add(m.Module.ResolveField(BitConverter.ToInt32(il, i), m.DeclaringType.IsGenericType ? m.DeclaringType.GetGenericArguments() : null, null)); } catch { }
+                switch (op.OperandType)
+                {
+                    case OperandType.InlineNone: break;
+                    case OperandType.ShortInlineBrTarget: case OperandType.ShortInlineI: case OperandType.ShortInlineVar: i += 1; break;
+                    case OperandType.InlineVar: i += 2; break;
+                    case OperandType.InlineI8: case OperandType.InlineR: i += 8; break;
+                    case OperandType.InlineSwitch: i += 4 + 4 * BitConverter.ToInt32(il, i); break;
+                    default: i += 4; break;
+                }
+            }
+        }
+
         static bool IsGameBehaviour(Type t)
         {
             return typeof(MonoBehaviour).IsAssignableFrom(t) && t.Namespace == null;
@@ -33,12 +75,11 @@ namespace UnityEngine
         {
             foreach (FieldInfo f in Serialized(c.GetType()))
             {
-                if (f.GetValue(c) != null) continue;
+                if (f.GetValue(c) != null || AssignedByCode(f)) continue;
                 Type t = f.FieldType;
                 object v = null;
-                if (t == typeof(string)) v = "";
-                else if (t.IsArray) v = Array.CreateInstance(t.GetElementType(), 0);
-                else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) v = Activator.CreateInstance(t);
+                if (t.IsArray && typeof(Object).IsAssignableFrom(t.GetElementType())) v = Array.CreateInstance(t.GetElementType(), 0);
+                else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) && typeof(Object).IsAssignableFrom(t.GetGenericArguments()[0])) v = Activator.CreateInstance(t);
                 else if (typeof(Events.UnityEventBase).IsAssignableFrom(t) && !t.IsAbstract) v = Activator.CreateInstance(t);
                 else if (typeof(Object).IsAssignableFrom(t)) v = Make(c, f.Name, t);
                 if (v != null) f.SetValue(c, v);
