@@ -112,10 +112,25 @@ public static class Host
         FacilityScreens();
         CompetitionScreens();
         ClubAndManagerScreens();
+        MatchScreens();
     }
 
     static void CoreScreens()
     {
+        // The side bar's tab groups: TabsBlue lists its tabs in the order the screens select them
+        // by index, and the first is the default.
+        Engine.RegisterPrefab("Overlay/SideBar", g =>
+        {
+            Tabs(g, "ClubTabs", "SquadTab", "TacticsTab", "ScheduleTab", "ClubTransfersTab", "Tab4", "FinanceTab", "ManagerTab");
+            Tabs(g, "OppClubTabs", "SquadTab", "ScheduleTab", "ClubTransfersTab", "Tab3", "StadiumTab");
+            Tabs(g, "FacilitiesTabs", "Overview", "Training", "Scouting", "Stadium", "Youth");
+            Tabs(g, "CompetitionTabs", "LeagueTab", "CupTab", "CupTab2", "ContinentalCup0", "ContinentalCup1");
+            Tabs(g, "TransfersTabs", "TransferList", "LoanList", "ShortList", "FreeTransfer", "AllTransfers");
+            Tabs(g, "ShopTabs", "Bundles", "Cash", "Points", "Credits", "Spotlight");
+            Tabs(g, "SearchTabs", "SearchPlayer", "SearchWorld", "SearchClub");
+            Tabs(g, "SettingsTabs", "Settings", "SaveTab", "LoadTab", "Exit");
+            Tabs(g, "CommunityTabs", "Community");
+        });
         // Each facility box shows its progress as five star images.
         Engine.RegisterPrefab("Screens/ClubOverviewScreenMobile", g =>
         {
@@ -124,11 +139,179 @@ public static class Host
         });
     }
 
-    static void SquadScreens() { }
-    static void TransferScreens() { }
-    static void FacilityScreens() { }
-    static void CompetitionScreens() { }
-    static void ClubAndManagerScreens() { }
+    static void Tabs(GameObject g, string group, params string[] tabs)
+    {
+        TabsBlue t = Kid(g, group, typeof(TabsBlue)).GetComponent<TabsBlue>();
+        t.tabs = tabs.Select(n => Kid(g, group + "/" + n, typeof(Image), typeof(Button))).ToList();
+        UnityEngine.Object.DestroyImmediate(t.defaultTab);
+        t.defaultTab = t.tabs[0];
+    }
+
+    static void SquadScreens()
+    {
+        // The squad list holds only its row template; DrawSquad draws a row where Find("Player"+id) finds none.
+        Engine.RegisterPrefab("Screens/SquadScreenMobile", g =>
+        {
+            Kid(g, "SquadContainer/ScrollView/SquadPanel/PlayerRow");
+            Engine.Complete(Kid(g, "SquadContainer/ScrollView/SquadPanel"));
+            // setSquadTab colours the first team / reserves / loaned out buttons by index.
+            Tabs(g, "SquadButtons", "FirstTeamButton", "ReserveTeamButton", "LoanedOutButton");
+        });
+        // Tactics: 11 pitch slots, 7 bench and 7 squad rows; a drag picks a shirt up and drops it on another by their 2D colliders.
+        Engine.RegisterPrefab("Screens/TacticsScreenMobile", g =>
+        {
+            foreach (var (list, n) in new[] { ("TacticPitch/Formation", 11), ("SquadContainer/SubBench", 7), ("SquadContainer/SquadPanel", 7) })
+                for (int i = 0; i < n; i++) Kid(g, list + "/Slot" + i + "/PlayerShirt", typeof(Image), typeof(BoxCollider2D), typeof(DragDropElement));
+        });
+        // Compare player: the squad to pick from is the same kind of list.
+        Engine.RegisterPrefab("Modals/PlayerProfileModal", g =>
+        {
+            Kid(g, "BottomPanel/Container/SquadContent/SquadContainer/ScrollView/SquadPanel/PlayerRow");
+            Engine.Complete(Kid(g, "BottomPanel/Container/SquadContent/SquadContainer/ScrollView/SquadPanel"));
+        });
+    }
+    static void TransferScreens()
+    {
+        // UI.ScreenSpecifics colours the transfer tab at index (int)TransferScreen.ScreenTypes.
+        Engine.RegisterPrefab("Overlay/SideBar", g =>
+        {
+            TabsBlue tabs = Kid(g, "TransfersTabs", typeof(TabsBlue)).GetComponent<TabsBlue>();
+            tabs.tabs = new[] { "TransferList", "LoanList", "ShortList", "FreeTransfer", "AllTransfers" }.Select(t => Kid(g, "TransfersTabs/" + t, typeof(Image), typeof(Button))).ToList();
+        });
+        // The contract tab and the bid message show one part at a time: the code activates the
+        // negotiation, the answer to a bid, its reject reasons and counter offer when they apply;
+        // the profile's loan panel only for a player out on loan.
+        Engine.RegisterPrefab("Modals/PlayerProfileModal", g =>
+        {
+            foreach (string part in new[] { "NegotiateContract", "RespondToBid", "RespondToBid/TransferOptions/RejectReasons", "RespondToBid/TransferOptions/CounterOffer", "TransferBid/LoanOptions" })
+                Kid(g, "BottomPanel/Container/ContractContent/" + part).SetActive(false);
+            Kid(g, "BottomPanel/Container/ProfileContent/LoanPanel").SetActive(false);
+        });
+        // The player search filter sliders: ages 15 to 35+, ratings 0 to 99, values in thousands.
+        foreach ((string modal, string kind, int min, int max) in new[] { ("PlayerAgeModal", "Age", 15, 35), ("PlayerRatingModal", "Rating", 0, 99), ("PlayerValueModal", "Value", 0, 99999) })
+            Engine.RegisterPrefab("Modals/" + modal, g =>
+            {
+                foreach (string end in new[] { "Min", "Max" })
+                {
+                    Slider slider = Kid(g, "BottomPanel/Content/" + end + kind + "Slider", typeof(Slider)).GetComponent<Slider>();
+                    slider.minValue = min;
+                    slider.maxValue = max;
+                    slider.wholeNumbers = true;
+                }
+            });
+        Engine.RegisterPrefab("Modals/InboxMessageModal", g =>
+        {
+            foreach (string part in new[] { "", "/NumPad", "/RespondToBid/TransferOptions/RejectReasons", "/RespondToBid/TransferOptions/CounterOffer" })
+                Kid(g, "BottomPanel/MessageContainer/MessageContent/Panel/ContractContent" + part).SetActive(false);
+        });
+    }
+    static void FacilityScreens()
+    {
+        // The modal backdrop prefab: the facility upgrade code finds its modal under "ModalPanel(Clone)".
+        Engine.RegisterPrefab("ModalController", g => g.GetComponent<ModalController>().modalPanel.name = "ModalPanel");
+        // Each facility card shows its progress as five star images.
+        Engine.RegisterPrefab("Screens/FacilitiesOverviewScreen", g =>
+        {
+            foreach (string box in new[] { "TrainingContainer", "ScoutContainer", "StadiumContainer", "YouthContainer" })
+                for (int i = 1; i <= 5; i++) Kid(g, "Container/FacilitiesContainer/" + box + "/Rating/Star" + i, typeof(Image));
+        });
+        // The builder panel and its turning model; the model's prefab carries the stadium generator.
+        Engine.RegisterPrefab("Screens/Facilities/StadiumScreen", g =>
+        {
+            Kid(g, "Stadiumbuilder", typeof(StadiumBuilder));
+            StadiumBuilderModel model = Kid(g, "Stadiumbuilder/PitchModelHolder", typeof(StadiumBuilderModel)).GetComponent<StadiumBuilderModel>();
+            Kid(model.pitchModelPrefab, "Stadium", typeof(StadiumGenerator));
+        });
+    }
+    static void CompetitionScreens()
+    {
+        // Row templates the competition screens clone: inactive in the prefab (the clones are
+        // switched on, the templates never show) and first among their siblings, since each
+        // redraw keeps the first one or two children and destroys the rest.
+        void Hidden(GameObject g, params string[] paths) { foreach (string p in paths) Kid(g, p).SetActive(false); }
+        // The cup screen colours competition tab CompetitionID + 1: after the league come the two
+        // cups, the shield and the super cup; the continental tabs are picked by name.
+        Engine.RegisterPrefab("Overlay/SideBar", g => g.transform.Find("CompetitionTabs").GetComponent<TabsBlue>().tabs =
+            new[] { "LeagueTab", "CupTab", "CupTab2", "ShieldTab", "SuperCupTab", "ContinentalCup0", "ContinentalCup1" }.Select(n => Kid(g, "CompetitionTabs/" + n, typeof(Image), typeof(Button))).ToList());
+        Engine.RegisterPrefab("Screens/LeagueTablesScreenMobile", g =>
+        {
+            Hidden(g, "Container/DivHelper");
+            const string d = "Container/DivHelper/", t = d + "LeagueTableContainer/";
+            Hidden(g, t + "LeagueContainer/ScrollView/LeaguePanel/HelperRow", t + "LeagueContainer/ScrollView/LeaguePanel/DetailsHelper",
+                t + "LeagueContainer/ScrollView/LeaguePanel/DetailsHelper/NoLastFixture", t + "LeagueContainer/ScrollView/LeaguePanel/DetailsHelper/NoNextFixture",
+                t + "HomeAwayContainer/Container/ScrollView/HomeAwayPanel/HelperRow", t + "FormContainer/ScrollView/FormPanel/HelperRow", t + "AttendanceContainer/ScrollView/AttendancePanel/HelperRow",
+                d + "ResultsContainer/ResultRowsContainer/ScrollView/ResultsPanel/HelperRow", d + "ResultsContainer/ResultRowsContainer/ScrollView/ResultsPanel/NoResultsRow",
+                d + "FixtureContainer/FixtureRowContainer/ScrollView/FixturePanel/HelperRow", d + "FixtureContainer/FixtureRowContainer/ScrollView/FixturePanel/NoFixturesRow",
+                d + "HistoryContainer/HistoryRowContainer/ScrollView/HistoryPanel/HelperRow");
+            foreach (string s in new[] { "Goals/Goal", "AvgPerform/AvgPerform", "Assists/Assists", "MoM/MoM", "Yellow/Yellow", "Red/Red" })
+                Hidden(g, d + "StatsContainer/" + s.Replace("/", "Container/ScrollView/") + "Panel/NoStatsRow", d + "StatsContainer/" + s.Replace("/", "Container/ScrollView/") + "Panel/HelperRow");
+            // The first draw shows the normal table: the other views and their headings start hidden.
+            Hidden(g, t + "HomeAwayContainer", t + "FormContainer", t + "AttendanceContainer",
+                "Headings/LeagueHeaders/HomeAwayHeaders", "Headings/LeagueHeaders/FormHeaders", "Headings/LeagueHeaders/AttendanceHeaders");
+        });
+        Engine.RegisterPrefab("Screens/CupScreenMobile", g => Hidden(g, "Container/ScrollContainer/ScrollView/Panel/HelperRow", "Container/ScrollContainer/ScrollView/Panel/Agg-Pen"));
+        // The knockout draw reveals its fixture rows one by one; the group draw keeps the group
+        // table's header and template rows and shows the picked club from the first pick on.
+        Engine.RegisterPrefab("Screens/CupDrawScreenMobile", g =>
+        {
+            Hidden(g, "Container/Contents/ScrollView/Panel/HelperRow");
+            Kid(g, "Container/CupDraw/GroupTable/HeaderRow");
+            Hidden(g, "Container/CupDraw/GroupTable/HelperRow", "Container/CupDraw/PickedTeam");
+        });
+        Engine.RegisterPrefab("Screens/ContinentalCompScreenMobile", g =>
+        {
+            Hidden(g, "GroupStages/GroupPanel/ScrollView/GroupStageContent/GroupHelper",
+                "Results/ResultsPanel/ScrollView/ResultsContent/Fixtures/GroupHeading", "Results/ResultsPanel/ScrollView/ResultsContent/Fixtures/HelperRow",
+                "Results/ResultsPanel/ScrollView/ResultsContent/Fixtures/HelperRow/Content/Score",
+                "Fixtures/FixturesPanel/ScrollView/FixturesContent/Fixtures/GroupHeading", "Fixtures/FixturesPanel/ScrollView/FixturesContent/Fixtures/HelperRow",
+                "Fixtures/FixturesPanel/ScrollView/FixturesContent/Fixtures/HelperRow/Content/Score", "Fixtures/FixturesPanel/ScrollView/FixturesContent/NoFixtures");
+        });
+        Engine.RegisterPrefab("Screens/ScheduleScreenMobile", g => Hidden(g, "Schedule/ScheduleContainer/ScrollView/SchedulePanel/ScheduleRow",
+            "Schedule/ScheduleContainer/ScrollView/SchedulePanel/ScheduleRow/PenScore"));
+        Engine.RegisterPrefab("Screens/MatchDayResultsFixturesScreenMobile", g => Hidden(g, "OverviewContainer/Container/Contents/ScrollView/FixturePanel/LeagueContainer",
+            "OverviewContainer/Container/Contents/ScrollView/FixturePanel/LeagueContainer/FixtureRow", "OverviewContainer/Container/Contents/ScrollView/FixturePanel/LeagueContainer/FixtureRow/Score",
+            "OverviewContainer/Container/Contents/ScrollView/FixturePanel/LeagueContainer/Agg-Pen"));
+    }
+    static void ClubAndManagerScreens()
+    {
+        // manager
+        // The trophy art folders hold a sprite named after each trophy id (Game.AddTrophies), which ManagerScreen looks up.
+        foreach (var f in new[] { ("Trophies/Leagues", "League - "), ("Trophies/Continental", "Cont - "), ("Trophies/Cup", "") })
+            Engine.RegisterFolder(f.Item1, () => Game.instance.g_trophies.Values.Select(t => t.trophyID)
+                .Where(id => f.Item2.Length > 0 ? id.StartsWith(f.Item2) : !id.StartsWith("League - ") && !id.StartsWith("Cont - ")));
+        // A question's answer panel (MediaPrefabs.messageQPanel): MessagePanel copies the hidden answer row of each list child
+        // per answer, and MessageRespButton sends the chosen one.
+        Engine.RegisterPrefab("MessageQPanel", g =>
+        {
+            Kid(g, "", typeof(MessagePanel));
+            Kid(g, "Answers/MessageResponseRowPanel", typeof(Image), typeof(MessageResponseRow)).SetActive(false);
+            Kid(g, "Answers/MessageResponseRowPanel/MessageResponse", typeof(Text), typeof(Button));
+            Kid(g, "MessageRespButton", typeof(Image), typeof(Button));
+        });
+        // shop
+        // The name modals carry UsernameChange, which finds the typed name as the text "UsernameInput" of their input field.
+        foreach (string modal in new[] { "Modals/UsernameModal", "Modals/ChangeNameModal" })
+            Engine.RegisterPrefab(modal, g => Kid(g, "", typeof(UsernameChange)).transform.Find("BottomPanel/ScrollView/InfoPanel/InputField").GetComponent<InputField>()
+                .textComponent = Kid(g, "BottomPanel/ScrollView/InfoPanel/InputField/UsernameInput", typeof(Text)).GetComponent<Text>());
+        // The help modal carries Help and its views; the bug view finds its "SubmitBtn" by name and reads the typed report
+        // from the input's text "BugInput"; the FAQ category and question rows are hidden templates.
+        Engine.RegisterPrefab("Modals/SubmitBugModal", g =>
+        {
+            Kid(g, "", typeof(Help));
+            Kid(g, "BottomPanel/ScrollView", typeof(HelpSubmitBugView));
+            Kid(g, "BottomPanel/SupportTicketView", typeof(HelpSupportTicketView));
+            Kid(g, "BottomPanel/ScrollView/InfoPanel/InputField/SubmitBtn", typeof(Button));
+            Kid(g, "BottomPanel/ScrollView/InfoPanel/InputField", typeof(InputField)).GetComponent<InputField>().textComponent =
+                Kid(g, "BottomPanel/ScrollView/InfoPanel/InputField/BugInput", typeof(Text)).GetComponent<Text>();
+            foreach (string template in new[] { "FaqView/InfoPanel/HelperBtn", "FaqView/QuestionsView", "FaqView/QuestionsView/QuestionContainer/Question" })
+                Kid(g, "BottomPanel/" + template).SetActive(false);
+            Kid(g, "BottomPanel/SupportTicketView/InputBox/InputField", typeof(InputField));
+            // The ticket view finds a drawn message by name (Find is null for one not drawn yet): the conversation holds only its templates.
+            foreach (string template in new[] { "CustomerMessage", "StaffMessage", "TicketClosed" }) Kid(g, "BottomPanel/SupportTicketView/ConversationPanel/Conversation/" + template);
+            Engine.Complete(Kid(g, "BottomPanel/SupportTicketView/ConversationPanel/Conversation"));
+        });
+    }
+    static void MatchScreens() { }
 
     static void BuildSplash()
     {
@@ -145,7 +328,7 @@ public static class Host
     {
         Make("Main Camera", null, typeof(Camera)).tag = "MainCamera";
         Make("EventSystem", null, typeof(EventSystem), typeof(StandaloneInputModule));
-        Make("UI", null, typeof(UI), typeof(MediaPrefabs));
+        Make("UI", null, typeof(UI), typeof(MediaPrefabs)).GetComponent<MediaPrefabs>().messageQPanel = Resources.Load<GameObject>("MessageQPanel");
         StartGame start = Make("StartGame", null, typeof(StartGame)).GetComponent<StartGame>();
         UnityEngine.Object.DestroyImmediate(start.mobile);
         UnityEngine.Object.DestroyImmediate(start.desktop);
@@ -165,8 +348,26 @@ public static class Host
         Make("CommentryBox", overlay);
         Make("Last5Possesion", overlay);
         Make("debugMatchText", overlay, typeof(Text));
+        // MatchOverlay.Start labels the full-time Continue button; OverlayOutroDone wires it.
+        Make("Text", Make("EndContinueButton", overlay, typeof(Image), typeof(Button)).transform, typeof(Text));
         Make("Toast", canvas, typeof(Toast));
-        Make("TacticsScreenMatch", canvas, typeof(TacticsMatchScreen)).SetActive(false);
+        // The in-match tactics screen wakes when SeController opens it; its Update finds the
+        // confirm and cancel buttons by name, which the inspector wires to SeController.
+        GameObject tactics = Make("TacticsScreenMatch", canvas);
+        tactics.SetActive(false);
+        tactics.AddComponent<TacticsMatchScreen>();
+        // Its drag and drop picks a shirt up and drops it on another by their 2D colliders, seen
+        // through the main camera: 11 pitch slots and 7 on the bench.
+        foreach (var (list, n) in new[] { ("TacticPitch/Formation", 11), ("SquadContainer/SubBench", 7) })
+            for (int i = 0; i < n; i++) Kid(tactics, list + "/Slot" + i + "/PlayerShirt", typeof(Image), typeof(BoxCollider2D), typeof(DragDropElement));
+        Make("Main Camera", null, typeof(Camera)).tag = "MainCamera";
+        SeController se = GameObject.Find("PitchHolder").GetComponent<SeController>();
+        foreach (string b in new[] { "ConfirmBtn", "CancelBtn" })
+        {
+            GameObject button = Make(b, tactics.transform, typeof(Image), typeof(Button));
+            Make("Text", button.transform, typeof(Text));
+            button.GetComponent<Button>().onClick.AddListener(b == "ConfirmBtn" ? se.CloseTactics : se.CancelTactics);
+        }
     }
 
     // ---- commands ----
@@ -207,7 +408,12 @@ public static class Host
                 default: return "unknown command: " + words[0];
             }
         }
-        catch (Exception e) when (!(e is TargetInvocationException))
+        catch (TargetInvocationException e)
+        {
+            Engine.errors.Add(e.InnerException);
+            Debug.LogException(e.InnerException);
+        }
+        catch (Exception e)
         {
             output.Append("error: " + e.Message);
         }

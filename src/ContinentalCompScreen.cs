@@ -893,7 +893,7 @@ public class ContinentalCompScreen : MonoBehaviour
                 newFixtureRow.transform.Find("AwayName").GetComponent<Button>().onClick.AddListener(() => { UI.GetInstance().DrawClubScreen(fixture.clubid[1]); });
                 // The kick-off time comes from the turn date, so every fixture in a turn shows the
                 // same time.
-                newFixtureRow.transform.Find("Time").GetComponent<Text>().text = turn.Date.ToString("HH: mm");
+                newFixtureRow.transform.Find("Time").GetComponent<Text>().text = turn.Date.ToString("HH:mm");
             }
 
             fixtureNo++;

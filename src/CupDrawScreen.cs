@@ -50,11 +50,13 @@ public class CupDrawScreen : MonoBehaviour
 
 		// Setup next team button.
 		this.cupDrawContents.transform.Find("GroupTable/HeaderRow/Title").GetComponent<Text>().text = Translation.GetText("Group") + " " + Helpers.GetCupGroupLetter(0);
+		this.cupDrawContents.transform.Find("NextTeam").GetComponent<Button>().onClick.RemoveAllListeners();
 		this.cupDrawContents.transform.Find("NextTeam").GetComponent<Button>().onClick.AddListener(() =>
 		{
 			this.showNextTeam();
 		});
 
+		this.cupDrawContents.transform.Find("FinishDrawButton").GetComponent<Button>().onClick.RemoveAllListeners();
 		this.cupDrawContents.transform.Find("FinishDrawButton").GetComponent<Button>().onClick.AddListener(() =>
 		{
 			this.finishContinentalDraw();
@@ -98,18 +100,22 @@ public class CupDrawScreen : MonoBehaviour
 		cupDrawHeader.transform.Find("Row/Date").GetComponent<Text>().text = Game.instance.CurrentDate.ToString("d MMMM yyyy", CultureInfo.CreateSpecificCulture(savedLanguagePreference));
 		cupDrawHeader.transform.Find("Buttons").gameObject.SetActive(true);
 
+		cupDrawHeader.transform.Find("Buttons/NextTeamBtn").GetComponent<Button>().onClick.RemoveAllListeners();
 		cupDrawHeader.transform.Find("Buttons/NextTeamBtn").GetComponent<Button>().onClick.AddListener(() => {
 			this.showNextFixture();
 		});
 
+		cupDrawHeader.transform.Find("Buttons/AutoDrawBtn").GetComponent<Button>().onClick.RemoveAllListeners();
 		cupDrawHeader.transform.Find("Buttons/AutoDrawBtn").GetComponent<Button>().onClick.AddListener(() => {
 			this.setupAutoComplete();
 		});
 
+		cupDrawHeader.transform.Find("Buttons/CompleteBtn").GetComponent<Button>().onClick.RemoveAllListeners();
 		cupDrawHeader.transform.Find("Buttons/CompleteBtn").GetComponent<Button>().onClick.AddListener(() => {
 			this.showAllFixtures();
 		});
 
+		cupDrawHeader.transform.Find("Buttons/FinishDrawBtn").GetComponent<Button>().onClick.RemoveAllListeners();
 		cupDrawHeader.transform.Find("Buttons/FinishDrawBtn").GetComponent<Button>().onClick.AddListener(() => {
 			this.finishCupDraw(cup);
 		});

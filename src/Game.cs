@@ -2590,11 +2590,11 @@ public class Game : MonoBehaviour
                         this.ManagedClub[g_currUser].BalanceSheet[this.ManagedClub[g_currUser].CurrentBalanceSheet].Administration += wages * (0.005 + percIncrease) * staffWagesBoost * adminBoost;
                         this.ManagedClub[g_currUser].BalanceSheet[this.ManagedClub[g_currUser].CurrentBalanceSheet].Overheads += wages * (0.003 + percIncrease) * staffWagesBoost * adminBoost;
                         this.ManagedClub[g_currUser].Balance -=
-                            wages - this.ManagedClub[g_currUser].BalanceSheet[this.ManagedClub[g_currUser].CurrentBalanceSheet].StaffWages
-                            - this.ManagedClub[g_currUser].BalanceSheet[this.ManagedClub[g_currUser].CurrentBalanceSheet].TrainingGround
-                            - this.ManagedClub[g_currUser].BalanceSheet[this.ManagedClub[g_currUser].CurrentBalanceSheet].YouthAcademy
-                            - this.ManagedClub[g_currUser].BalanceSheet[this.ManagedClub[g_currUser].CurrentBalanceSheet].Administration
-                            - this.ManagedClub[g_currUser].BalanceSheet[this.ManagedClub[g_currUser].CurrentBalanceSheet].Overheads;
+                            wages + this.ManagedClub[g_currUser].BalanceSheet[this.ManagedClub[g_currUser].CurrentBalanceSheet].StaffWages
+                            + this.ManagedClub[g_currUser].BalanceSheet[this.ManagedClub[g_currUser].CurrentBalanceSheet].TrainingGround
+                            + this.ManagedClub[g_currUser].BalanceSheet[this.ManagedClub[g_currUser].CurrentBalanceSheet].YouthAcademy
+                            + this.ManagedClub[g_currUser].BalanceSheet[this.ManagedClub[g_currUser].CurrentBalanceSheet].Administration
+                            + this.ManagedClub[g_currUser].BalanceSheet[this.ManagedClub[g_currUser].CurrentBalanceSheet].Overheads;
 
                         // Check if it is a match day
                         if (GetNextFixture(this.ManagedClub[g_currUser].ClubID) == null)

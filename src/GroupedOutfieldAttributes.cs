@@ -9,7 +9,7 @@ public enum GroupedOutfieldAttributes
 	Tackling = 2,
 	Shooting = 3,
 	Passing = 4,
-	Pace = 5,
+	Dribbling = 5,
 	Strength = 6,
-	Dribbling = 7
+	Pace = 7
 }

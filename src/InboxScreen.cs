@@ -565,6 +565,7 @@ public class InboxScreen : MonoBehaviour
                     GameObject rejectOptions = contractContent.transform.Find("RespondToBid/TransferOptions/RejectReasons").gameObject;
                     Dropdown rejectReasonsDropdown = rejectOptions.transform.Find("Dropdown").GetComponent<Dropdown>();               
 
+                    rejectReasonsDropdown.onValueChanged.RemoveAllListeners();
                     rejectReasonsDropdown.onValueChanged.AddListener(delegate (int val)
                     {
                         screen.ShowCounterOffer(numPad);

@@ -81,7 +81,7 @@ public class ManagerScreen : MonoBehaviour {
 		{
 			foreach (KeyValuePair<string, SeasonHistory> history in careerEntry.Value.seasonHistory)
 			{
-				var id = history.Key + Club.GetName(careerEntry.Key);
+				var id = history.Key.Replace("/", "") + Club.GetName(careerEntry.Key);
 
 				// GameObject.Find searches the whole scene, so any active object with the same
 				// name would be reused as this row.

@@ -238,6 +238,11 @@ public static class Messages
                 v["Player Name"] = PlayerLink(p, 0);
                 m.InfoBoxType = Constants.CONST_MESSAGE_INFO_BOX_TYPE_SIGNED_PLAYER; m.InfoBoxID1 = Int(p, 0);
                 break;
+            case Constants.CONST_MESSAGE_TYPE_TRANSFER_WINDOW_INFO:
+            case Constants.CONST_MESSAGE_TYPE_TRANSFER_WINDOW_OPEN_SOON:
+            case Constants.CONST_MESSAGE_TYPE_TRANSFER_WINDOW_CLOSED_SOON:
+                // The association and the window's dates: no player to show.
+                break;
             case Constants.CONST_MESSAGE_TYPE_TRAINING_ATTRIBUTES_CHANGE:
                 m.InfoBoxType = Constants.CONST_MESSAGE_INFO_BOX_TYPE_TRAINING_REPORT;
                 break;

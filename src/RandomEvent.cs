@@ -75,6 +75,23 @@ public static class RandomEvent
 		return questionTypes.ContainsKey(type);
 	}
 
+	/// <summary>
+	/// Rival-game and cup-draw questions come from the press: the season's record counts those
+	/// received and answered, which ManagerProfile's media confidence is worked out from.
+	/// </summary>
+	static void CountPressQuestion(int type, bool answered)
+	{
+		if (type != Constants.CONST_MESSAGE_RANDEV_CUP_DRAW && (type < Constants.CONST_MESSAGE_RANDEV_RIVALGAME_GENERAL || type > Constants.CONST_MESSAGE_RANDEV_RIVALGAME_INTERESTING_RESULTS))
+			return;
+		CareerEntry career;
+		SeasonHistory season;
+		if (Game.instance.ManagedProfile.CareerHistory.TryGetValue(Game.GetCurrentUserClubID(), out career) && career.seasonHistory.TryGetValue(Game.instance.g_season.SeasonID, out season))
+		{
+			if (answered) season.mediaQuestionsAnswered++;
+			else season.mediaQuestionsReceived++;
+		}
+	}
+
 	static int ParamInt(Message m, int index)
 	{
 		return m.Params != null && m.Params.Length > index && m.Params[index] is int ? (int)m.Params[index] : 0;
@@ -102,6 +119,7 @@ public static class RandomEvent
 		{
 			m.questions.Add(new QuestionDetails() { i = i, text = Translation.GetText("randev-" + questionTypes[type] + "-answer-" + i), msgID = msgID, msgType = type.ToString(), qType = questionTypes[type] });
 		}
+		CountPressQuestion(type, false);
 	}
 
 	static bool HasOpenEvent(int type)
@@ -216,6 +234,7 @@ public static class RandomEvent
 		m.questions = null;
 		m.ResponseRequired = false;
 		m.Read = true;
+		CountPressQuestion(msgType, true);
 
 		Game game = Game.instance;
 		int playerId = msgType == Constants.CONST_MESSAGE_RANDEV_CUP_DRAW ? 0 : ParamInt(m, 0);

@@ -218,6 +218,7 @@ public class SeController : MonoBehaviour
 			{
 				match.setTeamTactics(chosen);
 			}
+			screen.ConfirmChanges();
 			screen.gameObject.SetActive(false);
 		}
 		if (match.stateHistory[match.historyLength - 1].engineState == 212)
@@ -229,6 +230,18 @@ public class SeController : MonoBehaviour
 		{
 			StartCoroutine(PlayMatch());
 		}
+	}
+
+	/// <summary>
+	/// The tactics screen's cancel button: the screen goes back to the tactics it opened with.
+	/// </summary>
+	public void CancelTactics()
+	{
+		TacticsMatchScreen screen = FindTactics();
+		screen.cancelChanges = true;
+		screen.tacticsMatch.lineUp = (int[])lineUpShown.Clone();
+		screen.tacticsMatch.inst.copy(screen.originalInst);
+		screen.ResetPlayerGameObjects();
 	}
 
 	/// <summary>

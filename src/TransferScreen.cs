@@ -388,9 +388,9 @@ public class TransferScreen : MonoBehaviour
 
                 obj.transform.Find("PlayerName").GetComponent<Text>().text = Player.GetName(transfer.PlayersIn[0], false);
 
-                obj.transform.Find("ClubToName").GetComponent<Text>().text = Club.GetName(transfer.ClubIDOld);
+                obj.transform.Find("ClubToName").GetComponent<Text>().text = Club.GetName(transfer.ClubIDNew);
 
-                obj.transform.Find("ClubFromName").GetComponent<Text>().text = Club.GetName(transfer.ClubIDNew);
+                obj.transform.Find("ClubFromName").GetComponent<Text>().text = Club.GetName(transfer.ClubIDOld);
 
                 //Value
                 obj.transform.Find("Amount").GetComponent<Text>().text = getTransferCostText(transfer.Amount);

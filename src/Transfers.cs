@@ -119,10 +119,21 @@ public class Transfers
 		get { return UserClub != null ? UserClub.messages : new List<Message>(); }
 	}
 
+	/// <summary>
+	/// A bid waiting for the side that has to answer or act on it next. A bid turned down as too low
+	/// is not: the bidder bids again (placeTransferBid) or answers the counter offer.
+	/// </summary>
 	static bool IsOpen(TransferBid bid)
 	{
-		return bid.processed == UNPROCESSED || bid.processed == ACCEPTED || bid.processed == REJECTED_TOO_LOW
-			|| bid.processed == REJECTED_CONTRACT || bid.processed == CONSIDERING;
+		return bid.processed == UNPROCESSED || bid.processed == ACCEPTED || bid.processed == REJECTED_CONTRACT || bid.processed == CONSIDERING;
+	}
+
+	/// <summary>
+	/// Open, or turned down as too low and so still under negotiation.
+	/// </summary>
+	static bool InPlay(TransferBid bid)
+	{
+		return IsOpen(bid) || bid.processed == REJECTED_TOO_LOW;
 	}
 
 	/// <summary>
@@ -947,7 +958,7 @@ public class Transfers
 		if (clubIdTo == 0 || clubIdTo == clubIdFrom || amount <= 0 || clubSquadCapReached(clubIdFrom))
 			return false;
 
-		TransferBid bid = GetTransferBid(clubIdFrom, playerId);
+		TransferBid bid = GetInstance().transferBids.FirstOrDefault(b => b.playerid == playerId && b.clubidfrom == clubIdFrom && InPlay(b));
 		if (bid == null)
 		{
 			bid = new TransferBid() { clubidfrom = clubIdFrom, playerid = playerId, previousOffer = 0 };
@@ -968,7 +979,7 @@ public class Transfers
 
 	public static void withdrawTransferBid(int playerId)
 	{
-		GetInstance().transferBids.RemoveAll(b => b.playerid == playerId && b.clubidfrom == UserClubID && IsOpen(b));
+		GetInstance().transferBids.RemoveAll(b => b.playerid == playerId && b.clubidfrom == UserClubID && InPlay(b));
 	}
 
 	public static void placeLoanBid(int clubIdFrom, int playerId, int monthlyFee, int duration)
@@ -1141,7 +1152,7 @@ public class Transfers
 		}
 
 		// Other clubs' bids for him lapse.
-		foreach (TransferBid other in GetInstance().transferBids.Where(b => b != bid && b.playerid == playerId && IsOpen(b)))
+		foreach (TransferBid other in GetInstance().transferBids.Where(b => b != bid && b.playerid == playerId && InPlay(b)))
 			other.processed = BETTER_OFFER;
 	}
 
@@ -1178,7 +1189,7 @@ public class Transfers
 	/// </summary>
 	public static void removeUnprocessedTransferBids(int playerId, int clubIdFrom)
 	{
-		GetInstance().transferBids.RemoveAll(b => b.playerid == playerId && (clubIdFrom == 0 || b.clubidfrom == clubIdFrom) && IsOpen(b));
+		GetInstance().transferBids.RemoveAll(b => b.playerid == playerId && (clubIdFrom == 0 || b.clubidfrom == clubIdFrom) && InPlay(b));
 	}
 
 	/// <summary>
@@ -1302,7 +1313,7 @@ public class Transfers
 			}
 			if (involved)
 				Messages.Add(Constants.CONST_MESSAGE_TYPE_PENDING_TRANSFER_COMPLETED, new object[] { playerId, p.ClubIdOld, p.ClubIdNew, p.Amount });
-			foreach (TransferBid other in t.transferBids.Where(b => b != bid && b.playerid == playerId && IsOpen(b)))
+			foreach (TransferBid other in t.transferBids.Where(b => b != bid && b.playerid == playerId && InPlay(b)))
 				other.processed = BETTER_OFFER;
 		}
 	}
@@ -1516,7 +1527,8 @@ public class Transfers
 
 	/// <summary>
 	/// A computer club bids for one of the managed club's listed players, or for one of its stars;
-	/// at most CONST_TRANSFERS_MANAGED_CLUB_MAX_BIDS_RECEIEVED a week.
+	/// at most CONST_TRANSFERS_MANAGED_CLUB_MAX_BIDS_RECEIEVED a week, and one bid for a player at a
+	/// time (the manager answers "the" bid for a player: the inbox and profile find it by player).
 	/// </summary>
 	static void BidForUserPlayer(List<int> clubs)
 	{
@@ -1527,14 +1539,14 @@ public class Transfers
 			return;
 
 		List<int> candidates = Club.GetPlayers(user).Where(p => !PlayerData.GetOnLoan(p) && !playerIsTransferBanned(p) && getPendingTransfer(p, Now) == null
-			&& t.transferBids.Count(b => b.playerid == p && IsOpen(b)) < Constants.CONST_TRANSFERS_MAX_UNPROCESSED_BIDS_PER_PLAYER
+			&& !t.transferBids.Any(b => b.playerid == p && InPlay(b))
 			&& (IsOnTransferList(p) ? game.Random.GetRand(3) == 0 : Rating(p) >= Constants.CONST_TRANSFER_UNMANAGED_BID_RATING_THRESHOLD && game.Random.GetRand(19) == 0)).ToList();
 		for (int n = 0; n < Constants.CONST_TRANSFERS_MANAGED_CLUB_MAX_BIDS_PER_RUN && candidates.Count > 0; n++)
 		{
 			int playerId = candidates[game.Random.GetRand(candidates.Count - 1)];
 			candidates.Remove(playerId);
 			int rating = Rating(playerId);
-			List<int> buyers = clubs.Where(c => ClubRating(c) >= rating - 8 && !clubSquadCapReached(c) && !t.transferBids.Any(b => b.clubidfrom == c && b.playerid == playerId && IsOpen(b))
+			List<int> buyers = clubs.Where(c => ClubRating(c) >= rating - 8 && !clubSquadCapReached(c)
 				&& WillingnessScore(playerId, c) >= Constants.CONST_TRANSFERS_PLAYER_TALK_TO_CLUB_REQUIRED_SCORE).ToList();
 			if (buyers.Count == 0)
 				continue;

@@ -146,7 +146,10 @@ public partial class UI : MonoBehaviour
 				scoutScreen = ScreenComponent<ScoutScreen>(screen);
 				scoutScreen.drawScoutScreen();
 				break;
-			case Constants.MANAGER_TRAITS_SCREEN: managerTraitsScreen = ScreenComponent<ManagerTraitsScreen>(screen); break;
+			case Constants.MANAGER_TRAITS_SCREEN:
+				managerTraitsScreen = ScreenComponent<ManagerTraitsScreen>(screen);
+				managerTraitsScreen.drawManagerTraitsScreen();
+				break;
 			case Constants.UNMANAGEABLE_CLUB_OVERVIEW_SCREEN:
 			case Constants.UNMANAGED_OVERVIEW_SCREEN:
 				// Another club's overview is drawn by the overview screen's component, which draws

@@ -1,6 +1,7 @@
 // Stand-in for the game's ads controller (AdsController, the component on the "AdsController"
 // prefab that wraps the ad network). No ads network here: an interstitial is shown and closed at
-// once; a rewarded video counts as watched to the end. Each is logged.
+// once; a rewarded video counts as watched to the end and earns the free cash reward, the same
+// cash as the free bonus pack's cash prize, booked as other income. Each is logged.
 using UnityEngine;
 
 public class AdsController : MonoBehaviour
@@ -34,5 +35,12 @@ public class AdsController : MonoBehaviour
     public void ShowRewardVideo()
     {
         Debug.Log("Ads (stand-in): rewarded video shown and watched to the end");
+        float cash = Game.instance.GetCashAmount(25000000) / 50f;
+        ManagedClub club = Game.instance.ManagedClub[Game.instance.g_currUser];
+        club.Balance += cash;
+        club.BalanceSheet[club.CurrentBalanceSheet].OtherIncome += cash;
+        UI.GetInstance().UpdateTopBar();
+        Helpers.ShowToast("+" + Helpers.GetValueText(cash, true));
+        Save.SaveData(Save.currentSlot, true);
     }
 }

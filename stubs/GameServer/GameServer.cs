@@ -2,9 +2,12 @@
 // AjaxRequest posts to). Not a rebuild of it: a plain in-process handler, written from the
 // callbacks in src/, that answers each posted `action` with the fields its callback reads.
 // It keeps its state (customers, name pack choice, credits, support tickets, bug reports, the
-// name-pack list and the FAQ) in gameserver.json under the data folder. The only name pack it
-// offers is 16, the one that ships with the game. Purchases (buycredits, buypack,
-// boughtSpecialOffer) are refused as unpaid; `sync` spends credits this server holds.
+// name-pack list and the FAQ, which starts as the questions of the game's help text) in
+// gameserver.json under the data folder. The only name pack it offers is 16, the one that ships
+// with the game. `buycredits` credits a purchase only when the store stand-in
+// (UnityEngine.Purchasing) paid for it and its token was not used before: as every store purchase
+// fails unpaid, so does this, unless a test paid. `buypack` opens the free bonus pack (one every
+// 4 hours, up to two waiting); boughtSpecialOffer is refused; `sync` spends credits this server holds.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -23,7 +26,7 @@ public static class GameServer
         public int id, credits, dataPackId = 16, saveSlots = 4, forceUpdateClubImages;
         public string platformId, platformUser = "", lang = "", managerName, facebookId = "0", email = "";
         public bool registered;
-        public long created;
+        public long created, freePackDate;
     }
     public class Message { public bool isCust, read; public string message; public int timestamp; }
     public class Ticket { public int ticketID, custId, status = 1, lastMessageTime; public string name; public List<Message> messages = new List<Message>(); }
@@ -39,9 +42,18 @@ public static class GameServer
         public List<BugReport> bugReports = new List<BugReport>();
         public List<NamePack> namepacks = new List<NamePack> { new NamePack { id = 16, name = "Ultra World Pack", rating = "0" } };
         public List<FaqCategory> faq = new List<FaqCategory>();
+        public List<string> redeemedTokens = new List<string>();
     }
 
-    const int TicketClosed = 3;
+    const int TicketClosed = 3, PackSeconds = 14400, FreePackCredits = 100;
+    /// <summary>The credits each store product adds to the account.</summary>
+    static readonly Dictionary<string, int> productCredits = new Dictionary<string, int>
+    {
+        ["smc_bundle_1"] = 1000, ["smc_bundle_2"] = 3000, ["smc_bundle_3"] = 5000, ["smc_credits_1_0"] = 1000,
+        ["smc_credits_1"] = 1000, ["smc_credits_2"] = 3000, ["smc_credits_3"] = 5000,
+        ["smc_credits_4"] = 11500, ["smc_credits_5"] = 17500, ["smc_credits_6"] = 35000,
+    };
+    static readonly Random random = new Random();
     static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true, WriteIndented = true, Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
     static readonly object gate = new object();
     static string FilePath { get { return Path.Combine(dataFolder ?? ".", "gameserver.json"); } }
@@ -53,7 +65,7 @@ public static class GameServer
         if (form == null || !form.TryGetValue("action", out string action)) return null;
         lock (gate)
         {
-            State s = File.Exists(FilePath) ? JsonSerializer.Deserialize<State>(File.ReadAllText(FilePath), options) : new State();
+            State s = File.Exists(FilePath) ? JsonSerializer.Deserialize<State>(File.ReadAllText(FilePath), options) : new State { faq = DefaultFaq() };
             JsonNode answer = Answer(s, action, form);
             if (answer == null) return null;
             Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(FilePath)));
@@ -109,8 +121,27 @@ public static class GameServer
                 spent["posted"] = new JsonObject(form.Select(f => new KeyValuePair<string, JsonNode>(f.Key, f.Value)));
                 return spent;
             case "buycredits":
-                return new JsonObject { ["verified"] = "false", ["productid"] = Get("productid") ?? "" };
+                {
+                    string product = Get("productid") ?? "", token = Get("transactionid");
+                    bool verified = c != null && productCredits.ContainsKey(product) && !s.redeemedTokens.Contains(token)
+                                    && UnityEngine.Purchasing.UnityPurchasing.ProductPaidWith(token) == product;
+                    if (verified) { c.credits += productCredits[product]; s.redeemedTokens.Add(token); }
+                    return new JsonObject { ["verified"] = verified ? "true" : "false", ["productid"] = product, ["af_currency"] = Get("currencycode") ?? "", ["af_revenue"] = Get("localprice") ?? "0" };
+                }
             case "buypack":
+                {
+                    // The free bonus: a pack matures 4 and 8 hours after FreePackDate; opening one moves the date on.
+                    long date = c == null ? 0 : Math.Max(c.created, c.freePackDate);
+                    if (c == null || Get("packid") != "1" || Now < date + PackSeconds) return no;
+                    c.freePackDate = Math.Max(date, Now - 2 * PackSeconds) + PackSeconds;
+                    int kind = random.Next(1, 4);
+                    if (kind == 1) c.credits += FreePackCredits;
+                    JsonObject opened = Sync(s, c);
+                    opened["success"] = "true";
+                    opened["Reward"] = kind.ToString();
+                    opened["credits"] = kind == 1 ? FreePackCredits.ToString() : "0";
+                    return opened;
+                }
             case "boughtSpecialOffer":
                 return no;
             case "facebookreward":
@@ -157,6 +188,18 @@ public static class GameServer
         return null;
     }
 
+    /// <summary>The FAQ a new server starts with: the questions of the game's help text, a category for each section.</summary>
+    static List<FaqCategory> DefaultFaq()
+    {
+        string[] titles = { "Getting started", "Tactics", "Transfers", "Club and money" };
+        JsonNode help = JsonNode.Parse(UnityEngine.Resources.Load<UnityEngine.TextAsset>("help").text);
+        return help["array"].AsArray().GroupBy(p => (int)p["dataID"]).Select(g => new FaqCategory
+        {
+            title = g.Key <= titles.Length ? titles[g.Key - 1] : "Help",
+            questions = g.Select(p => ((string)p["paragraphText"]).Replace("<faqq>", "").Split("<faqa>")).Select(qa => new Question { q = qa[0], a = qa[1] }).ToList(),
+        }).ToList();
+    }
+
     static JsonObject Result(bool success) { return new JsonObject { ["success"] = success ? "true" : "false" }; }
 
     /// <summary>The account answer that StartBackendSyncCallback reads (values as text, as the server sends them).</summary>
@@ -170,7 +213,7 @@ public static class GameServer
             ["st"] = Now.ToString(),
             ["CustomerSPData"] = new JsonObject
             {
-                ["FreePackDate"] = c.created.ToString(),
+                ["FreePackDate"] = Math.Max(c.created, c.freePackDate).ToString(),
                 ["CustomerID"] = c.id.ToString(),
                 ["PlatformUserID"] = c.platformId,
                 ["PlatformUserName"] = c.platformUser,

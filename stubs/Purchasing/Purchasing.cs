@@ -5,7 +5,9 @@
 // Test hook: UnityPurchasing.PayNextPurchaseForTest() makes the next InitiatePurchase succeed once:
 // the listener's ProcessPurchase gets the product with a transaction id and a receipt of the form
 // {"Store":"StandIn","TransactionID":..,"Payload":{"json":{"purchaseToken":..}}}. Only a test may
-// call it; nothing in the game or the host does.
+// call it; nothing in the game or the host does. The store keeps a record of the purchases it was
+// paid for (purchase token → product id), which the game server stand-in asks in place of the
+// store's receipt-checking API.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -95,6 +97,13 @@ namespace UnityEngine.Purchasing
     {
         static bool payNext;
         static int transactions;
+        static readonly Dictionary<string, string> paid = new Dictionary<string, string>();
+
+        /// <summary>The store's record: the product paid for with this purchase token, or null.</summary>
+        public static string ProductPaidWith(string purchaseToken)
+        {
+            return purchaseToken != null && paid.TryGetValue(purchaseToken, out string product) ? product : null;
+        }
 
         /// <summary>Test hook (see the file header): the next purchase is paid.</summary>
         public static void PayNextPurchaseForTest() { payNext = true; }
@@ -126,12 +135,13 @@ namespace UnityEngine.Purchasing
                 }
                 payNext = false;
                 string id = "standin-" + (++transactions);
-                var paid = new Product
+                paid["token-" + id] = productId;
+                var bought = new Product
                 {
                     definition = p.definition, metadata = p.metadata, transactionID = id,
                     receipt = "{\"Store\":\"StandIn\",\"TransactionID\":\"" + id + "\",\"Payload\":{\"json\":{\"purchaseToken\":\"token-" + id + "\"}}}"
                 };
-                listener.ProcessPurchase(new PurchaseEventArgs { purchasedProduct = paid });
+                listener.ProcessPurchase(new PurchaseEventArgs { purchasedProduct = bought });
             }
         }
     }

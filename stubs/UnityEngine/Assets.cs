@@ -101,9 +101,12 @@ namespace UnityEngine
             o.name = Path.GetFileName(path);
             return cache[(path, type)] = o;
         }
-        public static T[] LoadAll<T>(string path) where T : Object { return new T[0]; }
-        public static Object[] LoadAll(string path) { return new Object[0]; }
-        public static Object[] LoadAll(string path, Type type) { return new Object[0]; }
+        public static T[] LoadAll<T>(string path) where T : Object { return LoadAll(path, typeof(T)).Cast<T>().ToArray(); }
+        public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
+        public static Object[] LoadAll(string path, Type type)
+        {
+            return Engine.folders.TryGetValue(path, out Func<IEnumerable<string>> names) ? names().Select(n => Load(path + "/" + n, type)).ToArray() : new Object[0];
+        }
         public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }
         public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }
         public static ResourceRequest LoadAsync(string path, Type type)
@@ -221,9 +224,21 @@ namespace UnityEngine
     public static class Input
     {
         public static Vector3 mousePosition;
-        public static bool GetMouseButton(int b) { return false; }
-        public static bool GetMouseButtonDown(int b) { return false; }
-        public static bool GetMouseButtonUp(int b) { return false; }
+        // The pointer (mouse button 0): the host presses it on an object, moves it over another and
+        // lets go; each takes effect from the next frame. Physics2D finds what it is over.
+        internal static GameObject over;
+        static bool held;
+        static int changed = -1;
+        public static void Press(GameObject g) { MoveTo(g); held = true; changed = Engine.frameCount + 1; }
+        public static void MoveTo(GameObject g)
+        {
+            over = g;
+            mousePosition = Camera.main == null ? Vector3.zero : Camera.main.WorldToScreenPoint(g.transform.position);
+        }
+        public static void Release() { held = false; changed = Engine.frameCount + 1; }
+        public static bool GetMouseButton(int b) { return b == 0 && held; }
+        public static bool GetMouseButtonDown(int b) { return b == 0 && held && changed == Engine.frameCount; }
+        public static bool GetMouseButtonUp(int b) { return b == 0 && !held && changed == Engine.frameCount; }
         public static bool GetKey(KeyCode k) { return false; }
         public static bool GetKeyDown(KeyCode k) { return false; }
         public static bool GetKeyUp(KeyCode k) { return false; }
@@ -426,21 +441,41 @@ namespace UnityEngine
     }
     public static class Physics2D
     {
-        public static RaycastHit2D[] GetRayIntersectionAll(Ray ray) { return new RaycastHit2D[0]; }
-        public static RaycastHit2D[] GetRayIntersectionAll(Ray ray, float distance) { return new RaycastHit2D[0]; }
-        public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction) { return new RaycastHit2D[0]; }
+        public static RaycastHit2D[] GetRayIntersectionAll(Ray ray) { return GetRayIntersectionAll(ray, Mathf.Infinity); }
+        /// <summary>Along a ray from the camera at the pointer: what RaycastAll finds there.</summary>
+        public static RaycastHit2D[] GetRayIntersectionAll(Ray ray, float distance) { return RaycastAll(ray.origin, Vector2.zero); }
+        /// <summary>At the pointer: the 2D colliders on the object it is over and the objects holding it, innermost first.</summary>
+        public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction)
+        {
+            var hits = new List<RaycastHit2D>();
+            Camera c = Camera.main;
+            if (Input.over == null || !Input.over.activeInHierarchy || c == null || Vector2.Distance(origin, c.ScreenToWorldPoint(Input.mousePosition)) > 0.01f) return hits.ToArray();
+            for (Transform t = Input.over.transform; t != null; t = t.parent)
+                foreach (Collider2D k in t.GetComponents<Collider2D>()) if (k.enabled) hits.Add(new RaycastHit2D { transform = t, collider = k, point = origin });
+            return hits.ToArray();
+        }
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) { return new RaycastHit2D(); }
     }
 
-    /// <summary>The Android bridge: its callers run only on Android, so here it does nothing.</summary>
+    /// <summary>The Android bridge: no Java here. An object keeps the calls made on it (a call that
+    /// returns an object returns this one, as the Intent setters do); a void call is logged.</summary>
     public class AndroidJavaObject : IDisposable
     {
-        public AndroidJavaObject(string className, params object[] args) { }
-        public void Call(string method, params object[] args) { }
-        public T Call<T>(string method, params object[] args) { return default(T); }
-        public void CallStatic(string method, params object[] args) { }
-        public T CallStatic<T>(string method, params object[] args) { return default(T); }
-        public T GetStatic<T>(string field) { return default(T); }
+        readonly List<string> calls = new List<string>();
+        public AndroidJavaObject(string className, params object[] args) { calls.Add(Show(className, args)); }
+        static string Show(string name, object[] args) { return args.Length == 0 ? name : name + "(" + string.Join(", ", args) + ")"; }
+        T Result<T>(string call)
+        {
+            calls.Add(call);
+            if (typeof(T) == typeof(string)) return (T)(object)call;
+            return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)this : default(T);
+        }
+        public void Call(string method, params object[] args) { Debug.Log("Android (stand-in): " + this + "." + Show(method, args)); }
+        public T Call<T>(string method, params object[] args) { return Result<T>(Show(method, args)); }
+        public void CallStatic(string method, params object[] args) { Call(method, args); }
+        public T CallStatic<T>(string method, params object[] args) { return new AndroidJavaObject(ToString()).Result<T>(Show(method, args)); }
+        public T GetStatic<T>(string field) { return new AndroidJavaObject(ToString()).Result<T>(field); }
+        public override string ToString() { return string.Join(".", calls); }
         public void Dispose() { }
     }
     public class AndroidJavaClass : AndroidJavaObject { public AndroidJavaClass(string className) : base(className) { } }

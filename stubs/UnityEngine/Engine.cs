@@ -44,6 +44,11 @@ namespace UnityEngine
         {
             prefabs[path] = prefabs.TryGetValue(path, out Action<GameObject> earlier) ? earlier + build : build;
         }
+        internal static readonly Dictionary<string, Func<IEnumerable<string>>> folders = new Dictionary<string, Func<IEnumerable<string>>>();
+        /// <summary>Names of the assets a Resources folder holds (missing art: Resources.LoadAll gives a blank placeholder for each).</summary>
+        public static void RegisterFolder(string path, Func<IEnumerable<string>> names) { folders[path] = names; }
+        /// <summary>The host built all that this prefab object holds (a list holding only its template row): Find gives null for any other child, as in Unity.</summary>
+        public static void Complete(GameObject g) { g.complete = true; }
         internal static void BuildPrefab(string path, GameObject g)
         {
             if (prefabs.TryGetValue(path, out Action<GameObject> build)) build(g);
@@ -224,6 +229,7 @@ namespace UnityEngine
             bool asset = parent != null && parent.gameObject.isAsset;
             var g = new GameObject(top ? o.name + "(Clone)" : o.name, asset) { tag = o.tag, layer = o.layer };
             g.activeSelfValue = o.activeSelfValue;
+            g.complete = o.complete;
             Transform t = g.transformValue, s = o.transformValue;
             t.SetParent(parent, false);
             t.localPosition = s.localPosition; t.localRotation = s.localRotation; t.localScale = s.localScale;

@@ -69,7 +69,7 @@ namespace UnityEngine
     public class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool activeSelfValue = true, keep, isAsset;
+        internal bool activeSelfValue = true, keep, isAsset, complete;
         internal Transform transformValue;
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
@@ -125,9 +125,11 @@ namespace UnityEngine
         public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
         public T GetComponentInChildren<T>(bool includeInactive)
         {
-            // A blank object lacks the child that the prefab would have held with it.
+            // A blank object lacks the child with an engine component (a Text, an Image...) that the
+            // prefab would have held; the game's own components are where the host registered them.
             T found = GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
-            return found != null ? found : Engine.Blank(typeof(T).Name, transformValue).GetComponent<T>();
+            if (found != null || !(typeof(T).Namespace ?? "").StartsWith("UnityEngine")) return found;
+            return Engine.Blank(typeof(T).Name, transformValue).GetComponent<T>();
         }
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive)

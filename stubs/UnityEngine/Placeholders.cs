@@ -30,13 +30,13 @@ namespace UnityEngine
         static readonly Dictionary<short, OpCode> opcodes = typeof(OpCodes).GetFields(BindingFlags.Public | BindingFlags.Static)
             .Select(f => (OpCode)f.GetValue(null)).ToDictionary(o => o.Value);
 
-        /// <summary>The fields that some method of the game (not a constructor) stores into.</summary>
+        /// <summary>The fields that some method of the game (not a constructor, not the host) stores into.</summary>
         static bool AssignedByCode(FieldInfo field)
         {
             if (assigned == null)
             {
                 assigned = new HashSet<FieldInfo>();
-                foreach (Type t in field.DeclaringType.Assembly.GetTypes())
+                foreach (Type t in field.DeclaringType.Assembly.GetTypes().Where(t => t.Name != "Host" && t.Name != "Program"))
                     foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                         Scan(m);
             }
@@ -108,6 +108,8 @@ namespace UnityEngine
         {
             foreach (FieldInfo f in Serialized(src.GetType()))
             {
+                // A type Unity does not serialize (a dictionary, a plain class) keeps the clone's own new value.
+                if (!Serializes(f.FieldType)) { if (f.GetValue(src) != null && dbg.Add(f.DeclaringType.Name + "." + f.Name + ":" + f.FieldType.Name)) System.IO.File.AppendAllText("/tmp/shop/skipped.txt", f.DeclaringType.Name + "." + f.Name + ":" + f.FieldType.Name + "\n"); continue; }
                 object v = f.GetValue(src);
                 if (v is Events.UnityEventBase) v = Activator.CreateInstance(v.GetType());
                 else v = Map(v, map);
@@ -121,6 +123,15 @@ namespace UnityEngine
                     if (p.CanRead && p.CanWrite && p.GetIndexParameters().Length == 0 && !typeof(Events.UnityEventBase).IsAssignableFrom(p.PropertyType))
                         p.SetValue(dst, Map(p.GetValue(src), map));
             }
+        }
+
+        static HashSet<string> dbg = new HashSet<string>();
+        static bool Serializes(Type t)
+        {
+            if (t.IsArray) return t.GetArrayRank() == 1 && Serializes(t.GetElementType());
+            if (t.IsGenericType) return t.GetGenericTypeDefinition() == typeof(List<>) && Serializes(t.GetGenericArguments()[0]);
+            string ns = t.Namespace ?? "";
+            return t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || ns.StartsWith("UnityEngine") || (t.IsSerializable && !ns.StartsWith("System"));
         }
 
         static object Map(object v, Dictionary<Object, Object> map)

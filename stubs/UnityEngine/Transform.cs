@@ -46,7 +46,8 @@ namespace UnityEngine
         }
         public void DetachChildren() { foreach (Transform c in children.ToArray()) c.SetParent(null); }
 
-        // A child that a blank object lacks is created blank: the prefab would have held it.
+        // A child that a blank object lacks is created blank: the prefab would have held it; not so
+        // in an object whose content the host built in full (Engine.Complete).
         public Transform Find(string path)
         {
             Transform t = this;
@@ -55,6 +56,7 @@ namespace UnityEngine
                 Transform c = t.children.FirstOrDefault(x => x.name == part && !x.destroyed);
                 if (c == null)
                 {
+                    if (t.gameObject.complete) return null;
                     c = Engine.Blank(part, t).transform;
                 }
                 t = c;
