@@ -117,6 +117,16 @@ public static class Host
 
     static void CoreScreens()
     {
+        // The tutorial overlay prefab (PrefabControllerMobile's inspector reference) carries the
+        // Tutorial that Game keeps and a save restores.
+        Engine.RegisterPrefab("mobile", g => Kid(g, "tutorial", typeof(Tutorial)));
+        // Its inspector references are prefab assets, not objects of the scene.
+        Engine.RegisterPrefab("mobile", g =>
+        {
+            PrefabControllerMobile c = g.GetComponent<PrefabControllerMobile>();
+            foreach (FieldInfo f in typeof(PrefabControllerMobile).GetFields().Where(f => f.FieldType == typeof(GameObject)))
+                ((GameObject)f.GetValue(c))?.transform.SetParent(null);
+        });
         // The side bar's tab groups: TabsBlue lists its tabs in the order the screens select them
         // by index, and the first is the default.
         Engine.RegisterPrefab("Overlay/SideBar", g =>
@@ -172,12 +182,6 @@ public static class Host
     }
     static void TransferScreens()
     {
-        // UI.ScreenSpecifics colours the transfer tab at index (int)TransferScreen.ScreenTypes.
-        Engine.RegisterPrefab("Overlay/SideBar", g =>
-        {
-            TabsBlue tabs = Kid(g, "TransfersTabs", typeof(TabsBlue)).GetComponent<TabsBlue>();
-            tabs.tabs = new[] { "TransferList", "LoanList", "ShortList", "FreeTransfer", "AllTransfers" }.Select(t => Kid(g, "TransfersTabs/" + t, typeof(Image), typeof(Button))).ToList();
-        });
         // The contract tab and the bid message show one part at a time: the code activates the
         // negotiation, the answer to a bid, its reject reasons and counter offer when they apply;
         // the profile's loan panel only for a player out on loan.
@@ -337,7 +341,7 @@ public static class Host
 
     static void BuildMatch()
     {
-        Make("PitchHolder", null, typeof(SeController));
+        SeController se = Make("PitchHolder", null, typeof(SeController)).GetComponent<SeController>();
         Make("TimeOfDay", Make("Lighting", null).transform, typeof(MatchTimeOfDay));
         Transform manager = Make("SceneManager", null, typeof(MatchCamera)).transform;
         Make("GameCamera", Make("CameraAnchor", manager).transform, typeof(Camera)).GetComponent<Camera>().enabled = false;
@@ -361,7 +365,6 @@ public static class Host
         foreach (var (list, n) in new[] { ("TacticPitch/Formation", 11), ("SquadContainer/SubBench", 7) })
             for (int i = 0; i < n; i++) Kid(tactics, list + "/Slot" + i + "/PlayerShirt", typeof(Image), typeof(BoxCollider2D), typeof(DragDropElement));
         Make("Main Camera", null, typeof(Camera)).tag = "MainCamera";
-        SeController se = GameObject.Find("PitchHolder").GetComponent<SeController>();
         foreach (string b in new[] { "ConfirmBtn", "CancelBtn" })
         {
             GameObject button = Make(b, tactics.transform, typeof(Image), typeof(Button));

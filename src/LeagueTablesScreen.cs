@@ -1191,7 +1191,6 @@ public class LeagueTablesScreen : MonoBehaviour
                     if (fixture.possession [0] == 0 && fixture.competitiontype == 2 && fixture.competitionid == league.LeagueDataID) {
                         fixtureSetDone = true;
                         if (fixtureSetToShow != null) {
-                            resultIndex = i;
                             foundResults = true;
                         }
                         break;

@@ -204,8 +204,8 @@ public class SeController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Closes the tactics screen (its confirm button): changed tactics go to the engine, a
-	/// half-time break ends, and play goes on.
+	/// Closes the tactics screen (its confirm button): changed tactics go to the engine, the screen
+	/// counts the substitutions as made, a half-time break ends, and play goes on.
 	/// </summary>
 	public void CloseTactics()
 	{

@@ -355,6 +355,7 @@ public class TacticsMatchScreen : MonoBehaviour
     if(!lineupsEqual)
     {
       lineup = currentLineup.Clone() as int[];
+      Array.Copy(tacticsMatch.lineUp, newLineupForStats, tacticsMatch.lineUp.Length);
     }
     // firstDraw forces DrawSubs to redraw every bench slot, not only those flagged as swapped.
     firstDraw = true;

@@ -58,6 +58,18 @@ public class Tutorial : MonoBehaviour
 		return StageScreen(stage) == -1 && stage != Stage.Formation && stage != Stage.PreMatch && stage != Stage.Finished;
 	}
 
+	/// <summary>
+	/// A saved career loaded at a stage that waits for a tap shows that stage again once the game
+	/// has taken this tutorial over (the load restores the stage, not the panel).
+	/// </summary>
+	void Update()
+	{
+		if (shownPanel == null && IsTapStage(currentStage) && Game.instance != null && Game.instance.tutorial == this && getEnableTutorial())
+		{
+			DrawCurrentStage();
+		}
+	}
+
 	public bool getEnableTutorial()
 	{
 		return enableTutorial && currentStage != Stage.Finished && PlayerPrefs.GetInt(Constants.SHOW_TUTORIAL_KEY, 1) == 1;

@@ -112,6 +112,8 @@ public partial class UI : MonoBehaviour
 			case Constants.CLUB_INBOX_SCREEN: inboxScreen = ScreenComponent<InboxScreen>(screen); break;
 			case Constants.CLUB_OVERVIEW_SCREEN:
 				overviewScreen = ScreenComponent<OverviewScreen>(screen);
+				// The inbox is part of the overview: InboxScreen draws into its OverviewInbox.
+				if (inboxScreen == null) { inboxScreen = ScreenComponent<InboxScreen>(screen); }
 				overviewScreen.InitOverviewScreen();
 				break;
 			case Constants.WORLD_SCREEN: clubWorldScreen = ScreenComponent<ClubWorldScreen>(screen); break;

@@ -1,29 +1,63 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// The game started once for the test run the way the host starts it, with a new career at the
-/// first club of England's top division. Tests drive it with the host's typed commands.
+/// The game started once for the test run the way the host starts it. Each test class gets a new
+/// career at the first club of England's top division, started from the start screen as a user
+/// starts one; its tests share it and drive it with the host's typed commands.
 /// </summary>
 public static class Career
 {
     public static readonly string Data = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
-    static bool started;
+    static string owner;
 
+    /// <summary>Called by a test class's constructor: a new career when the class is not the one that had the last.</summary>
     public static void Start()
     {
-        if (started) return;
-        started = true;
-        Host.Start(Data);
-        Do("click OverlayCanvas/ModalPanel(Clone)/UsernameModal(Clone)/TopPanel/CloseBtn");
+        string caller = new StackFrame(1).GetMethod().DeclaringType.Name;
+        if (owner == null) Host.Start(Data);
+        else if (caller != owner)
+        {
+            Ready();
+            Do("click OverlayCanvas/SideBar/Menu/Settings");
+            Do("click OverlayCanvas/ModalPanel(Clone)/SettingsModal/BottomPanel/SettingsContents/Exit/Button");
+        }
+        if (caller != owner) NewCareer();
+        owner = caller;
+        Ready();
+    }
+
+    static void NewCareer()
+    {
+        if (GameObject.Find("/OverlayCanvas/ModalPanel(Clone)/UsernameModal(Clone)") != null)
+            Do("click OverlayCanvas/ModalPanel(Clone)/UsernameModal(Clone)/TopPanel/CloseBtn");
         Do("click GameCanvas/SplashLoadingScreen/BackPanel/NewGameButton");
         Do("toggle GameCanvas/CountryPickerScreen/CountryList/ScrollView/CountryListPanel/CountryBox0");
         Do("click GameCanvas/CountryPickerScreen/ConfirmBtn");
         Do("click GameCanvas/ClubPickerScreen/ClubPickerPanel/TakeControlBtn");
+        // With careers saved already, the new one takes the first slot.
+        if (GameObject.Find("/OverlayCanvas/ModalPanel(Clone)/SaveLoadModal(Clone)") != null)
+        {
+            Do("click OverlayCanvas/ModalPanel(Clone)/SaveLoadModal(Clone)/BottomPanel/Slots/Slot0");
+            if (GameObject.Find("/OverlayCanvas/ModalPanel(Clone)/ConfirmModal(Clone)") != null)
+                Do("click OverlayCanvas/ModalPanel(Clone)/ConfirmModal(Clone)/BottomPanel/ConfirmBtn");
+        }
+        Assert.NotNull(GameObject.Find("/OverlayCanvas/TopBar"));
+    }
+
+    /// <summary>Answers what an earlier test left open (a match, a report, a modal), so that each test starts from the main screens.</summary>
+    static void Ready()
+    {
+        CoreTests.PlayOn(() => GameObject.Find("/OverlayCanvas/TopBar") != null && GameObject.Find("/OverlayCanvasMatch") == null
+                               && GameObject.Find("/GameCanvas/matchReportScreen") == null);
+        ModalController.Instance().CloseAllModals();
+        Do("click OverlayCanvas/TopBar/Home");
     }
 
     /// <summary>Runs a command and fails the test if it failed or the game's code threw.</summary>

@@ -10,6 +10,14 @@ public class CoreTests
 
     static bool Active(string path) { return GameObject.Find(path) != null; }
 
+    /// <summary>The active button under a screen that finishes what it shows (a draw).</summary>
+    static GameObject Finish(string screen)
+    {
+        return GameObject.Find(screen).GetComponentsInChildren<UnityEngine.UI.Button>()
+            .Where(b => b.onClick.ListenerCount > 0 && (b.name.Contains("Finish") || b.name.Contains("Complete")))
+            .Select(b => b.gameObject).FirstOrDefault();
+    }
+
     /// <summary>Answers what the game asks (draws, previews, the live match, reports) and presses Continue, until done() holds.</summary>
     public static void PlayOn(Func<bool> done, int steps = 400)
     {
@@ -24,7 +32,9 @@ public class CoreTests
             }
             else if (Active("/GameCanvas/matchPreviewScreen/TopPanel/PlayMatch")) Career.Do("click GameCanvas/matchPreviewScreen/TopPanel/PlayMatch");
             else if (Active("/GameCanvas/matchReportScreen/TopPanel/ContinueBtn")) Career.Do("click GameCanvas/matchReportScreen/TopPanel/ContinueBtn");
-            else if (Active("/GameCanvas/cupDrawScreen/Container/CupDraw/FinishDrawButton")) Career.Do("click GameCanvas/cupDrawScreen/Container/CupDraw/FinishDrawButton");
+            else if (Active("/GameCanvas/tacticsScreen") && Game.instance.g_matchday_flowpos == 3 && !Matchday.ValidateTactics().success)
+                Career.Do("click GameCanvas/tacticsScreen/AutoPickButton");
+            else if (Active("/GameCanvas/cupDrawScreen") && Finish("cupDrawScreen") is GameObject finish) Career.Do("click " + Host.PathOf(finish));
             else Career.Do("click OverlayCanvas/TopBar/ContinueBtn");
         }
         Assert.True(done());
@@ -48,5 +58,61 @@ public class CoreTests
         string mine = row.Split(new[] { "LeagueTableRow" }, StringSplitOptions.None).First(r => r.Contains("\"" + Club.GetName(club) + "\""));
         Assert.Contains("games-played \"1\"", mine);
         Assert.Contains("points \"" + points + "\"", mine);
+    }
+
+    [Fact]
+    public void SavedCareerLoadsBackWithTheSameClubDateAndBalance()
+    {
+        PlayOn(() => Active("/OverlayCanvas/TopBar") && !Active("/OverlayCanvasMatch") && !Active("/GameCanvas/matchReportScreen"));
+        ManagedClub club = Game.instance.ManagedClub[Game.instance.g_currUser];
+        int clubId = club.ClubID;
+        long balance = (long)club.Balance;
+        DateTime date = Game.instance.CurrentDate;
+        const string settings = "OverlayCanvas/ModalPanel(Clone)/SettingsModal/BottomPanel/SettingsContents/";
+        Career.Do("click OverlayCanvas/SideBar/Menu/Settings");
+        Career.Do("click " + settings + "Save/Button");
+        Career.Do("click OverlayCanvas/ModalPanel(Clone)/SaveLoadModal(Clone)/BottomPanel/Slots/Slot3");
+        Career.Do("click OverlayCanvas/SideBar/Menu/Settings");
+        Career.Do("click " + settings + "Exit/Button");
+        Assert.True(Active("/GameCanvas/SplashLoadingScreen/BackPanel/LoadGameButton"));
+        if (Active("/OverlayCanvas/ModalPanel(Clone)/UsernameModal(Clone)")) Career.Do("click OverlayCanvas/ModalPanel(Clone)/UsernameModal(Clone)/TopPanel/CloseBtn");
+        Career.Do("click GameCanvas/SplashLoadingScreen/BackPanel/LoadGameButton");
+        Career.Do("click OverlayCanvas/ModalPanel(Clone)/SaveLoadModal(Clone)/BottomPanel/Slots/Slot3");
+
+        club = Game.instance.ManagedClub[Game.instance.g_currUser];
+        Assert.Equal(clubId, club.ClubID);
+        Assert.Equal(balance, (long)club.Balance);
+        Assert.Equal(date, Game.instance.CurrentDate);
+        Assert.Contains(Club.GetName(clubId), Career.Screen("OverlayCanvas/TopBar/TeamName"));
+    }
+
+    static League Division(int d)
+    {
+        int eng = Game.instance.ManagedClub[Game.instance.g_currUser].AssociationID;
+        return Game.instance.g_season.Leagues.First(l => l.AssocID == eng && l.Division == d);
+    }
+
+    [Fact]
+    public void SeasonEndPromotesTheTopTwoAndRelegatesTheBottomTwo()
+    {
+        string season = Game.instance.g_season.SeasonID;
+        int[] top = null, second = null;
+        PlayOn(() =>
+        {
+            if (Game.instance.g_season.SeasonID != season) return true;
+            League one = Division(1), two = Division(2);
+            if (one.GamesPld.Take(one.NumClubs).Sum() > 0)
+            {
+                // The table as it stands; the last one taken before the new season is the final table.
+                top = one.ClubIX.Take(one.NumClubs).Select(ix => one.ClubID[ix]).ToArray();
+                second = two.ClubIX.Take(two.NumClubs).Select(ix => two.ClubID[ix]).ToArray();
+            }
+            return false;
+        }, 20000);
+        Assert.NotNull(top);
+        var newTop = Division(1).ClubID.Take(Division(1).NumClubs).ToHashSet();
+        var newSecond = Division(2).ClubID.Take(Division(2).NumClubs).ToHashSet();
+        Assert.Equal(top.Take(top.Length - 2).Concat(second.Take(2)).ToHashSet(), newTop);
+        Assert.Equal(second.Skip(2).Concat(top.Skip(top.Length - 2)).ToHashSet(), newSecond);
     }
 }

@@ -109,7 +109,7 @@ namespace UnityEngine
             foreach (FieldInfo f in Serialized(src.GetType()))
             {
                 // A type Unity does not serialize (a dictionary, a plain class) keeps the clone's own new value.
-                if (!Serializes(f.FieldType)) { if (f.GetValue(src) != null && dbg.Add(f.DeclaringType.Name + "." + f.Name + ":" + f.FieldType.Name)) System.IO.File.AppendAllText("/tmp/shop/skipped.txt", f.DeclaringType.Name + "." + f.Name + ":" + f.FieldType.Name + "\n"); continue; }
+                if (!Serializes(f.FieldType)) continue;
                 object v = f.GetValue(src);
                 if (v is Events.UnityEventBase) v = Activator.CreateInstance(v.GetType());
                 else v = Map(v, map);
@@ -125,7 +125,6 @@ namespace UnityEngine
             }
         }
 
-        static HashSet<string> dbg = new HashSet<string>();
         static bool Serializes(Type t)
         {
             if (t.IsArray) return t.GetArrayRank() == 1 && Serializes(t.GetElementType());

@@ -1,0 +1,157 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+// Rules the seasons rest on: the static data load, team picking, round-robin pairing, the
+// season schedule, league tables, and saving game data through the game's ES2UserType classes.
+public class RuleTests
+{
+    static Game G { get { return Game.instance; } }
+    static List<Fixture> All { get { return G.g_season.Schedule.schedule.List.SelectMany(s => s.Fixtures).ToList(); } }
+
+    public RuleTests() { Career.Start(); }
+
+    /// <summary>Continues through the game's own flow until a league fixture has been played, back to the top bar.</summary>
+    static void LeagueGamesPlayed()
+    {
+        CoreTests.PlayOn(() => All.Any(f => Fixture.IsLeague(f) && Fixture.IsPlayed(f)));
+        CoreTests.PlayOn(() => UnityEngine.GameObject.Find("/OverlayCanvas/TopBar") != null && UnityEngine.GameObject.Find("/GameCanvas/matchReportScreen") == null);
+    }
+
+    [Fact]
+    public void DataFileLoadsItsRowsAndEveryClubPicksAFullTeam()
+    {
+        // The data file holds 38 country rows (2 special), 3 leagues, 30 clubs, 660 players.
+        Assert.Equal(38, G.g_CountryData.Count);
+        Assert.Equal(3, G.g_LeagueData.Count);
+        Assert.Equal(30, G.g_ClubData.Count);
+        // Players made later (youth, regens) take ids from g_PlayerData_NextPlayerID, one past the file's highest.
+        Assert.Equal(Enumerable.Range(1, 660), G.g_PlayerData.Keys.Where(id => id <= 660).OrderBy(id => id));
+        Assert.True(G.g_PlayerData_NextPlayerID > 660);
+
+        foreach (int club in G.g_ClubData.Keys)
+        {
+            var tm = new Team { clubid = club };
+            Team.PickTeam(tm, Team.PickFormation(club), G.CurrentDate, 0);
+            Assert.Equal(18, tm.lineup.Where(p => p != 0).Distinct().Count());
+            Assert.All(tm.lineup, p => Assert.Contains(p, Club.GetPlayers(club)));
+            Assert.All(tm.lineup, p => Assert.False(Player.IsInjured(p, G.CurrentDate)));
+            Assert.True(PlayerData.IsGoalKeeper(tm.lineup[0]), "club " + club + " has no keeper in goal");
+            Assert.DoesNotContain(tm.lineup.Skip(1).Take(10), PlayerData.IsGoalKeeper);
+        }
+    }
+
+    [Fact]
+    public void FixtureArrayPairsEveryClubOncePerRoundSetWithHomeAndAwayBalanced()
+    {
+        // The league sizes and passes League.Init asks for, a continental group's, and an odd count.
+        var cases = G.g_LeagueData.Values.Select(l => (l.NumTeams, l.NumRounds)).Append((4, 2)).Append((5, 2)).Distinct();
+        foreach ((int n, int passes) in cases)
+        {
+            int[][][] rounds = Fixture.GetFixtureArray(n, passes);
+            int perPass = n % 2 == 0 ? n - 1 : n;
+            Assert.Equal(perPass * passes, rounds.Length);
+            for (int pass = 0; pass < passes; pass++)
+            {
+                int[][] games = rounds.Skip(pass * perPass).Take(perPass).SelectMany(r => r).ToArray();
+                foreach (int[][] round in rounds.Skip(pass * perPass).Take(perPass))
+                    Assert.Equal(round.Length * 2, round.SelectMany(g => g).Distinct().Count());
+                Assert.Equal(n * (n - 1) / 2, games.Length);
+                Assert.Equal(games.Length, games.Select(g => Math.Min(g[0], g[1]) * 100 + Math.Max(g[0], g[1])).Distinct().Count());
+                for (int club = 0; club < n; club++)
+                    Assert.InRange(games.Count(g => g[0] == club) - games.Count(g => g[1] == club), -1, 1);
+                // The second pass of a pair plays the first one's games with the venues swapped.
+                if (pass % 2 == 1)
+                {
+                    int[][] first = rounds.Skip((pass - 1) * perPass).Take(perPass).SelectMany(r => r).ToArray();
+                    Assert.Equal(first.Select(g => g[1] * 100 + g[0]).OrderBy(x => x), games.Select(g => g[0] * 100 + g[1]).OrderBy(x => x));
+                }
+            }
+        }
+    }
+
+    [Fact]
+    public void ScheduleHoldsEachLeagueFixtureOnceOnItsDate()
+    {
+        List<FixtureSet> sets = G.g_season.Schedule.schedule.List;
+        Assert.Equal(sets.Select(s => s.Date).OrderBy(d => d), sets.Select(s => s.Date));
+        Assert.Equal(sets.Count, sets.Select(s => s.Date).Distinct().Count());
+        Assert.All(sets, s => Assert.All(s.Fixtures, f => Assert.Equal(s.Date, f.Time)));
+        Assert.Equal(All.Count, All.Distinct().Count());
+
+        foreach (League league in G.g_season.Leagues)
+        {
+            int n = league.NumClubs, passes = G.g_LeagueData[league.LeagueDataID].NumRounds;
+            List<Fixture> games = All.Where(f => Fixture.IsLeague(f) && f.competitionid == league.LeagueDataID).ToList();
+            Assert.Equal(n * (n - 1) / 2 * passes, games.Count);
+            int[] clubs = league.ClubID.Take(n).ToArray();
+            foreach (int home in clubs)
+                foreach (int away in clubs.Where(c => c != home))
+                    Assert.Equal(passes / 2, games.Count(f => f.clubid[0] == home && f.clubid[1] == away));
+            // No club has two league games on one day.
+            Assert.All(clubs, c => Assert.Equal(passes * (n - 1), games.Where(f => Fixture.IsFixtureForClub(f, c)).Select(f => f.Time.Date).Distinct().Count()));
+        }
+    }
+
+    [Fact]
+    public void LeagueTablesCountThePlayedGamesAndRankByPointsGoalDifferenceAndGoals()
+    {
+        LeagueGamesPlayed();
+        Helpers.calculateTableEntries();
+        foreach (League league in G.g_season.Leagues)
+        {
+            List<Fixture> played = All.Where(f => Fixture.IsLeague(f) && Fixture.IsPlayed(f) && f.competitionid == league.LeagueDataID).ToList();
+            for (int i = 0; i < league.NumClubs; i++)
+            {
+                int club = league.ClubID[i];
+                var mine = played.Where(f => Fixture.IsFixtureForClub(f, club)).Select(f => f.clubid[0] == club ? (f: f.score[0], a: f.score[1]) : (f: f.score[1], a: f.score[0])).ToList();
+                Assert.Equal(mine.Count, league.GamesPld[i]);
+                Assert.Equal(mine.Count(g => g.f > g.a) * 3 + mine.Count(g => g.f == g.a), league.GamesWon[i] * 3 + league.GamesDrawn[i]);
+                Assert.Equal((mine.Sum(g => g.f), mine.Sum(g => g.a)), (league.GoalsFor[i], league.GoalsAgainst[i]));
+            }
+            Func<int, (int, int, int)> rank = i => (league.GamesWon[i] * 3 + league.GamesDrawn[i], league.GoalsFor[i] - league.GoalsAgainst[i], league.GoalsFor[i]);
+            Assert.Equal(league.NumClubs, league.ClubIX.Take(league.NumClubs).Distinct().Count());
+            for (int p = 1; p < league.NumClubs; p++)
+                Assert.True(rank(league.ClubIX[p - 1]).CompareTo(rank(league.ClubIX[p])) >= 0, "table position " + p);
+        }
+    }
+
+    [Fact]
+    public void SeasonAndInjuriesSurviveASaveAndLoad()
+    {
+        LeagueGamesPlayed();
+        string dir = "ruletests-" + Guid.NewGuid().ToString("N");
+        Func<string, string> file = name => Path.Combine(UnityEngine.Application.persistentDataPath, dir, name);
+        try
+        {
+            // The season writer saves Game.instance.g_season; its parts are compared as the game writes them.
+            ES2.Save(G.g_season, dir + "/season?tag=season");
+            Season loaded = ES2.Load<Season>(dir + "/season?tag=season");
+            Func<Schedule, IEnumerable<string>> fixtures = s => s.schedule.List.SelectMany(set => set.Fixtures)
+                .Select(f => f.clubid[0] + "-" + f.clubid[1] + " " + f.Time.ToString("o") + " " + f.score[0] + ":" + f.score[1] + " " + f.goal.Count);
+            Assert.Equal(fixtures(G.g_season.Schedule), fixtures(loaded.Schedule));
+            Assert.Equal(G.g_season.Leagues.Select(l => string.Join(",", l.ClubID)), loaded.Leagues.Select(l => string.Join(",", l.ClubID)));
+            byte[] bytes<T>(T data, string name) { ES2.Save(data, dir + "/" + name + "?tag=x"); return File.ReadAllBytes(file(name)); }
+            Assert.Equal(bytes(G.g_season.Schedule, "s1"), bytes(loaded.Schedule, "s2"));
+            Assert.Equal(bytes(G.g_season.Leagues, "l1"), bytes(loaded.Leagues, "l2"));
+            Assert.Equal(bytes(G.g_season.Cups, "c1"), bytes(loaded.Cups, "c2"));
+
+            // ListDate and ListInt are saved as their List field inside InjuredPlayers' dictionaries.
+            var injuries = new InjuredPlayers();
+            DateTime from = new DateTime(2017, 9, 2, 16, 30, 0);
+            injuries.InjuryStart[7] = new ListDate(); injuries.InjuryStart[7].Add(from); injuries.InjuryStart[7].Add(from.AddDays(40));
+            injuries.InjuryEnd[7] = new ListDate(); injuries.InjuryEnd[7].Add(from.AddDays(9)); injuries.InjuryEnd[7].Add(from.AddDays(55));
+            injuries.InjuryType[7] = new ListInt(); injuries.InjuryType[7].Add(142); injuries.InjuryType[7].Add(3);
+            ES2.Save(injuries, dir + "/season?tag=injuries");
+            InjuredPlayers back = ES2.Load<InjuredPlayers>(dir + "/season?tag=injuries");
+            Assert.Equal(injuries.InjuryStart[7].List, back.InjuryStart[7].List);
+            Assert.Equal(injuries.InjuryEnd[7].List, back.InjuryEnd[7].List);
+            Assert.Equal(injuries.InjuryType[7].List, back.InjuryType[7].List);
+            // The second tag in the file left the first one readable.
+            Assert.Equal(fixtures(G.g_season.Schedule), fixtures(ES2.Load<Season>(dir + "/season?tag=season").Schedule));
+        }
+        finally { Directory.Delete(Path.Combine(UnityEngine.Application.persistentDataPath, dir), true); }
+    }
+}
