@@ -4,16 +4,6 @@
 /// </summary>
 public class ManagerPointAward
 {
-	public ManagerPointAward()
-	{
-	}
-
-	public ManagerPointAward(string reasonTextKey, int managerPoints)
-	{
-		this.ReasonTextKey = reasonTextKey;
-		this.ManagerPoints = managerPoints;
-	}
-
 	public string ReasonTextKey;
 
 	public int ManagerPoints;

@@ -19,7 +19,7 @@ public class CoreTests
     }
 
     /// <summary>Answers what the game asks (draws, previews, the live match, reports) and presses Continue, until done() holds.</summary>
-    public static void PlayOn(Func<bool> done, int steps = 400)
+    internal static void PlayOn(Func<bool> done, int steps = 400)
     {
         for (int i = 0; i < steps && !done(); i++)
         {

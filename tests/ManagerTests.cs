@@ -120,7 +120,7 @@ public class ManagerTests
     {
         int level = G.ManagerLevel, clubPoints = G.ClubPoints;
         double balance = Mine.Balance;
-        G.AddManagerPoints(new ManagerPointAward("won-game", Constants.CONST_MANAGER_LEVEL_POINTS[level] - G.ManagerPoints + 20));
+        G.AddManagerPoints(new ManagerPointAward { ReasonTextKey = "won-game", ManagerPoints = Constants.CONST_MANAGER_LEVEL_POINTS[level] - G.ManagerPoints + 20 });
         Career.Do("wait 3");
         Assert.Equal((level + 1, 20), (G.ManagerLevel, G.ManagerPoints));
         Assert.Equal(clubPoints + Constants.CONST_MANAGER_LEVEL_REWARDS[level + 1].ClubPoints, G.ClubPoints);
@@ -209,6 +209,11 @@ public class ManagerTests
                     Career.Do("click OverlayCanvas/SideBar/ClubTabs/TacticsTab");
                     break;
                 case Tutorial.Stage.Formation:
+                    if (GameObject.Find("/GameCanvas/tacticsScreen") == null)
+                    {
+                        Career.Do("click OverlayCanvas/SideBar/Menu/Panel/Club");
+                        Career.Do("click OverlayCanvas/SideBar/ClubTabs/TacticsTab");
+                    }
                     int formation = Mine.FormationID;
                     Career.Do("toggle " + Formations + Enumerable.Range(0, FormationData.g_formations.Length).First(i => i != formation && FormationData.g_formations[i].Length > 0));
                     Career.Do("toggle " + Formations + formation);

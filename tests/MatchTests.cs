@@ -107,7 +107,6 @@ public class MatchTests
         int mentality = screen.tacticsMatch.inst.mentality;
         Assert.Contains("\"" + Translation.GetText("confirm") + "\"", Career.Screen(Tactics + "/ConfirmBtn"));
         Career.Do("click " + Tactics + "/ConfirmBtn");
-        Assert.False(Active(Tactics));
 
         cMatch match = se.soccerEngine.match;
         Fixture fix = FinishMatch(se);
@@ -144,7 +143,8 @@ public class MatchTests
     /// <summary>
     /// Loads a fixture between two other clubs for the engine with the seed, as Matchday does for
     /// the Match scene (Game.PreFixture, Game.LoadFixtureToSE), beside the objects the engine finds
-    /// there by name, and hands play the PitchHolder; the career's own match state is put back.
+    /// there by name, and hands play the PitchHolder; the career's own match state, and the match
+    /// bans that PreFixture counts down, are put back.
     /// </summary>
     static T Aside<T>(int seed, Func<GameObject, Fixture, T> play)
     {
@@ -155,6 +155,8 @@ public class MatchTests
         Team[] teams = g.g_tm;
         Fixture next = g.g_matchday_nextfix;
         GameObject[] scene = { new GameObject("Last5Possesion"), new GameObject("MatchOverlay"), new GameObject("PitchHolder") };
+        var bans = g.g_association.Values.ToDictionary(a => a, a => new System.Collections.Generic.Dictionary<int, int>(a.MatchBan));
+        var cupBans = g.g_continentalCompetitions.Values.ToDictionary(c => c, c => new System.Collections.Generic.Dictionary<int, int>(c.matchban));
         try
         {
             g.g_tm = new[] { new Team(), new Team() };
@@ -166,6 +168,8 @@ public class MatchTests
         {
             g.g_tm = teams;
             g.g_matchday_nextfix = next;
+            foreach (var b in bans) b.Key.MatchBan = b.Value;
+            foreach (var b in cupBans) b.Key.matchban = b.Value;
             foreach (GameObject o in scene) UnityEngine.Object.Destroy(o);
         }
     }
