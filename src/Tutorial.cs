@@ -28,9 +28,10 @@ public class Tutorial : MonoBehaviour
 	public static int screenIDForNextStage = Constants.CLUB_OVERVIEW_SCREEN;
 
 	public bool enableTutorial = true;
-	public bool showTutorialOnNextContinue;
-	public bool waitForMatch;
-	public bool waitingForAction;
+	/// <summary>
+	/// Whether the pre-match stage is still to be drawn on a Continue; true for a career loaded at that stage.
+	/// </summary>
+	public bool showTutorialOnNextContinue = true;
 	public bool skipMatch;
 
 	[System.NonSerialized]
@@ -77,7 +78,7 @@ public class Tutorial : MonoBehaviour
 
 	public bool getWaitForMatch()
 	{
-		return waitForMatch;
+		return currentStage == Stage.PreMatch;
 	}
 
 	public bool showPreMatchTutorial()
@@ -105,18 +106,17 @@ public class Tutorial : MonoBehaviour
 
 	public bool IsWaitingForAction()
 	{
-		return getEnableTutorial() && waitingForAction;
+		return getEnableTutorial() && currentStage == Stage.Formation;
 	}
 
 	public void CompleteAction()
 	{
-		waitingForAction = false;
 		GotoNextStage();
 	}
 
 	public bool shouldHideHighlights()
 	{
-		return activeHighlightImages.Count > 0 && waitForMatch;
+		return activeHighlightImages.Count > 0 && getWaitForMatch();
 	}
 
 	public void DisableActiveHighlightImages()
@@ -143,8 +143,7 @@ public class Tutorial : MonoBehaviour
 		int screenID = StageScreen(currentStage);
 		waitForScreen = screenID != -1;
 		screenIDForNextStage = screenID;
-		waitingForAction = currentStage == Stage.Formation;
-		waitForMatch = currentStage == Stage.PreMatch;
+		bool waitForMatch = getWaitForMatch();
 		showTutorialOnNextContinue = waitForMatch;
 
 		if (currentStage == Stage.Finished)

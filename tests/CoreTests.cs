@@ -33,11 +33,34 @@ public class CoreTests
             else if (Active("/GameCanvas/matchPreviewScreen/TopPanel/PlayMatch")) Career.Do("click GameCanvas/matchPreviewScreen/TopPanel/PlayMatch");
             else if (Active("/GameCanvas/matchReportScreen/TopPanel/ContinueBtn")) Career.Do("click GameCanvas/matchReportScreen/TopPanel/ContinueBtn");
             else if (Active("/GameCanvas/tacticsScreen") && Game.instance.g_matchday_flowpos == 3 && !Matchday.ValidateTactics().success)
+            {
                 Career.Do("click GameCanvas/tacticsScreen/AutoPickButton");
+                if (!Matchday.ValidateTactics().success) SwapOutUnavailable();
+            }
             else if (Active("/GameCanvas/cupDrawScreen") && Finish("cupDrawScreen") is GameObject finish) Career.Do("click " + Host.PathOf(finish));
             else Career.Do("click OverlayCanvas/TopBar/ContinueBtn");
         }
         Assert.True(done());
+    }
+
+    /// <summary>
+    /// Auto-pick can leave in a player the match day check refuses (a continental ban, or an injured
+    /// player put in for a goalkeeper); the user swaps each for a squad player who can play.
+    /// </summary>
+    static void SwapOutUnavailable()
+    {
+        ManagedClub club = Game.instance.ManagedClub[Game.instance.g_currUser];
+        Fixture next = Game.instance.GetNextFixture(club.ClubID).fixture;
+        Func<int, bool> available = p => !Player.IsInjured(p, Game.instance.CurrentDate)
+            && !Player.IsSuspended(p, Player.GetAssociationID(p), next.competitiontype, next.competitionid);
+        for (int i = 0; i < club.Lineup.Length; i++)
+        {
+            if (available(club.Lineup[i])) continue;
+            bool keeper = Player.GetPosition(club.Lineup[i]) == 1;
+            int spare = Club.GetPlayers(club.ClubID).Where(p => !club.Lineup.Contains(p) && available(p))
+                .OrderBy(p => (Player.GetPosition(p) == 1) == keeper ? 0 : 1).FirstOrDefault();
+            if (spare != 0) club.Lineup[i] = spare;
+        }
     }
 
     [Fact]
