@@ -174,16 +174,21 @@ public class MatchTests
         }
     }
 
-    /// <summary>Plays it through SeController into a copy of the fixture; the schedule's stays unplayed.</summary>
-    static Fixture PlayAside(int seed)
+    /// <summary>
+    /// Plays the fixture loaded once for the engine twice through SeController, each time into a
+    /// copy of the fixture; the schedule's stays unplayed.
+    /// </summary>
+    static Fixture[] PlayAsideTwice(int seed)
     {
-        return Aside(seed, (pitch, fixture) =>
+        return Aside(seed, (pitch, fixture) => new[] { 0, 1 }.Select(_ =>
         {
             Game.instance.g_matchday_nextfix = new Fixture { clubid = (int[])fixture.clubid.Clone(), competitiontype = fixture.competitiontype };
-            PlayToFullTime(pitch.AddComponent<SeController>());
+            SeController se = pitch.AddComponent<SeController>();
+            PlayToFullTime(se);
+            UnityEngine.Object.Destroy(se);
             Assert.False(Fixture.IsPlayed(fixture));
             return Game.instance.g_matchday_nextfix;
-        });
+        }).ToArray());
     }
 
     static string Events(Fixture f)
@@ -196,7 +201,8 @@ public class MatchTests
     [Fact]
     public void SameFixtureAndSeedPlayTheSameMatchWithBothSidesStatsFilled()
     {
-        Fixture a = PlayAside(1234), b = PlayAside(1234);
+        Fixture[] played = PlayAsideTwice(1234);
+        Fixture a = played[0], b = played[1];
         Assert.Equal(a.score, b.score);
         Assert.Equal(Events(a), Events(b));
         Assert.Equal(a.possession, b.possession);
