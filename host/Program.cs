@@ -112,7 +112,6 @@ public static class Host
         FacilityScreens();
         CompetitionScreens();
         ClubAndManagerScreens();
-        MatchScreens();
     }
 
     static void CoreScreens()
@@ -128,13 +127,15 @@ public static class Host
                 ((GameObject)f.GetValue(c))?.transform.SetParent(null);
         });
         // The side bar's tab groups: TabsBlue lists its tabs in the order the screens select them
-        // by index, and the first is the default.
+        // by index, and the first is the default. The cup screen colours competition tab
+        // CompetitionID + 1: after the league come the two cups, the shield and the super cup; the
+        // continental tabs are picked by name.
         Engine.RegisterPrefab("Overlay/SideBar", g =>
         {
             Tabs(g, "ClubTabs", "SquadTab", "TacticsTab", "ScheduleTab", "ClubTransfersTab", "Tab4", "FinanceTab", "ManagerTab");
             Tabs(g, "OppClubTabs", "SquadTab", "ScheduleTab", "ClubTransfersTab", "Tab3", "StadiumTab");
             Tabs(g, "FacilitiesTabs", "Overview", "Training", "Scouting", "Stadium", "Youth");
-            Tabs(g, "CompetitionTabs", "LeagueTab", "CupTab", "CupTab2", "ContinentalCup0", "ContinentalCup1");
+            Tabs(g, "CompetitionTabs", "LeagueTab", "CupTab", "CupTab2", "ShieldTab", "SuperCupTab", "ContinentalCup0", "ContinentalCup1");
             Tabs(g, "TransfersTabs", "TransferList", "LoanList", "ShortList", "FreeTransfer", "AllTransfers");
             Tabs(g, "ShopTabs", "Bundles", "Cash", "Points", "Credits", "Spotlight");
             Tabs(g, "SearchTabs", "SearchPlayer", "SearchWorld", "SearchClub");
@@ -167,18 +168,20 @@ public static class Host
             // setSquadTab colours the first team / reserves / loaned out buttons by index.
             Tabs(g, "SquadButtons", "FirstTeamButton", "ReserveTeamButton", "LoanedOutButton");
         });
-        // Tactics: 11 pitch slots, 7 bench and 7 squad rows; a drag picks a shirt up and drops it on another by their 2D colliders.
-        Engine.RegisterPrefab("Screens/TacticsScreenMobile", g =>
-        {
-            foreach (var (list, n) in new[] { ("TacticPitch/Formation", 11), ("SquadContainer/SubBench", 7), ("SquadContainer/SquadPanel", 7) })
-                for (int i = 0; i < n; i++) Kid(g, list + "/Slot" + i + "/PlayerShirt", typeof(Image), typeof(BoxCollider2D), typeof(DragDropElement));
-        });
+        // Tactics: 11 pitch slots, 7 bench and 7 squad rows.
+        Engine.RegisterPrefab("Screens/TacticsScreenMobile", g => Shirts(g, ("TacticPitch/Formation", 11), ("SquadContainer/SubBench", 7), ("SquadContainer/SquadPanel", 7)));
         // Compare player: the squad to pick from is the same kind of list.
         Engine.RegisterPrefab("Modals/PlayerProfileModal", g =>
         {
             Kid(g, "BottomPanel/Container/SquadContent/SquadContainer/ScrollView/SquadPanel/PlayerRow");
             Engine.Complete(Kid(g, "BottomPanel/Container/SquadContent/SquadContainer/ScrollView/SquadPanel"));
         });
+    }
+    /// <summary>A tactics screen's shirt slots: a drag picks a shirt up and drops it on another by their 2D colliders.</summary>
+    static void Shirts(GameObject g, params (string list, int slots)[] lists)
+    {
+        foreach (var (list, n) in lists)
+            for (int i = 0; i < n; i++) Kid(g, list + "/Slot" + i + "/PlayerShirt", typeof(Image), typeof(BoxCollider2D), typeof(DragDropElement));
     }
     static void TransferScreens()
     {
@@ -233,10 +236,6 @@ public static class Host
         // switched on, the templates never show) and first among their siblings, since each
         // redraw keeps the first one or two children and destroys the rest.
         void Hidden(GameObject g, params string[] paths) { foreach (string p in paths) Kid(g, p).SetActive(false); }
-        // The cup screen colours competition tab CompetitionID + 1: after the league come the two
-        // cups, the shield and the super cup; the continental tabs are picked by name.
-        Engine.RegisterPrefab("Overlay/SideBar", g => g.transform.Find("CompetitionTabs").GetComponent<TabsBlue>().tabs =
-            new[] { "LeagueTab", "CupTab", "CupTab2", "ShieldTab", "SuperCupTab", "ContinentalCup0", "ContinentalCup1" }.Select(n => Kid(g, "CompetitionTabs/" + n, typeof(Image), typeof(Button))).ToList());
         Engine.RegisterPrefab("Screens/LeagueTablesScreenMobile", g =>
         {
             Hidden(g, "Container/DivHelper");
@@ -315,7 +314,6 @@ public static class Host
             Engine.Complete(Kid(g, "BottomPanel/SupportTicketView/ConversationPanel/Conversation"));
         });
     }
-    static void MatchScreens() { }
 
     static void BuildSplash()
     {
@@ -360,10 +358,8 @@ public static class Host
         GameObject tactics = Make("TacticsScreenMatch", canvas);
         tactics.SetActive(false);
         tactics.AddComponent<TacticsMatchScreen>();
-        // Its drag and drop picks a shirt up and drops it on another by their 2D colliders, seen
-        // through the main camera: 11 pitch slots and 7 on the bench.
-        foreach (var (list, n) in new[] { ("TacticPitch/Formation", 11), ("SquadContainer/SubBench", 7) })
-            for (int i = 0; i < n; i++) Kid(tactics, list + "/Slot" + i + "/PlayerShirt", typeof(Image), typeof(BoxCollider2D), typeof(DragDropElement));
+        // Its shirts are seen through the main camera: 11 pitch slots and 7 on the bench.
+        Shirts(tactics, ("TacticPitch/Formation", 11), ("SquadContainer/SubBench", 7));
         Make("Main Camera", null, typeof(Camera)).tag = "MainCamera";
         foreach (string b in new[] { "ConfirmBtn", "CancelBtn" })
         {

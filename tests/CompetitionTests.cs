@@ -4,6 +4,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Career;
 
 // The competition views: league tables, domestic cups and their draws, the continental
 // competitions with their group draw, the club schedule and the matchday fixtures/results.
@@ -11,7 +12,6 @@ public class CompetitionTests
 {
     public CompetitionTests() { Career.Start(); }
 
-    static Game G { get { return Game.instance; } }
     static int Mine { get { return G.ManagedClub[G.g_currUser].ClubID; } }
 
     /// <summary>The child at a path under an object, without making it (the stand-in's Find makes missing children).</summary>

@@ -49,7 +49,7 @@ public class CoreTests
     /// </summary>
     static void SwapOutUnavailable()
     {
-        ManagedClub club = Game.instance.ManagedClub[Game.instance.g_currUser];
+        ManagedClub club = Career.Mine;
         Fixture next = Game.instance.GetNextFixture(club.ClubID).fixture;
         Func<int, bool> available = p => !Player.IsInjured(p, Game.instance.CurrentDate)
             && !Player.IsSuspended(p, Player.GetAssociationID(p), next.competitiontype, next.competitionid);
@@ -66,7 +66,7 @@ public class CoreTests
     [Fact]
     public void FirstLeagueMatchdayShowsInTheLeagueTable()
     {
-        int club = Game.instance.ManagedClub[Game.instance.g_currUser].ClubID;
+        int club = Career.Mine.ClubID;
         Func<Fixture> played = () => Game.instance.g_season.Schedule.schedule.List.SelectMany(s => s.Fixtures)
             .FirstOrDefault(f => Fixture.IsLeague(f) && Fixture.IsPlayed(f) && Fixture.IsFixtureForClub(f, club));
         PlayOn(() => played() != null);
@@ -87,7 +87,7 @@ public class CoreTests
     public void SavedCareerLoadsBackWithTheSameClubDateAndBalance()
     {
         PlayOn(() => Active("/OverlayCanvas/TopBar") && !Active("/OverlayCanvasMatch") && !Active("/GameCanvas/matchReportScreen"));
-        ManagedClub club = Game.instance.ManagedClub[Game.instance.g_currUser];
+        ManagedClub club = Career.Mine;
         int clubId = club.ClubID;
         long balance = (long)club.Balance;
         DateTime date = Game.instance.CurrentDate;
@@ -102,7 +102,7 @@ public class CoreTests
         Career.Do("click GameCanvas/SplashLoadingScreen/BackPanel/LoadGameButton");
         Career.Do("click OverlayCanvas/ModalPanel(Clone)/SaveLoadModal(Clone)/BottomPanel/Slots/Slot3");
 
-        club = Game.instance.ManagedClub[Game.instance.g_currUser];
+        club = Career.Mine;
         Assert.Equal(clubId, club.ClubID);
         Assert.Equal(balance, (long)club.Balance);
         Assert.Equal(date, Game.instance.CurrentDate);
@@ -111,7 +111,7 @@ public class CoreTests
 
     static League Division(int d)
     {
-        int eng = Game.instance.ManagedClub[Game.instance.g_currUser].AssociationID;
+        int eng = Career.Mine.AssociationID;
         return Game.instance.g_season.Leagues.First(l => l.AssocID == eng && l.Division == d);
     }
 

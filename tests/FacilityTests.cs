@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Xunit;
+using static Career;
 
 // Facilities (club points tech trees), training, the stadium builder, finances and staff.
 public class FacilityTests
@@ -12,8 +13,6 @@ public class FacilityTests
     const string Drills = "GameCanvas/trainingScreen/TrainingDrillsContainer/";
     const string Builder = "GameCanvas/stadiumScreen/Stadiumbuilder";
 
-    static Game G { get { return Game.instance; } }
-    static ManagedClub Mine { get { return G.ManagedClub[G.g_currUser]; } }
 
     public FacilityTests()
     {

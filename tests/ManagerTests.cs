@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Career;
 
 // The manager: inbox questions and answers, profile, trophies, board, traits, levels, achievements,
 // sacking and job offers, the tutorial.
@@ -11,8 +12,6 @@ public class ManagerTests
     const string Answers = Modal + "InboxMessageModal(Clone)/BottomPanel/MessageContainer/MessageContent/MessageQPanel(Clone)/";
     const string Manager = "GameCanvas/managerScreen/Container/";
 
-    static Game G { get { return Game.instance; } }
-    static ManagedClub Mine { get { return G.ManagedClub[G.g_currUser]; } }
     static SeasonHistory Season { get { return G.ManagedProfile.CareerHistory[Mine.ClubID].seasonHistory[G.g_season.SeasonID]; } }
 
     public ManagerTests()

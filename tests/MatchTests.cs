@@ -47,16 +47,6 @@ public class MatchTests
         return GameObject.Find("/" + Tactics).GetComponent<TacticsMatchScreen>();
     }
 
-    /// <summary>Presses the pointer on one shirt, holds it past a tap, moves it over another and lets go.</summary>
-    static void Drag(DragDropElement from, DragDropElement to)
-    {
-        Input.Press(from.gameObject);
-        Career.Do("wait 0.5");
-        Input.MoveTo(to.gameObject);
-        Career.Do("wait 0.1");
-        Input.Release();
-        Career.Do("wait 0.1");
-    }
 
     /// <summary>The outfield shirts on the pitch (last slot first) or on the bench.</summary>
     static DragDropElement[] Outfield(TacticsMatchScreen screen, bool bench)
@@ -100,7 +90,7 @@ public class MatchTests
         TacticsMatchScreen screen = OpenTactics();
         DragDropElement off = Outfield(screen, false)[0], on = Outfield(screen, true)[0];
         int offId = off.playerID, onId = on.playerID, slot = off.lineupIndex;
-        Drag(on, off);
+        Career.Drag(on.gameObject, off.gameObject);
         Assert.Equal(onId, screen.lineup[slot]);
         Assert.Contains(offId, screen.subsPending);
         Career.Do("click " + Tactics + "/TeamInstructions/Content/TeamInstrPanel/Mentality/RightBtn");
@@ -122,10 +112,10 @@ public class MatchTests
         int[] lineup = (int[])screen.lineup.Clone(), slots = (int[])screen.tacticsMatch.lineUp.Clone();
         string shown = Career.Screen(Tactics + "/TacticPitch") + Career.Screen(Tactics + "/SquadContainer");
         DragDropElement[] pitch = Outfield(screen, false), bench = Outfield(screen, true);
-        for (int i = 0; i < 3; i++) Drag(bench[i], pitch[i]);
+        for (int i = 0; i < 3; i++) Career.Drag(bench[i].gameObject, pitch[i].gameObject);
         Assert.Equal(3, screen.subsPending.Count);
         int fourth = pitch[3].lineupIndex, kept = screen.lineup[fourth];
-        Drag(bench[3], pitch[3]);
+        Career.Drag(bench[3].gameObject, pitch[3].gameObject);
         Assert.Equal(kept, screen.lineup[fourth]);
         Assert.Equal(3, screen.subsPending.Count);
 

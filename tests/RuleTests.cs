@@ -3,12 +3,12 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Xunit;
+using static Career;
 
 // Rules the seasons rest on: the static data load, team picking, round-robin pairing, the
 // season schedule, league tables, and saving game data through the game's ES2UserType classes.
 public class RuleTests
 {
-    static Game G { get { return Game.instance; } }
     static List<Fixture> All { get { return G.g_season.Schedule.schedule.List.SelectMany(s => s.Fixtures).ToList(); } }
 
     public RuleTests() { Career.Start(); }

@@ -5,6 +5,7 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
+using static Career;
 
 // The shop (store purchases, credits, club points, cash, spotlight, free bonus, free cash), settings,
 // help and bug reports, notifications and the schedule debug screen.
@@ -16,8 +17,6 @@ public class ShopTests : System.IDisposable
     const string Help_ = Modals + "SubmitBugModal(Clone)/BottomPanel/";
     const string Slots = "GameCanvas/overviewScreen/OverviewContainer2/Slots/";
 
-    static Game G { get { return Game.instance; } }
-    static ManagedClub Mine { get { return G.ManagedClub[G.g_currUser]; } }
 
     public ShopTests()
     {
@@ -34,7 +33,6 @@ public class ShopTests : System.IDisposable
         Career.Do("click OverlayCanvas/TopBar/Home");
     }
 
-    static string TextAt(string path) { return Host.Resolve(path).GetComponent<Text>().text; }
     static void OpenShop(string tab)
     {
         Career.Do("click OverlayCanvas/SideBar/Menu/Panel/Shop");

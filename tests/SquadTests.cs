@@ -3,6 +3,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Career;
 
 // The squad: list, player profile and compare, own players' moves, tactics and line-up, youth academy, injuries.
 public class SquadTests
@@ -14,8 +15,6 @@ public class SquadTests
     const string Tactics_ = "GameCanvas/tacticsScreen/";
     const string Confirm = "OverlayCanvas/ModalPanel(Clone)/ConfirmModal(Clone)/BottomPanel/ConfirmBtn";
 
-    static Game G { get { return Game.instance; } }
-    static ManagedClub Mine { get { return G.ManagedClub[G.g_currUser]; } }
     static int[] FirstTeam { get { return Club.GetPlayers(Mine.ClubID).Where(Player.GetFirstTeam).ToArray(); } }
     static int OtherClub { get { return G.g_ClubPlayer.Keys.First(c => c != 0 && c != Mine.ClubID && Club.GetPlayers(c).Count > 11); } }
     static int NotInLineup(int skip = 0) { return FirstTeam.Where(p => !Mine.Lineup.Contains(p) && Player.GetPosition(p) != 1).Skip(skip).First(); }
@@ -26,7 +25,6 @@ public class SquadTests
         Career.Do("click OverlayCanvas/TopBar/Home");
     }
 
-    static string TextAt(string path) { return Host.Resolve(path).GetComponent<Text>().text; }
     static string TextAt(Transform t, string path) { return t.Find(path).GetComponent<Text>().text; }
 
     static void OpenSquad()
@@ -48,19 +46,6 @@ public class SquadTests
         Career.Do("wait 1");
     }
 
-    /// <summary>Presses the pointer on one shirt, holds it past a tap, moves it over another and lets go.</summary>
-    static void Drag(Transform from, Transform to)
-    {
-        try
-        {
-            Input.Press(from.gameObject);
-            Career.Do("wait 0.5");
-            Input.MoveTo(to.gameObject);
-            Career.Do("wait 0.1");
-        }
-        finally { Input.Release(); }
-        Career.Do("wait 0.1");
-    }
 
     // Issue 9: a screen id gets one screen, made the first time and shown again afterwards.
     [Fact]
@@ -191,7 +176,7 @@ public class SquadTests
             Career.Do("click " + tackling + "RightBtn");
             int expected = (start - 1 + k) % n + 1;
             Assert.Equal(expected, Mine.TacklingStyle);
-            Assert.Equal(Translation.GetText(Tactics.tacklingStyles[expected]), TextAt(tackling + "Options/OptionsText"));
+            Assert.Equal(Translation.GetText(Tactics.tacklingStyles[expected]), Career.TextAt(tackling + "Options/OptionsText"));
         }
         Assert.Equal(start, Mine.TacklingStyle);
     }
@@ -208,14 +193,14 @@ public class SquadTests
         int slot = 5, sub = Enumerable.Range(12, 6).First(k => (Player.GetPosition(lineup[k]) & 1) == 0);
         int starter = lineup[slot], substitute = lineup[sub];
 
-        Drag(pitch.GetChild(slot).Find("PlayerShirt"), bench.GetChild(sub - 11).Find("PlayerShirt"));
+        Drag(pitch.GetChild(slot).Find("PlayerShirt").gameObject, bench.GetChild(sub - 11).Find("PlayerShirt").gameObject);
         Assert.Equal(substitute, lineup[slot]);
         Assert.Equal(starter, lineup[sub]);
         Assert.Equal(Player.GetShortName(substitute), TextAt(pitch.GetChild(slot), "PlayerShirt/PlayerNameBox/Text"));
         Assert.Equal(Player.GetShortName(starter), TextAt(bench.GetChild(sub - 11), "PlayerShirt/PlayerNameBox/Text"));
 
         int keeper = lineup[0];
-        Drag(pitch.GetChild(0).Find("PlayerShirt"), pitch.GetChild(slot).Find("PlayerShirt"));
+        Drag(pitch.GetChild(0).Find("PlayerShirt").gameObject, pitch.GetChild(slot).Find("PlayerShirt").gameObject);
         Assert.Equal(keeper, lineup[0]);
         Assert.Equal(substitute, lineup[slot]);
     }
@@ -297,8 +282,8 @@ public class SquadTests
         if (!Host.Resolve("GameCanvas/youthScreen").transform.Find("YouthContainer").gameObject.activeSelf)
             Career.Do("click GameCanvas/youthScreen/ToggleButton");
         string cards = "GameCanvas/youthScreen/YouthContainer/YouthResults/ScrollView/Cards/";
-        Assert.Equal(Player.GetName(p, false), TextAt(cards + p + "/PlayerName"));
-        Assert.Contains("(" + G.g_PromotedYouthPlayers.Count + "/" + YouthAcademy.GetInstance().GetYouthAcademyCapacity() + ")", TextAt("GameCanvas/youthScreen/YouthContainer/titlebox/Text"));
+        Assert.Equal(Player.GetName(p, false), Career.TextAt(cards + p + "/PlayerName"));
+        Assert.Contains("(" + G.g_PromotedYouthPlayers.Count + "/" + YouthAcademy.GetInstance().GetYouthAcademyCapacity() + ")", Career.TextAt("GameCanvas/youthScreen/YouthContainer/titlebox/Text"));
         Assert.Equal(0, YouthAcademy.GetNumUnviewedYouthPlayers());
         Career.Do("click " + cards + p);
         Assert.Contains("\"" + Player.GetName(p, false) + "\"", Career.Screen(Profile + "TopPanel"));

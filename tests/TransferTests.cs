@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
+using static Career;
 
 // Transfers (bids, contracts, loans, answers to bids), player/club/world search, scouting.
 public class TransferTests
@@ -12,8 +13,6 @@ public class TransferTests
     const string Message = Modal + "InboxMessageModal(Clone)/BottomPanel/MessageContainer/MessageContent/Panel/";
     const string Rows = "GameCanvas/transferScreen/Container/ScrollContainer/ScrollView/TransPanel/";
 
-    static Game G { get { return Game.instance; } }
-    static ManagedClub Mine { get { return G.ManagedClub[G.g_currUser]; } }
     static double TransfersOut { get { return Mine.BalanceSheet.Sum(s => s.TransfersOut); } }
     static double TransfersIn { get { return Mine.BalanceSheet.Sum(s => s.TransfersIn); } }
 
