@@ -61,10 +61,6 @@ public static partial class Constants {
 		PLAYER_POS_FR = 32768
 	}
 
-	public enum PlayerPos {
-		K = (int)PlayerPosition.PLAYER_POS_GK
-	}
-
 	public enum ScreenBottomBars {
 		BOTTOM_BAR,
 		MSG_BOTTOM_BAR,

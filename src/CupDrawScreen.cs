@@ -322,13 +322,13 @@ public class CupDrawScreen : MonoBehaviour
 
 	public void finishContinentalDraw()
 	{
-		UI.GetInstance().ChangeScreen(UI.ScreenState.ContinentalCompScreen, new ContinentalCompScreenStackOpts() { CompID = this.compid });
+		UI.GetInstance().ChangeScreen(Constants.CONTINENTAL_COMP_SCREEN, new ContinentalCompScreenStackOpts() { CompID = this.compid });
 		UI.GetInstance().SetContinentalCompTabsSelected(this.compid);
 	}
 
 	public void finishCupDraw(Cup cup)
 	{
-		UI.GetInstance().ChangeScreen(UI.ScreenState.Cup, cup);
+		UI.GetInstance().ChangeScreen(Constants.CUP_SCREEN, cup);
 	}
 
 }

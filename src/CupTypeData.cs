@@ -1,7 +1,6 @@
 /// <summary>
 /// What a cup id stands for: a domestic cup (id = country code, rating = the country's cup index)
-/// or a continental one (id = competition id), plus the continent code, logo and name code of a
-/// cup card.
+/// or a continental one (id = competition id).
 /// </summary>
 public class CupTypeData
 {
@@ -10,10 +9,4 @@ public class CupTypeData
 	public string id;
 
 	public int rating;
-
-	public string contCode;
-
-	public string logo;
-
-	public string nameCode;
 }

@@ -1361,7 +1361,7 @@ public class EngineQuick
         }
 
         // for debugging purposes, we can force a game result
-        if (Game.instance.debugForceResults != Game.DebugForceResults.NONE)
+        if (Game.instance.debugForceResults != Game.DebugForceResults.OFF)
         {
             // check if the user club is in this fixture
             int usrClubID = Game.instance.ManagedClub[0].ClubID;

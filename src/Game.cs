@@ -161,7 +161,7 @@ public class Game : MonoBehaviour
     public int serverTimeDifference = 0;
     public int NumUnreadSupportMsgs = 0;
     public int freePackDate = 0;
-    public enum PackState { WaitForNextPack, PackAvailable, Offline, PackPending = WaitForNextPack }
+    public enum PackState { WaitForNextPack, PackAvailable, Offline }
 
     public Game.PackState freePackState = Game.PackState.WaitForNextPack;
     public int ManagerPoints = 0;
@@ -6107,7 +6107,6 @@ public class Game : MonoBehaviour
     public enum DebugForceResults
     {
         OFF  = 0,
-        NONE = OFF,
         WIN  = 1,
         LOSE = 2
     }

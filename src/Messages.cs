@@ -15,19 +15,6 @@ using System.Linq;
 /// </summary>
 public static class Messages
 {
-    /// <summary>
-    /// Message types that the season code names.
-    /// </summary>
-    public enum MessageType
-    {
-        TYPE_NEWSEASON_OPPONENTS = Constants.CONST_MESSAGE_TYPE_FIXTURE_LIST_PUBLISHED,
-        TYPE_NEWSEASON_TVMONEY = Constants.CONST_MESSAGE_TYPE_TV_MONEY_ANNOUNCED,
-        TYPE_RETURNED_FROM_LOAN = Constants.CONST_MESSAGE_TYPE_LOANED_OUT_PLAYERS,
-        TYPE_NEWSEASON_FIXTURE = Constants.CONST_MESSAGE_TYPE_SEASON_STARTING_SOON,
-        TYPE_SEASON_END = Constants.CONST_MESSAGE_TYPE_SEASON_FINISHED,
-        TYPE_LEAGUE_CHAMPS = Constants.CONST_MESSAGE_TYPE_COMPS_WON_LEAGUE
-    }
-
     static List<Message> Inbox
     {
         get
@@ -73,14 +60,14 @@ public static class Messages
             case Constants.CONST_MESSAGE_TYPE_MANAGER_RESIGNED_FAN_REACTION:
                 subType = Int(p, 1); v["Club Name"] = ClubLink(p, 0); ClubBox(m, Int(p, 0));
                 break;
-            case (int)MessageType.TYPE_NEWSEASON_OPPONENTS:
+            case Constants.CONST_MESSAGE_TYPE_FIXTURE_LIST_PUBLISHED:
                 v["Season"] = Show(Get(p, 0)); v["Club Name"] = ClubLink(p, 1); v["First Fixture"] = Show(Get(p, 2)); v["Important Fixtures"] = Show(Get(p, 3));
                 ClubBox(m, Int(p, 1));
                 break;
-            case (int)MessageType.TYPE_NEWSEASON_TVMONEY:
+            case Constants.CONST_MESSAGE_TYPE_TV_MONEY_ANNOUNCED:
                 v["Season"] = Show(Get(p, 0)); v["Amount"] = Money(p, 1); ClubBox(m, ownClub);
                 break;
-            case (int)MessageType.TYPE_RETURNED_FROM_LOAN:
+            case Constants.CONST_MESSAGE_TYPE_LOANED_OUT_PLAYERS:
                 v["Club Name"] = ClubLink(p, 0);
                 ListString returned = Get(p, 1) as ListString;
                 v["Players"] = returned != null ? string.Join(Environment.NewLine, returned.List) : string.Empty;
@@ -89,10 +76,10 @@ public static class Messages
             case Constants.CONST_MESSAGE_TYPE_SEASON_TICKET_REVENUE:
                 v["Club Name"] = ClubLink(p, 0); v["Amount"] = Money(p, 1); ClubBox(m, Int(p, 0));
                 break;
-            case (int)MessageType.TYPE_NEWSEASON_FIXTURE:
+            case Constants.CONST_MESSAGE_TYPE_SEASON_STARTING_SOON:
                 v["Club Name"] = ClubLink(p, 1); ClubBox(m, Int(p, 1));
                 break;
-            case (int)MessageType.TYPE_SEASON_END:
+            case Constants.CONST_MESSAGE_TYPE_SEASON_FINISHED:
                 v["Season"] = Show(Get(p, 0)); v["Club Name"] = ClubLink(p, 1); v["Position"] = Helpers.GetOrdinalString(Int(p, 2));
                 v["Amount"] = Money(p, 3); v["Date"] = Show(Get(p, 4)); ClubBox(m, Int(p, 1));
                 break;
@@ -191,7 +178,7 @@ public static class Messages
             case Constants.CONST_MESSAGE_TYPE_COMPS_RELEGATED:
                 v["Club Name"] = ClubLink(p, 0); v["League"] = LeagueData.GetLink(Club.GetLeagueDataId(Int(p, 0))); ClubBox(m, Int(p, 0));
                 break;
-            case (int)MessageType.TYPE_LEAGUE_CHAMPS:
+            case Constants.CONST_MESSAGE_TYPE_COMPS_WON_LEAGUE:
                 v["Club Name"] = ClubLink(p, 0); v["League"] = LeagueData.GetLink(Int(p, 1)); ClubBox(m, Int(p, 0));
                 break;
             case Constants.CONST_MESSAGE_TYPE_CHAIRMAN_INVESTS_1:
@@ -260,7 +247,7 @@ public static class Messages
         string key = "msg-" + (type == Constants.CONST_MESSAGE_TYPE_PLAYERS_WANT_MORE_GAMES && subType > 0 ? subType.ToString()
                                 : subType >= 0 ? type + "-" + subType : type.ToString());
         m.SubType = Math.Max(subType, 0);
-        m.Text = type == (int)MessageType.TYPE_NEWSEASON_FIXTURE && Get(p, 0) is string
+        m.Text = type == Constants.CONST_MESSAGE_TYPE_SEASON_STARTING_SOON && Get(p, 0) is string
             ? (string)p[0] : Translation.TemplateReplace(Translation.GetText(key + "-title"), v);
         if (m.FullText == string.Empty)
         {

@@ -341,7 +341,7 @@ public class ModalController : MonoBehaviour
 
             openPack(1);
         }
-        else if (Game.instance.freePackState == Game.PackState.PackPending)
+        else if (Game.instance.freePackState == Game.PackState.WaitForNextPack)
         {
             // A pending pack only shows a toast, with the {n} placeholder filled in as 4.
             string str = Translation.GetText("string-string-freepack-time");
@@ -2428,7 +2428,7 @@ public class ModalController : MonoBehaviour
             };
 
             // Position is a bit mask. A zero K bit means the player is not a goalkeeper.
-            if ((playerPosition & (int)Constants.PlayerPos.K) == 0)
+            if ((playerPosition & (int)Constants.PlayerPosition.PLAYER_POS_GK) == 0)
             {
                 viceCapDD.options.Add(option);
                 targetDD.options.Add(option);

@@ -728,7 +728,7 @@ public class PlayerProfileScreen : MonoBehaviour
 		bonusActions[BonusActions.CashInjection].transform.Find("Text").GetComponent<Text>().text = Translation.GetText("cash-injection");
 		cashInjectionBtn.onClick.AddListener(() =>
 		{
-			UI.GetInstance().ChangeScreen(UI.ScreenType.Shop);
+			UI.GetInstance().ChangeScreen(Constants.SHOP_SCREEN);
 			ModalController.Instance().CloseModal();
 		});
 
@@ -1491,7 +1491,7 @@ public class PlayerProfileScreen : MonoBehaviour
 			playerActions[PlayerActions.AddToTransferList].gameObject.SetActive(false);
 			playerActions[PlayerActions.RemoveFromTransferList].gameObject.SetActive(true);
 			DrawProfileContent(playerID);
-			UI.GetInstance().CheckForAndCreateScreenIfNeeded(UI.ScreenType.Squad); //check and create squadScreen
+			UI.GetInstance().CheckForAndCreateScreenIfNeeded(Constants.SQUAD_SCREEN); //check and create squadScreen
 			UI.GetInstance().squadScreen.DrawSquad(clubID);
 			if (Player.GetStatus(playerID).firstTeam)
 			{
@@ -1517,7 +1517,7 @@ public class PlayerProfileScreen : MonoBehaviour
 			playerActions[PlayerActions.AddToTransferList].gameObject.SetActive(true);
 			playerActions[PlayerActions.RemoveFromTransferList].gameObject.SetActive(false);
 			DrawProfileContent(playerID);
-			UI.GetInstance().CheckForAndCreateScreenIfNeeded(UI.ScreenType.Squad); //check and create squadScreen
+			UI.GetInstance().CheckForAndCreateScreenIfNeeded(Constants.SQUAD_SCREEN); //check and create squadScreen
 			UI.GetInstance().squadScreen.DrawSquad(clubID);
 			if (Player.GetStatus(playerID).firstTeam)
 			{
@@ -1545,7 +1545,7 @@ public class PlayerProfileScreen : MonoBehaviour
 			playerActions[PlayerActions.AddToLoanList].gameObject.SetActive(false);
 			playerActions[PlayerActions.RemoveFromLoanList].gameObject.SetActive(true);
 			DrawProfileContent(playerID);
-			UI.GetInstance().CheckForAndCreateScreenIfNeeded(UI.ScreenType.Squad); //check and create squadScreen
+			UI.GetInstance().CheckForAndCreateScreenIfNeeded(Constants.SQUAD_SCREEN); //check and create squadScreen
 			UI.GetInstance().squadScreen.DrawSquad(clubID);
 			if (Player.GetStatus(playerID).firstTeam)
 			{
@@ -1567,7 +1567,7 @@ public class PlayerProfileScreen : MonoBehaviour
 			playerActions[PlayerActions.AddToLoanList].gameObject.SetActive(true);
 			playerActions[PlayerActions.RemoveFromLoanList].gameObject.SetActive(false);
 			DrawProfileContent(playerID);
-			UI.GetInstance().CheckForAndCreateScreenIfNeeded(UI.ScreenType.Squad); //check and create squadScreen
+			UI.GetInstance().CheckForAndCreateScreenIfNeeded(Constants.SQUAD_SCREEN); //check and create squadScreen
 			UI.GetInstance().squadScreen.DrawSquad(clubID);
 			if (Player.GetStatus(playerID).firstTeam)
 			{
@@ -1886,7 +1886,7 @@ public class PlayerProfileScreen : MonoBehaviour
 				Translation.GetText("not-enough-credits"),
 				() =>
 				{
-					UI.GetInstance().ChangeScreen(UI.ScreenType.Shop, ShopScreen.ScreenTypes.Credits);
+					UI.GetInstance().ChangeScreen(Constants.SHOP_SCREEN, ShopScreen.ScreenTypes.Credits);
 					ModalController.Instance().CloseAllModals();
 				},
 				Translation.GetText("go-to-shop")
@@ -1899,7 +1899,7 @@ public class PlayerProfileScreen : MonoBehaviour
 				Translation.GetText("not-enough-credits"),
 				() =>
 				{
-					UI.GetInstance().ChangeScreen(UI.ScreenType.Shop, ShopScreen.ScreenTypes.Credits);
+					UI.GetInstance().ChangeScreen(Constants.SHOP_SCREEN, ShopScreen.ScreenTypes.Credits);
 					ModalController.Instance().CloseAllModals();
 				},
 				Translation.GetText("go-to-shop")

@@ -559,7 +559,7 @@ public class StadiumBuilderModel : MonoBehaviour
             HideStadiumPartPickerModal();
             ModalController.Instance().ShowConfirmModal(Translation.GetText("not-enough-cash"), Translation.GetText("youre-out-of-cash-message"), () =>
             {
-                UI.GetInstance().ChangeScreen(UI.ScreenIDs.ShopScreen, ShopScreen.ScreenTypes.Cash);
+                UI.GetInstance().ChangeScreen(Constants.SHOP_SCREEN, ShopScreen.ScreenTypes.Cash);
                 ModalController.Instance().CloseAllModals();
             }, Translation.GetText("go-to-shop"));
         }

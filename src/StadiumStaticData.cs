@@ -922,7 +922,7 @@ public class StadiumStaticData
             stadiumBuildDays = STADIUM_PIECE_CONSTRUCT_DAYS[level].cornerDays;
         }
 
-        float reductionPercentage =  Facilities.GetFacilityLevel(Constant.FacilityType.STADIUM_MASTER_BUILDER) * 10;
+        float reductionPercentage =  Facilities.GetFacilityLevel(Constants.CONST_FACILITY_STADIUM_REDEVELOPMENT) * 10;
         float fullBuildTime = stadiumBuildDays;
         stadiumBuildDays = Mathf.RoundToInt(fullBuildTime - reductionPercentage/100f * fullBuildTime);
         return stadiumBuildDays;

@@ -172,8 +172,8 @@ public class TacticsScreen : MonoBehaviour
     /// </summary>
     bool PositionsCanSwap(int playerID1, int playerID2, int lineupIx1, int lineupIx2)
     {
-        var p1IsOnField = Player.GetPosition(playerID1) & (int)ePlayerPosition.GK;
-        var p2IsOnField = Player.GetPosition(playerID2) & (int)ePlayerPosition.GK;
+        var p1IsOnField = Player.GetPosition(playerID1) & (int)Constants.PlayerPosition.PLAYER_POS_GK;
+        var p2IsOnField = Player.GetPosition(playerID2) & (int)Constants.PlayerPosition.PLAYER_POS_GK;
         var canSwap1 = p1IsOnField != 0 && p2IsOnField != 0;
         var canSwap2 = p1IsOnField == 0 && p2IsOnField == 0;
         var canSwap3 = (lineupIx1 > 10 || lineupIx1 == -1 ) && (lineupIx2 > 10 || lineupIx2 == -1);
@@ -566,7 +566,7 @@ public class TacticsScreen : MonoBehaviour
     public void InitTacticsScreen()
     {
         lineup = Game.instance.ManagedClub[Game.instance.g_currUser].Lineup;
-        tacticsScreen = UI.screens[(int)eScreens.TACTICS];
+        tacticsScreen = UI.screens[(int)Constants.TACTICS_SCREEN];
     }
 
     public void DrawTacticsScreen()
@@ -656,7 +656,7 @@ public class TacticsScreen : MonoBehaviour
                     // The shirt turns green for a player whose preferred position includes the GK
                     // bit; other players get the club's home colour. Both branches of the rating
                     // lines show the same value.
-                    bool isInPreferedPosition = (position & (int)ePlayerPosition.GK) != 0;
+                    bool isInPreferedPosition = (position & (int)Constants.PlayerPosition.PLAYER_POS_GK) != 0;
 
                     PlayerAttributes attrs = Attributes.GetAttributesForDisplay(currentPlayerID);
 
@@ -671,8 +671,8 @@ public class TacticsScreen : MonoBehaviour
                     currentPlyrGO.transform.Find("PlayerShirt").GetComponent<DragDropElement>().lineupIndex = l;
                     currentPlyrGO.transform.Find("PlayerShirt/progbar/pointstext").GetComponent<Text>().text = ((int)Player.GetFitness(currentPlayerID, Game.instance.CurrentDate)).ToString() + "%";
                     currentPlyrGO.transform.Find("PlayerShirt/PlayerNameBox/Text").GetComponent<Text>().text = Player.GetShortName(currentPlayerID);
-                    currentPlyrGO.transform.Find("PlayerShirt/PlayerRatingAttack/PlayerRating").GetComponent<Text>().text = (isInPreferedPosition) ? attrs.groupedAttrs[(int)ePlayerRatingType.ATTACK].ToString() : attrs.groupedAttrs[(int)ePlayerRatingType.ATTACK].ToString();
-                    currentPlyrGO.transform.Find("PlayerShirt/PlayerRatingDefence/PlayerRating").GetComponent<Text>().text = (isInPreferedPosition) ? attrs.groupedAttrs[(int)ePlayerRatingType.DEFENCE].ToString() : attrs.groupedAttrs[(int)ePlayerRatingType.DEFENCE].ToString();
+                    currentPlyrGO.transform.Find("PlayerShirt/PlayerRatingAttack/PlayerRating").GetComponent<Text>().text = (isInPreferedPosition) ? attrs.groupedAttrs[(int)GroupedOutfieldAttributes.Attack].ToString() : attrs.groupedAttrs[(int)GroupedOutfieldAttributes.Attack].ToString();
+                    currentPlyrGO.transform.Find("PlayerShirt/PlayerRatingDefence/PlayerRating").GetComponent<Text>().text = (isInPreferedPosition) ? attrs.groupedAttrs[(int)GroupedOutfieldAttributes.Defense].ToString() : attrs.groupedAttrs[(int)GroupedOutfieldAttributes.Defense].ToString();
                     currentPlyrGO.transform.Find("PlayerShirt/PlayerMoral/Moral").GetComponent<Image>().sprite = GetMoralSprite(Player.GetMorale(currentPlayerID, Game.instance.CurrentDate));
                     currentPlyrGO.transform.Find("PlayerShirt/Pos").GetComponent<Text>().text = Helpers.GetPlayerPositionString(position);
                     currentPlyrGO.transform.Find("PlayerShirt").GetComponent<Image>().color = (isInPreferedPosition) ? Color.green : Helpers.HexToColour(Game.instance.g_ClubData[Game.instance.ManagedClub[Game.instance.g_currUser].ClubID].HomeColour1);
@@ -709,7 +709,7 @@ public class TacticsScreen : MonoBehaviour
                 bool isInjured = Player.IsInjured(currentPlayerID, Game.instance.CurrentDate);
                 bool isSuspended = IsPlayerSuspended(currentPlayerID);
                 int position = PlayerData.GetPreferredPosition(currentPlayerID);
-                bool isInPreferedPosition = (position & (int)ePlayerPosition.GK) != 0;
+                bool isInPreferedPosition = (position & (int)Constants.PlayerPosition.PLAYER_POS_GK) != 0;
 
                 PlayerAttributes attrs = Attributes.GetAttributesForDisplay(currentPlayerID);
 
@@ -724,8 +724,8 @@ public class TacticsScreen : MonoBehaviour
                 currentPlyrGO.transform.Find("PlayerShirt").GetComponent<DragDropElement>().lineupIndex = l;
                 currentPlyrGO.transform.Find("PlayerShirt/progbar/pointstext").GetComponent<Text>().text = ((int)Player.GetFitness(currentPlayerID, Game.instance.CurrentDate)).ToString() + "%";
                 currentPlyrGO.transform.Find("PlayerShirt/PlayerNameBox/Text").GetComponent<Text>().text = Player.GetShortName(currentPlayerID);
-                currentPlyrGO.transform.Find("PlayerShirt/PlayerRatingAttack/PlayerRating").GetComponent<Text>().text = (isInPreferedPosition) ? attrs.groupedAttrs[(int)ePlayerRatingType.ATTACK].ToString() : attrs.groupedAttrs[(int)ePlayerRatingType.ATTACK].ToString();
-                currentPlyrGO.transform.Find("PlayerShirt/PlayerRatingDefence/PlayerRating").GetComponent<Text>().text = (isInPreferedPosition) ? attrs.groupedAttrs[(int)ePlayerRatingType.DEFENCE].ToString() : attrs.groupedAttrs[(int)ePlayerRatingType.DEFENCE].ToString();
+                currentPlyrGO.transform.Find("PlayerShirt/PlayerRatingAttack/PlayerRating").GetComponent<Text>().text = (isInPreferedPosition) ? attrs.groupedAttrs[(int)GroupedOutfieldAttributes.Attack].ToString() : attrs.groupedAttrs[(int)GroupedOutfieldAttributes.Attack].ToString();
+                currentPlyrGO.transform.Find("PlayerShirt/PlayerRatingDefence/PlayerRating").GetComponent<Text>().text = (isInPreferedPosition) ? attrs.groupedAttrs[(int)GroupedOutfieldAttributes.Defense].ToString() : attrs.groupedAttrs[(int)GroupedOutfieldAttributes.Defense].ToString();
                 currentPlyrGO.transform.Find("PlayerShirt/PlayerMoral/Moral").GetComponent<Image>().sprite = GetMoralSprite(Player.GetMorale(currentPlayerID, Game.instance.CurrentDate));
                 currentPlyrGO.transform.Find("PlayerShirt/Pos").GetComponent<Text>().text = Helpers.GetPlayerPositionString(position);
                 currentPlyrGO.transform.Find("PlayerShirt").GetComponent<Image>().color = (isInPreferedPosition) ? Color.green : Helpers.HexToColour(Game.instance.g_ClubData[Game.instance.ManagedClub[Game.instance.g_currUser].ClubID].HomeColour1);
@@ -760,7 +760,7 @@ public class TacticsScreen : MonoBehaviour
             int playerId = playersNotInLineup[i];
             bool isInjured = Player.IsInjured(playerId, Game.instance.CurrentDate);
             int position = PlayerData.GetPreferredPosition(playerId);
-            bool isInPreferedPosition = (position & (int)ePlayerPosition.GK) != 0;
+            bool isInPreferedPosition = (position & (int)Constants.PlayerPosition.PLAYER_POS_GK) != 0;
 
             PlayerAttributes attrs = Attributes.GetAttributesForDisplay(playerId);
             bool isSuspended = IsPlayerSuspended(playerId);
@@ -786,8 +786,8 @@ public class TacticsScreen : MonoBehaviour
                     currentSquadPlayer.transform.Find("PlayerShirt").GetComponent<DragDropElement>().lineupIndex = -1;
                     currentSquadPlayer.transform.Find("PlayerShirt/progbar/pointstext").GetComponent<Text>().text = ((int)Player.GetFitness(playerId, Game.instance.CurrentDate)).ToString() + "%";
                     currentSquadPlayer.transform.Find("PlayerShirt/PlayerNameBox/Text").GetComponent<Text>().text = Player.GetShortName(playerId);
-                    currentSquadPlayer.transform.Find("PlayerShirt/PlayerRatingAttack/PlayerRating").GetComponent<Text>().text = (isInPreferedPosition) ? attrs.groupedAttrs[(int)ePlayerRatingType.ATTACK].ToString() : attrs.groupedAttrs[(int)ePlayerRatingType.ATTACK].ToString();
-                    currentSquadPlayer.transform.Find("PlayerShirt/PlayerRatingDefence/PlayerRating").GetComponent<Text>().text = (isInPreferedPosition) ? attrs.groupedAttrs[(int)ePlayerRatingType.DEFENCE].ToString() : attrs.groupedAttrs[(int)ePlayerRatingType.DEFENCE].ToString();
+                    currentSquadPlayer.transform.Find("PlayerShirt/PlayerRatingAttack/PlayerRating").GetComponent<Text>().text = (isInPreferedPosition) ? attrs.groupedAttrs[(int)GroupedOutfieldAttributes.Attack].ToString() : attrs.groupedAttrs[(int)GroupedOutfieldAttributes.Attack].ToString();
+                    currentSquadPlayer.transform.Find("PlayerShirt/PlayerRatingDefence/PlayerRating").GetComponent<Text>().text = (isInPreferedPosition) ? attrs.groupedAttrs[(int)GroupedOutfieldAttributes.Defense].ToString() : attrs.groupedAttrs[(int)GroupedOutfieldAttributes.Defense].ToString();
                     currentSquadPlayer.transform.Find("PlayerShirt").GetComponent<Image>().color = (isInPreferedPosition) ? Color.green : Helpers.HexToColour(Game.instance.g_ClubData[Game.instance.ManagedClub[Game.instance.g_currUser].ClubID].HomeColour1);
                     currentSquadPlayer.transform.Find("PlayerShirt/PlayerMoral/Moral").GetComponent<Image>().sprite = GetMoralSprite(Player.GetMorale(playerId, Game.instance.CurrentDate));
                     currentSquadPlayer.transform.Find("PlayerShirt/Pos").GetComponent<Text>().text = Helpers.GetPlayerPositionString(position);
@@ -851,7 +851,7 @@ public class TacticsScreen : MonoBehaviour
             bool isSuspended = IsPlayerSuspended(playerID);
             int playerPos = Player.GetPosition(playerID);
             string position = getFormationPositionName(formationValues);
-            bool isInPreferedPosition = (playerPos & (int)ePlayerPosition.GK) != 0;
+            bool isInPreferedPosition = (playerPos & (int)Constants.PlayerPosition.PLAYER_POS_GK) != 0;
 
             PlayerAttributes attrs = Attributes.GetAttributesForDisplay(playerID);
 
@@ -870,8 +870,8 @@ public class TacticsScreen : MonoBehaviour
             // per slot.
             currentPlayerGO.transform.Find("PlayerShirt/PlayerNameBox/Text").GetComponent<Text>().color = GetOutOfPosition(playerPos, formPosX, formPosY);
             currentPlayerGO.transform.Find("PlayerShirt/PlayerNameBox/Text").GetComponent<Text>().text = Player.GetShortName(playerID);
-            currentPlayerGO.transform.Find("PlayerShirt/PlayerRatingAttack/PlayerRating").GetComponent<Text>().text = (isInPreferedPosition) ? attrs.groupedAttrs[(int)ePlayerRatingType.ATTACK].ToString() : attrs.groupedAttrs[(int)ePlayerRatingType.ATTACK].ToString();
-            currentPlayerGO.transform.Find("PlayerShirt/PlayerRatingDefence/PlayerRating").GetComponent<Text>().text = (isInPreferedPosition) ? attrs.groupedAttrs[(int)ePlayerRatingType.DEFENCE].ToString() : attrs.groupedAttrs[(int)ePlayerRatingType.DEFENCE].ToString();
+            currentPlayerGO.transform.Find("PlayerShirt/PlayerRatingAttack/PlayerRating").GetComponent<Text>().text = (isInPreferedPosition) ? attrs.groupedAttrs[(int)GroupedOutfieldAttributes.Attack].ToString() : attrs.groupedAttrs[(int)GroupedOutfieldAttributes.Attack].ToString();
+            currentPlayerGO.transform.Find("PlayerShirt/PlayerRatingDefence/PlayerRating").GetComponent<Text>().text = (isInPreferedPosition) ? attrs.groupedAttrs[(int)GroupedOutfieldAttributes.Defense].ToString() : attrs.groupedAttrs[(int)GroupedOutfieldAttributes.Defense].ToString();
             currentPlayerGO.transform.Find("PlayerShirt/PlayerMoral/Moral").GetComponent<Image>().sprite = GetMoralSprite(Player.GetMorale(playerID, Game.instance.CurrentDate));
             currentPlayerGO.transform.Find("PlayerShirt/Pos").GetComponent<Text>().text = position;
             currentPlayerGO.transform.Find("PlayerShirt").GetComponent<DragDropElement>().playerID = playerID;

@@ -56,7 +56,7 @@ public class TextLinkHandler : MonoBehaviour, IPointerDownHandler
                         if (intParam == Game.instance.ManagedClub[Game.instance.g_currUser].ClubID)
                         {
                             ModalController.Instance().CloseModal();
-                            UI.GetInstance().ChangeScreen(Screens.MainMenu);
+                            UI.GetInstance().ChangeScreen(Constants.CLUB_OVERVIEW_SCREEN);
                         }
                         else
                         {
@@ -73,12 +73,12 @@ public class TextLinkHandler : MonoBehaviour, IPointerDownHandler
                         if(Helpers.LeagueExistsInGameData(intParam))
                         {
                             ModalController.Instance().CloseModal();
-                            UI.GetInstance().ChangeScreen(Screens.LeaguePage, intParam);
+                            UI.GetInstance().ChangeScreen(Constants.LEAGUE_TABLES_SCREEN, intParam);
                         }
                         else
                         {
                             ModalController.Instance().CloseModal();
-                            UI.GetInstance().ChangeScreen(Screens.SquadDisplay, intParam);
+                            UI.GetInstance().ChangeScreen(Constants.CLUB_LIST_SCREEEN, intParam);
                         }
                         break;
                     case "continental":
@@ -88,7 +88,7 @@ public class TextLinkHandler : MonoBehaviour, IPointerDownHandler
                         if (Game.instance.g_continentalCompetitions.ContainsKey(intParam) && Game.instance.g_continentalCompetitions[intParam] != null)
                         {
                             ModalController.Instance().CloseModal();
-                            UI.GetInstance().ChangeScreen(Screens.ContinentalComp, new ContinentalCompScreenStackOpts { CompID = intParam });
+                            UI.GetInstance().ChangeScreen(Constants.CONTINENTAL_COMP_SCREEN, new ContinentalCompScreenStackOpts { CompID = intParam });
                         }
                         break;
                     case "scoutreport":

@@ -97,20 +97,6 @@ public static class TrainingDrills
 		return Exists(drillId) ? drills[drillId][isKeeper ? 2 : 1] : new int[0];
 	}
 
-	/// <summary>
-	/// Drills that can be picked now: the basic ones and every unlocked tech-tree drill.
-	/// </summary>
-	public static List<int> GetAvailableDrills()
-	{
-		List<int> result = new List<int>();
-		foreach (int id in drills.Keys)
-		{
-			if (GetDrillLevel(id) > 0)
-				result.Add(id);
-		}
-		return result;
-	}
-
 	public static string getDrillName(int drillId)
 	{
 		if (IsBasicDrill(drillId))

@@ -21,7 +21,7 @@ public partial class UI : MonoBehaviour
         // EventTrigger in this method is appended, so this setup expects to run once per canvas; a
         // second run would stack duplicate handlers.
         homeButton.onClick.RemoveAllListeners();
-        homeButton.onClick.AddListener(delegate { ChangeScreen(ScreenM.screens.Continue, false); });
+        homeButton.onClick.AddListener(delegate { ChangeScreen(Constants.CLUB_OVERVIEW_SCREEN, false); });
         // Both listeners run on the same click in the order added: first the Continue screen is
         // shown, then any open sub-menu is closed.
         homeButton.onClick.AddListener(delegate { HideSelectedSubMenu(); });
@@ -56,13 +56,13 @@ public partial class UI : MonoBehaviour
         managerTab = clubTabs.transform.Find("ManagerTab").gameObject;
 
         //setup onClick events for the club tabs
-        squadTab.GetComponent<Button>().onClick.AddListener(delegate { ChangeScreen(ScreenM.screens.Squad); });
-        tacticsTab.GetComponent<Button>().onClick.AddListener(delegate { ChangeScreen(ScreenM.screens.TacticianNew); });
-        scheduleTab.GetComponent<Button>().onClick.AddListener(delegate { ChangeScreen(ScreenM.screens.ScheduleFixture); });
-        clubTransferTab.GetComponent<Button>().onClick.AddListener(delegate { ChangeScreen(ScreenM.screens.TransferTab); });
-        financeTab.GetComponent<Button>().onClick.AddListener(delegate { ChangeScreen(ScreenM.screens.Finance); });
+        squadTab.GetComponent<Button>().onClick.AddListener(delegate { ChangeScreen(Constants.SQUAD_SCREEN); });
+        tacticsTab.GetComponent<Button>().onClick.AddListener(delegate { ChangeScreen(Constants.TACTICS_SCREEN); });
+        scheduleTab.GetComponent<Button>().onClick.AddListener(delegate { ChangeScreen(Constants.SCHEDULE_SCREEN); });
+        clubTransferTab.GetComponent<Button>().onClick.AddListener(delegate { ChangeScreen(Constants.CLUB_TRANSFERS_SCREEN); });
+        financeTab.GetComponent<Button>().onClick.AddListener(delegate { ChangeScreen(Constants.FINANACE_SCREEN); });
         // The manager screen is opened with the Profile sub-type instead of its default view.
-        managerTab.GetComponent<Button>().onClick.AddListener(delegate { ChangeScreen(ScreenM.screens.ManagerActivity, ManagerScreen.ScreenTypes.Profile); });
+        managerTab.GetComponent<Button>().onClick.AddListener(delegate { ChangeScreen(Constants.MANAGER_SCREEN, ManagerScreen.ScreenTypes.Profile); });
 
         var facilitiesOverview = facilitiesTab.transform.Find("Overview").gameObject;
         var facilitiesTraining = facilitiesTab.transform.Find("Training").gameObject;
@@ -71,11 +71,11 @@ public partial class UI : MonoBehaviour
         var facilitiesYouth = facilitiesTab.transform.Find("Youth").gameObject;
 
         //setup onClick events for facilities tab
-        facilitiesOverview.GetComponent<Button>().onClick.AddListener(delegate { ChangeScreen(ScreenM.screens.Facilities); });
-        facilitiesTraining.GetComponent<Button>().onClick.AddListener(delegate { ChangeScreen(ScreenM.screens.Training); });
-        facilitiesStadium.GetComponent<Button>().onClick.AddListener(delegate { ChangeScreen(ScreenM.screens.Stadium); });
-        facilitiesScouting.GetComponent<Button>().onClick.AddListener(delegate { ChangeScreen(ScreenM.screens.ScoutingOverview); });
-        facilitiesYouth.GetComponent<Button>().onClick.AddListener(delegate { ChangeScreen(ScreenM.screens.Youth); });
+        facilitiesOverview.GetComponent<Button>().onClick.AddListener(delegate { ChangeScreen(Constants.FACILITIES_OVERVIEW_SCREEN); });
+        facilitiesTraining.GetComponent<Button>().onClick.AddListener(delegate { ChangeScreen(Constants.TRAINING_SCREEN); });
+        facilitiesStadium.GetComponent<Button>().onClick.AddListener(delegate { ChangeScreen(Constants.STADIUM_SCREEN); });
+        facilitiesScouting.GetComponent<Button>().onClick.AddListener(delegate { ChangeScreen(Constants.SCOUT_SCREEN); });
+        facilitiesYouth.GetComponent<Button>().onClick.AddListener(delegate { ChangeScreen(Constants.YOUTH_SCREEN); });
 
         var competitionsPage = competitionTabs.transform.Find("LeagueTab").gameObject;
         var cupsPage = competitionTabs.transform.Find("CupTab").gameObject;
@@ -85,14 +85,14 @@ public partial class UI : MonoBehaviour
         //setup onClick events for competitions tab
         competitionsPage.GetComponent<Button>().onClick.AddListener(delegate
         {
-            ChangeScreen(ScreenM.screens.CompOverview);
+            ChangeScreen(Constants.LEAGUE_TABLES_SCREEN);
             // After switching to the league overview, the competition menu is lined up with the
             // user's club, using that club's country and league ids.
             ChangeCompMenuToMatchCountry(Club.GetCountryDataID(Game.GetCurrentUserClubID()), Club.GetLeagueDataId(Game.GetCurrentUserClubID()));
         });
         // Both cup tabs open the same cup overview screen.
-        cupsPage.GetComponent<Button>().onClick.AddListener(delegate { ChangeScreen(ScreenM.screens.CupOverview); });
-        cups2Page.GetComponent<Button>().onClick.AddListener(delegate { ChangeScreen(ScreenM.screens.CupOverview); });
+        cupsPage.GetComponent<Button>().onClick.AddListener(delegate { ChangeScreen(Constants.CUP_SCREEN); });
+        cups2Page.GetComponent<Button>().onClick.AddListener(delegate { ChangeScreen(Constants.CUP_SCREEN); });
 
         var transferListPage = transfersTabs.transform.Find("TransferList").gameObject;
         var loanListPage = transfersTabs.transform.Find("LoanList").gameObject;
@@ -105,11 +105,11 @@ public partial class UI : MonoBehaviour
         freeTransferFalsePage.transform.Find("Text").GetComponent<Text>().text = Translation.GetText("free-agent");
 
         //setup OnClick events for trasnfers tab
-        transferListPage.GetComponent<Button>().onClick.AddListener(delegate { ChangeScreen(ScreenM.screens.TransferPage, TransferScreen.ScreenTypes.TransferList); });
-        loanListPage.GetComponent<Button>().onClick.AddListener(delegate { ChangeScreen(ScreenM.screens.TransferPage, TransferScreen.ScreenTypes.LoanList); });
-        shortListPage.GetComponent<Button>().onClick.AddListener(delegate { ChangeScreen(ScreenM.screens.TransferPage, TransferScreen.ScreenTypes.ShortList); });
-        freeTransferListPage.GetComponent<Button>().onClick.AddListener(delegate { ChangeScreen(ScreenM.screens.TransferPage, TransferScreen.ScreenTypes.FreeTransferList); });
-        allTransferPage.GetComponent<Button>().onClick.AddListener(delegate { ChangeScreen(ScreenM.screens.TransferPage, TransferScreen.ScreenTypes.AllTransfers); });
+        transferListPage.GetComponent<Button>().onClick.AddListener(delegate { ChangeScreen(Constants.TRANSFER_SCREEN, TransferScreen.ScreenTypes.TransferList); });
+        loanListPage.GetComponent<Button>().onClick.AddListener(delegate { ChangeScreen(Constants.TRANSFER_SCREEN, TransferScreen.ScreenTypes.LoanList); });
+        shortListPage.GetComponent<Button>().onClick.AddListener(delegate { ChangeScreen(Constants.TRANSFER_SCREEN, TransferScreen.ScreenTypes.ShortList); });
+        freeTransferListPage.GetComponent<Button>().onClick.AddListener(delegate { ChangeScreen(Constants.TRANSFER_SCREEN, TransferScreen.ScreenTypes.FreeTransferList); });
+        allTransferPage.GetComponent<Button>().onClick.AddListener(delegate { ChangeScreen(Constants.TRANSFER_SCREEN, TransferScreen.ScreenTypes.AllTransfers); });
 
         var searchPlayerpage = searchTabs.transform.Find("SearchPlayer").gameObject;
         var searchClubPage = searchTabs.transform.Find("SearchClub").gameObject;
@@ -119,15 +119,15 @@ public partial class UI : MonoBehaviour
         //setup OnClick events for search tab
         searchPlayerpage.GetComponent<Button>().onClick.AddListener(delegate
         {
-            ChangeScreen(ScreenM.screens.PlayerSearch);
+            ChangeScreen(Constants.SEARCH_SCREEN);
             // The search state is reset after the screen change, so each visit from the tab starts
             // empty.
             ClubSearchScreen.resetSearch();
         });
-        searchWorldPage.GetComponent<Button>().onClick.AddListener(delegate { ChangeScreen(ScreenM.screens.WorldClubs); });
+        searchWorldPage.GetComponent<Button>().onClick.AddListener(delegate { ChangeScreen(Constants.WORLD_SCREEN); });
         searchClubPage.GetComponent<Button>().onClick.AddListener(delegate
         {
-            ChangeScreen(ScreenM.screens.SearchClubs);
+            ChangeScreen(Constants.CLUB_SEARCH_SCREEN);
             // The club search state is reset the same way after its screen opens.
             SearchClubScreen.resetSearch();
         });
@@ -142,11 +142,11 @@ public partial class UI : MonoBehaviour
         var shopSpotlightPage = shopTabs.transform.Find("Spotlight").gameObject;
 
         //setup OnClick events for shop tabs
-        shopBundlesPage.GetComponent<Button>().onClick.AddListener(delegate { ChangeScreen(ScreenM.screens.Shop, ShopScreen.ScreenTypes.Bundles); });
-        shopCashPage.GetComponent<Button>().onClick.AddListener(delegate { ChangeScreen(ScreenM.screens.Shop, ShopScreen.ScreenTypes.Cash); });
-        shopPointsPage.GetComponent<Button>().onClick.AddListener(delegate { ChangeScreen(ScreenM.screens.Shop, ShopScreen.ScreenTypes.Points); });
-        shopCreditsPage.GetComponent<Button>().onClick.AddListener(delegate { ChangeScreen(ScreenM.screens.Shop, ShopScreen.ScreenTypes.Credits); });
-        shopSpotlightPage.GetComponent<Button>().onClick.AddListener(delegate { ChangeScreen(ScreenM.screens.Shop, ShopScreen.ScreenTypes.Spotlight); });
+        shopBundlesPage.GetComponent<Button>().onClick.AddListener(delegate { ChangeScreen(Constants.SHOP_SCREEN, ShopScreen.ScreenTypes.Bundles); });
+        shopCashPage.GetComponent<Button>().onClick.AddListener(delegate { ChangeScreen(Constants.SHOP_SCREEN, ShopScreen.ScreenTypes.Cash); });
+        shopPointsPage.GetComponent<Button>().onClick.AddListener(delegate { ChangeScreen(Constants.SHOP_SCREEN, ShopScreen.ScreenTypes.Points); });
+        shopCreditsPage.GetComponent<Button>().onClick.AddListener(delegate { ChangeScreen(Constants.SHOP_SCREEN, ShopScreen.ScreenTypes.Credits); });
+        shopSpotlightPage.GetComponent<Button>().onClick.AddListener(delegate { ChangeScreen(Constants.SHOP_SCREEN, ShopScreen.ScreenTypes.Spotlight); });
 
         var settingsPage = settingsTabs.transform.Find("Settings").gameObject;
         var savePage = settingsTabs.transform.Find("SaveTab").gameObject;
@@ -243,7 +243,7 @@ public partial class UI : MonoBehaviour
 
         // A shop click goes directly to the Bundles page. No hover strip is wired for the shop
         // button.
-        shopButton.GetComponent<Button>().onClick.AddListener(delegate { ChangeScreen(ScreenM.screens.Shop, ShopScreen.ScreenTypes.Bundles); });
+        shopButton.GetComponent<Button>().onClick.AddListener(delegate { ChangeScreen(Constants.SHOP_SCREEN, ShopScreen.ScreenTypes.Bundles); });
 
         var mainPanel = menu.transform.Find("Panel").gameObject;
 
@@ -251,7 +251,7 @@ public partial class UI : MonoBehaviour
         // community tabs.
         communityButton.GetComponent<Button>().onClick.AddListener(delegate
         {
-            ChangeScreen(ScreenM.screens.ForumSection);
+            ChangeScreen(Constants.COMMUNITY_SCREEN);
         });
         var entry13 = new EventTrigger.Entry();
         entry13.eventID = EventTriggerType.PointerEnter;

@@ -18,7 +18,7 @@ public partial class UI : MonoBehaviour
             // would change screens several times.
             LeagueTab.onClick.RemoveAllListeners();
             LeagueTab.onClick.AddListener(() =>
-            ChangeScreen(ScreenManager.SCREEN_LEAGUE, leagueID)
+            ChangeScreen(Constants.LEAGUE_TABLES_SCREEN, leagueID)
             );
 
             Transform CupTab = sideBar.transform.Find("CompetitionTabs/CupTab");
@@ -27,7 +27,7 @@ public partial class UI : MonoBehaviour
                 CupTab.Find("Text").GetComponent<Text>().text = Helpers.getCompetitionName(3, 0, countryID);
                 CupTab.GetComponent<Button>().onClick.RemoveAllListeners();
                 CupTab.GetComponent<Button>().onClick.AddListener(() =>
-                ChangeScreen(ScreenManager.SCREEN_CUP, Game.instance.g_season.GetCup(countryID, 0))
+                ChangeScreen(Constants.CUP_SCREEN, Game.instance.g_season.GetCup(countryID, 0))
                 );
                 CupTab.gameObject.SetActive(true);
             }
@@ -41,7 +41,7 @@ public partial class UI : MonoBehaviour
                 CupTab2.Find("Text").GetComponent<Text>().text = Helpers.getCompetitionName(3, 1, countryID);
                 CupTab2.GetComponent<Button>().onClick.RemoveAllListeners();
                 CupTab2.GetComponent<Button>().onClick.AddListener(() =>
-                ChangeScreen(ScreenManager.SCREEN_CUP, Game.instance.g_season.GetCup(countryID, 1))
+                ChangeScreen(Constants.CUP_SCREEN, Game.instance.g_season.GetCup(countryID, 1))
                 );
 
                 CupTab2.gameObject.SetActive(true);
@@ -66,7 +66,7 @@ public partial class UI : MonoBehaviour
                 sideBar.transform.Find("CompetitionTabs/ContinentalCup" + contEurNo).GetComponent<Button>().onClick.RemoveAllListeners();
 
                 sideBar.transform.Find("CompetitionTabs/ContinentalCup" + contEurNo).GetComponent<Button>().onClick.AddListener(() =>
-                    ChangeScreen(ScreenManager.SCREEN_CONTINENTAL_CUP,
+                    ChangeScreen(Constants.CONTINENTAL_COMP_SCREEN,
                     new ContinentalCompScreenStackOpts()
                     {
                         CompID = compId
@@ -96,7 +96,7 @@ public partial class UI : MonoBehaviour
             LeagueTab.transform.Find("Text").GetComponent<Text>().text = Helpers.getCompetitionName(2, leagueID, countryID);
             LeagueTab.onClick.RemoveAllListeners();
             LeagueTab.onClick.AddListener(() =>
-            ChangeScreen(ScreenManager.SCREEN_LEAGUE, leagueID)
+            ChangeScreen(Constants.LEAGUE_TABLES_SCREEN, leagueID)
             );
 
             // Same steps as the desktop branch, repeated for this layout.
@@ -106,7 +106,7 @@ public partial class UI : MonoBehaviour
                 CupTab.Find("Text").GetComponent<Text>().text = Helpers.getCompetitionName(3, 0, countryID);
                 CupTab.GetComponent<Button>().onClick.RemoveAllListeners();
                 CupTab.GetComponent<Button>().onClick.AddListener(() =>
-                ChangeScreen(ScreenManager.SCREEN_CUP, Game.instance.g_season.GetCup(countryID, 0))
+                ChangeScreen(Constants.CUP_SCREEN, Game.instance.g_season.GetCup(countryID, 0))
                 );
                 CupTab.gameObject.SetActive(true);
             }
@@ -120,7 +120,7 @@ public partial class UI : MonoBehaviour
                 CupTab2.Find("Text").GetComponent<Text>().text = Helpers.getCompetitionName(3, 1, countryID);
                 CupTab2.GetComponent<Button>().onClick.RemoveAllListeners();
                 CupTab2.GetComponent<Button>().onClick.AddListener(() =>
-                ChangeScreen(ScreenManager.SCREEN_CUP, Game.instance.g_season.GetCup(countryID, 1))
+                ChangeScreen(Constants.CUP_SCREEN, Game.instance.g_season.GetCup(countryID, 1))
                 );
 
                 CupTab2.gameObject.SetActive(true);
@@ -137,7 +137,7 @@ public partial class UI : MonoBehaviour
                 ShieldTab.Find("Text").GetComponent<Text>().text = Helpers.getCompetitionName(3, 2, countryID);
                 ShieldTab.GetComponent<Button>().onClick.RemoveAllListeners();
                 ShieldTab.GetComponent<Button>().onClick.AddListener(() =>
-                ChangeScreen(ScreenManager.SCREEN_CUP, Game.instance.g_season.GetCup(countryID, 2))
+                ChangeScreen(Constants.CUP_SCREEN, Game.instance.g_season.GetCup(countryID, 2))
                 );
 
                 ShieldTab.gameObject.SetActive(true);
@@ -153,7 +153,7 @@ public partial class UI : MonoBehaviour
                 SuperCupTab.Find("Text").GetComponent<Text>().text = Helpers.getCompetitionName(3, 3, countryID);
                 SuperCupTab.GetComponent<Button>().onClick.RemoveAllListeners();
                 SuperCupTab.GetComponent<Button>().onClick.AddListener(() =>
-                ChangeScreen(ScreenManager.SCREEN_CUP, Game.instance.g_season.GetCup(countryID, 3))
+                ChangeScreen(Constants.CUP_SCREEN, Game.instance.g_season.GetCup(countryID, 3))
                 );
 
                 SuperCupTab.gameObject.SetActive(true);
@@ -175,7 +175,7 @@ public partial class UI : MonoBehaviour
                 sideBar.transform.Find("CompetitionTabs/ContinentalCup" + contEurNo).GetComponent<Button>().onClick.RemoveAllListeners();
 
                 sideBar.transform.Find("CompetitionTabs/ContinentalCup" + contEurNo).GetComponent<Button>().onClick.AddListener(() =>
-                    ChangeScreen(ScreenManager.SCREEN_CONTINENTAL_CUP,
+                    ChangeScreen(Constants.CONTINENTAL_COMP_SCREEN,
                     new ContinentalCompScreenStackOpts()
                     {
                         CompID = compId

@@ -222,21 +222,6 @@ public class CompetitionTests
     }
 
     [Fact]
-    public void LeagueTableRanksByPointsThenGoalDifferenceThenGoals()
-    {
-        var league = new League { NumClubs = 4 };
-        int[][] stats = { new[] { 1, 1, 3, 3 }, new[] { 1, 1, 5, 1 }, new[] { 1, 1, 4, 0 }, new[] { 0, 3, 2, 2 } }; // won, drawn, for, against
-        for (int i = 0; i < 4; i++)
-        {
-            league.ClubIX[i] = i;
-            league.GamesWon[i] = stats[i][0]; league.GamesDrawn[i] = stats[i][1]; league.GoalsFor[i] = stats[i][2]; league.GoalsAgainst[i] = stats[i][3];
-        }
-        League.SortLeagueTables(league);
-        // 4 points (+4, 5 scored), 4 points (+4, 4 scored), 4 points (level), 3 points.
-        Assert.Equal(new[] { 1, 2, 0, 3 }, league.ClubIX.Take(4));
-    }
-
-    [Fact]
     public void ContinentalTiesKeepTheirClubsLeagueMatchesOffTheSameAndNeighbouringDays()
     {
         ContinentalCompsSetUp();

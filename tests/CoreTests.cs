@@ -83,14 +83,30 @@ public class CoreTests
         Assert.Contains("points \"" + points + "\"", mine);
     }
 
+    /// <summary>The season's fixtures with their results, the league tables and the injuries, as text.</summary>
+    static string SeasonAndInjuries()
+    {
+        Game g = Game.instance;
+        InjuredPlayers injured = g.g_injuredPlayers;
+        return string.Join("\n", g.g_season.Schedule.schedule.List.SelectMany(s => s.Fixtures)
+            .Select(f => f.clubid[0] + "-" + f.clubid[1] + " " + f.Time.ToString("o") + " " + f.score[0] + ":" + f.score[1])
+            .Concat(g.g_season.Leagues.Select(l => string.Join(",", l.ClubIX.Take(l.NumClubs).Select(i => l.ClubID[i] + ":" + l.GamesWon[i] + "/" + l.GamesDrawn[i] + "/" + l.GoalsFor[i] + "/" + l.GoalsAgainst[i]))))
+            .Concat(injured.InjuryStart.Keys.OrderBy(p => p).Select(p => p + " " + string.Join(",", injured.InjuryStart[p].List)
+                + " " + string.Join(",", injured.InjuryEnd[p].List) + " " + string.Join(",", injured.InjuryType[p].List))));
+    }
+
     [Fact]
     public void SavedCareerLoadsBackWithTheSameClubDateAndBalance()
     {
+        // Played league games and an injury give the season and the injuries something to keep.
+        PlayOn(() => Game.instance.g_season.Schedule.schedule.List.SelectMany(s => s.Fixtures).Any(f => Fixture.IsLeague(f) && Fixture.IsPlayed(f))
+            && Game.instance.g_injuredPlayers.InjuryStart.Count > 0);
         PlayOn(() => Active("/OverlayCanvas/TopBar") && !Active("/OverlayCanvasMatch") && !Active("/GameCanvas/matchReportScreen"));
         ManagedClub club = Career.Mine;
         int clubId = club.ClubID;
         long balance = (long)club.Balance;
         DateTime date = Game.instance.CurrentDate;
+        string season = SeasonAndInjuries();
         const string settings = "OverlayCanvas/ModalPanel(Clone)/SettingsModal/BottomPanel/SettingsContents/";
         Career.Do("click OverlayCanvas/SideBar/Menu/Settings");
         Career.Do("click " + settings + "Save/Button");
@@ -106,6 +122,7 @@ public class CoreTests
         Assert.Equal(clubId, club.ClubID);
         Assert.Equal(balance, (long)club.Balance);
         Assert.Equal(date, Game.instance.CurrentDate);
+        Assert.Equal(season, SeasonAndInjuries());
         Assert.Contains(Club.GetName(clubId), Career.Screen("OverlayCanvas/TopBar/TeamName"));
     }
 

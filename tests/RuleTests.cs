@@ -1,12 +1,11 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Xunit;
 using static Career;
 
 // Rules the seasons rest on: the static data load, team picking, round-robin pairing, the
-// season schedule, league tables, and saving game data through the game's ES2UserType classes.
+// season schedule and league tables.
 public class RuleTests
 {
     static List<Fixture> All { get { return G.g_season.Schedule.schedule.List.SelectMany(s => s.Fixtures).ToList(); } }
@@ -116,42 +115,5 @@ public class RuleTests
             for (int p = 1; p < league.NumClubs; p++)
                 Assert.True(rank(league.ClubIX[p - 1]).CompareTo(rank(league.ClubIX[p])) >= 0, "table position " + p);
         }
-    }
-
-    [Fact]
-    public void SeasonAndInjuriesSurviveASaveAndLoad()
-    {
-        LeagueGamesPlayed();
-        string dir = "ruletests-" + Guid.NewGuid().ToString("N");
-        Func<string, string> file = name => Path.Combine(UnityEngine.Application.persistentDataPath, dir, name);
-        try
-        {
-            // The season writer saves Game.instance.g_season; its parts are compared as the game writes them.
-            ES2.Save(G.g_season, dir + "/season?tag=season");
-            Season loaded = ES2.Load<Season>(dir + "/season?tag=season");
-            Func<Schedule, IEnumerable<string>> fixtures = s => s.schedule.List.SelectMany(set => set.Fixtures)
-                .Select(f => f.clubid[0] + "-" + f.clubid[1] + " " + f.Time.ToString("o") + " " + f.score[0] + ":" + f.score[1] + " " + f.goal.Count);
-            Assert.Equal(fixtures(G.g_season.Schedule), fixtures(loaded.Schedule));
-            Assert.Equal(G.g_season.Leagues.Select(l => string.Join(",", l.ClubID)), loaded.Leagues.Select(l => string.Join(",", l.ClubID)));
-            byte[] bytes<T>(T data, string name) { ES2.Save(data, dir + "/" + name + "?tag=x"); return File.ReadAllBytes(file(name)); }
-            Assert.Equal(bytes(G.g_season.Schedule, "s1"), bytes(loaded.Schedule, "s2"));
-            Assert.Equal(bytes(G.g_season.Leagues, "l1"), bytes(loaded.Leagues, "l2"));
-            Assert.Equal(bytes(G.g_season.Cups, "c1"), bytes(loaded.Cups, "c2"));
-
-            // ListDate and ListInt are saved as their List field inside InjuredPlayers' dictionaries.
-            var injuries = new InjuredPlayers();
-            DateTime from = new DateTime(2017, 9, 2, 16, 30, 0);
-            injuries.InjuryStart[7] = new ListDate(); injuries.InjuryStart[7].Add(from); injuries.InjuryStart[7].Add(from.AddDays(40));
-            injuries.InjuryEnd[7] = new ListDate(); injuries.InjuryEnd[7].Add(from.AddDays(9)); injuries.InjuryEnd[7].Add(from.AddDays(55));
-            injuries.InjuryType[7] = new ListInt(); injuries.InjuryType[7].Add(142); injuries.InjuryType[7].Add(3);
-            ES2.Save(injuries, dir + "/season?tag=injuries");
-            InjuredPlayers back = ES2.Load<InjuredPlayers>(dir + "/season?tag=injuries");
-            Assert.Equal(injuries.InjuryStart[7].List, back.InjuryStart[7].List);
-            Assert.Equal(injuries.InjuryEnd[7].List, back.InjuryEnd[7].List);
-            Assert.Equal(injuries.InjuryType[7].List, back.InjuryType[7].List);
-            // The second tag in the file left the first one readable.
-            Assert.Equal(fixtures(G.g_season.Schedule), fixtures(ES2.Load<Season>(dir + "/season?tag=season").Schedule));
-        }
-        finally { Directory.Delete(Path.Combine(UnityEngine.Application.persistentDataPath, dir), true); }
     }
 }

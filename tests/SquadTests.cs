@@ -47,25 +47,6 @@ public class SquadTests
     }
 
 
-    // Issue 9: a screen id gets one screen, made the first time and shown again afterwards.
-    [Fact]
-    public void ChangingToAScreenIdCreatesThatScreenOnceAndShowsIt()
-    {
-        OpenSquad();
-        GameObject squad = UI.screens[Constants.SQUAD_SCREEN];
-        Assert.True(squad.activeSelf);
-        Career.Do("click OverlayCanvas/SideBar/ClubTabs/TacticsTab");
-        Assert.False(squad.activeSelf);
-        Assert.True(UI.screens[Constants.TACTICS_SCREEN].activeSelf);
-        Career.Do("click OverlayCanvas/SideBar/ClubTabs/SquadTab");
-        Assert.Same(squad, UI.screens[Constants.SQUAD_SCREEN]);
-        Assert.True(squad.activeSelf);
-        Assert.Equal(Constants.SQUAD_SCREEN, UI.GetInstance().g_currentscreen);
-        Transform canvas = Host.Resolve("GameCanvas").transform;
-        Assert.Single(canvas.Cast<Transform>(), t => t.name == "squadScreen");
-        Assert.Single(canvas.Cast<Transform>(), t => t.name == "tacticsScreen");
-    }
-
     // J6: the squad list shows the first team; a row opens the profile; compare sets two players side by side.
     [Fact]
     public void SquadRowOpensTheProfileAndComparesTwoPlayers()

@@ -1,13 +1,13 @@
-// Stand-in for the game's ads controller (AdsController, the component on the "AdsController"
-// prefab that wraps the ad network). No ads network here: an interstitial is shown and closed at
-// once; a rewarded video counts as watched to the end and earns the free cash reward, the same
-// cash as the free bonus pack's cash prize, booked as other income. Each is logged.
 using UnityEngine;
 
+/// <summary>
+/// The component on the "AdsController" prefab: shows the ad network's interstitial after a match
+/// report and its rewarded video behind the overview's free-cash tile. A video watched to the end
+/// pays the free cash, the same cash as the free bonus pack's cash prize, booked as other income.
+/// </summary>
 public class AdsController : MonoBehaviour
 {
     static AdsController instance;
-    bool interstitialLoaded;
 
     public static AdsController Instance
     {
@@ -22,19 +22,24 @@ public class AdsController : MonoBehaviour
 
     public void LoadInterstitial()
     {
-        interstitialLoaded = true;
-        Debug.Log("Ads (stand-in): interstitial loaded");
+        AdNetwork.Load("interstitial");
     }
 
     public void ShowInterstitial()
     {
-        Debug.Log("Ads (stand-in): interstitial " + (interstitialLoaded ? "shown and closed" : "not loaded, shown and closed anyway"));
-        interstitialLoaded = false;
+        AdNetwork.Show("interstitial", null);
     }
 
     public void ShowRewardVideo()
     {
-        Debug.Log("Ads (stand-in): rewarded video shown and watched to the end");
+        AdNetwork.Show("rewardedVideo", watched =>
+        {
+            if (watched) PayFreeCash();
+        });
+    }
+
+    void PayFreeCash()
+    {
         float cash = Game.instance.GetCashAmount(25000000) / 50f;
         ManagedClub club = Game.instance.ManagedClub[Game.instance.g_currUser];
         club.Balance += cash;

@@ -1,4 +1,0 @@
-public enum eScreens
-{
-	TACTICS = Constants.TACTICS_SCREEN
-}
