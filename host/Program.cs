@@ -57,6 +57,7 @@ public static class Host
 
         GameServer.dataFolder = Application.persistentDataPath;
         WWW.handlers[ServerUrl] = GameServer.Handle;
+        System.Net.WebRequest.RegisterPrefix("http://www.namepacks.example/", new NamePackServer());
 
         Engine.RegisterPrefab("GameContainer", typeof(Game), typeof(FacebookManager));
         Engine.RegisterPrefab("GameCanvas", g =>

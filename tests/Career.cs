@@ -33,7 +33,7 @@ public static class Career
         Ready();
     }
 
-    static void NewCareer()
+    public static void NewCareer()
     {
         if (GameObject.Find("/OverlayCanvas/ModalPanel(Clone)/UsernameModal(Clone)") != null)
             Do("click OverlayCanvas/ModalPanel(Clone)/UsernameModal(Clone)/TopPanel/CloseBtn");

@@ -175,6 +175,27 @@ public class ShopTests : System.IDisposable
         }
     }
 
+    /// <summary>From the start screen's settings, picks a data pack, then starts a new career.</summary>
+    static void NewCareerWithDataPack(string button)
+    {
+        Career.Do("click OverlayCanvas/SideBar/Menu/Settings");
+        Career.Do("click " + Settings_ + "Exit/Button");
+        Career.Do("click GameCanvas/SplashLoadingScreen/SettingsBtn");
+        Career.Do("click " + Settings_ + "DataPack/Button");
+        Career.Do("click " + Modals + "DataPackModal(Clone)/BottomPanel/" + button);
+        Career.NewCareer();
+    }
+
+    [Fact]
+    public void NoDataPackGivesGenericNamesAndTheWorldPackBringsThemBack()
+    {
+        string name = TextAt("OverlayCanvas/TopBar/TeamName");
+        NewCareerWithDataPack("NoDataPack");
+        Assert.Equal("Club " + G.g_ClubData[Mine.ClubID].ClubDataID, TextAt("OverlayCanvas/TopBar/TeamName"));
+        NewCareerWithDataPack("ScrollView/Content/16");
+        Assert.Equal(name, TextAt("OverlayCanvas/TopBar/TeamName"));
+    }
+
     [Fact]
     public void ChangeNameIsShownAndKeptByTheServer()
     {
