@@ -4362,6 +4362,7 @@ public class Player {
             // Make sure we're not at the max of first team players
             if (checkMaxFirstTeam(clubID)) {
                 Player.GetStatus(playerID).firstTeam = true;
+                YouthAcademy.RemovePlayerFromYouthPlayersList(playerID);
                 return true;
             }
 

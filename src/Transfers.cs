@@ -486,6 +486,7 @@ public class Transfers
 
 		MovePlayer(playerId, clubIdOld, clubIdNew);
 		AddHistory(playerId, clubIdNew, clubIdOld, amount, Now);
+		YouthAcademy.RemovePlayerFromYouthPlayersList(playerId);
 
 		ManagedClub user = UserClub;
 		if (user != null && user.ClubID != 0 && amount > 0)
@@ -1324,14 +1325,15 @@ public class Transfers
 
 	/// <summary>
 	/// Creates a young player for the position (a position mask) from a player of that position
-	/// and gives him to the club; rating 0 keeps the rating the respawn gets. Returns his id, or 0.
+	/// (and one that fits, when given) and gives him to the club; rating 0 keeps the rating the
+	/// respawn gets. Returns his id, or 0.
 	/// </summary>
-	public static int giveRespawnToClub(int clubId, int positionMask, int rating)
+	public static int giveRespawnToClub(int clubId, int positionMask, int rating, Func<int, bool> fits = null)
 	{
 		Game game = Game.instance;
 		if (!Club.Exists(clubId) || Club.GetNumPlayers(clubId) >= Constants.CONST_MAX_SQUADSIZE)
 			return 0;
-		List<int> templates = game.g_PlayerData.Keys.Where(p => (PlayerData.GetPosition(p) & positionMask) != 0 && !PlayerData.IsRespawn(p)).ToList();
+		List<int> templates = game.g_PlayerData.Keys.Where(p => (PlayerData.GetPosition(p) & positionMask) != 0 && !PlayerData.IsRespawn(p) && (fits == null || fits(p))).ToList();
 		if (templates.Count == 0)
 			return 0;
 

@@ -220,6 +220,30 @@ public class YouthAcademy {
 		}
 	}
 
+	/// <summary>
+	/// Meets each pending request with a new young player at the managed club, made from a player
+	/// of the requested position whose potential is in the requested band; a request that no
+	/// player fits, or that comes while the squad is at the cap, stays pending.
+	/// </summary>
+	public void ProcessRequiredYouthPlayers() {
+		int clubId = Game.instance.ManagedClub [Game.instance.g_currUser].ClubID;
+		if (Club.GetNumPlayers (clubId) >= Constants.CONST_SQUAD_CAP)
+			return;
+		SetPotentialRatingBands ();
+		foreach (RequiredYouthPlayer required in Game.instance.g_RequiredYouthPlayer.ToList ()) {
+			// Every position bit: the player's basic position, as the respawn code reads it, must be the one asked for.
+			int playerId = Transfers.giveRespawnToClub (clubId, -1, 0,
+				p => Helpers.GetPlayerBasicPosition (Player.GetPosition (p, true)) == required.position
+					&& DoesPlayerPotentialMeetRequirement (PlayerData.GetPotential (p), required.potential));
+			if (playerId == 0)
+				continue;
+			ProcessNewAcademyPlayer (playerId);
+			AddPlayerToYouthPlayersList (playerId);
+			Game.instance.g_RequiredYouthPlayer.Remove (required);
+			Messages.Add (Constants.CONST_MESSAGE_TYPE_PLAYER_YOUTH_PROMOTION, new object[] { playerId });
+		}
+	}
+
 	public void ProcessNewAcademyPlayer( int playerId ) {
 		int u18Level = Facilities.GetFacilityLevel (45);
 		int u21Level = Facilities.GetFacilityLevel (46);
@@ -362,6 +386,7 @@ public class YouthAcademy {
 		if (Game.instance.CurrentDate.Day == 15) {
 			YouthAcademy academyInstance = YouthAcademy.GetInstance ();
 			academyInstance.CalculateYouthPlayerRequirements ();
+			academyInstance.ProcessRequiredYouthPlayers ();
 
 			// Check size of squad
 			int clubId = Game.instance.ManagedClub [0].ClubID;

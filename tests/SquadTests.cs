@@ -270,51 +270,74 @@ public class SquadTests
         CloseProfile();
     }
 
-    // J11: a promoted youth player has a card in the academy list that opens his profile.
-    [Fact]
-    public void YouthAcademyListsItsPlayers()
+    static void OpenYouthList()
     {
-        // No code in this source turns the monthly intake requests into players: one is put in the academy here.
-        int p = NotInLineup();
-        YouthAcademy.AddPlayerToYouthPlayersList(p);
         Career.Do("click OverlayCanvas/SideBar/Menu/Panel/Facilities");
         Career.Do("click OverlayCanvas/SideBar/FacilitiesTabs/Youth");
         if (!Host.Resolve("GameCanvas/youthScreen").transform.Find("YouthContainer").gameObject.activeSelf)
             Career.Do("click GameCanvas/youthScreen/ToggleButton");
-        string cards = "GameCanvas/youthScreen/YouthContainer/YouthResults/ScrollView/Cards/";
-        Assert.Equal(Player.GetName(p, false), Career.TextAt(cards + p + "/PlayerName"));
-        Assert.Contains("(" + G.g_PromotedYouthPlayers.Count + "/" + YouthAcademy.GetInstance().GetYouthAcademyCapacity() + ")", Career.TextAt("GameCanvas/youthScreen/YouthContainer/titlebox/Text"));
-        Assert.Equal(0, YouthAcademy.GetNumUnviewedYouthPlayers());
-        Career.Do("click " + cards + p);
-        Assert.Contains("\"" + Player.GetName(p, false) + "\"", Career.Screen(Profile + "TopPanel"));
-        CloseProfile();
-
-        YouthAcademy.RemovePlayerFromYouthPlayersList(p);
-        Career.Do("click GameCanvas/youthScreen/ToggleButton");
-        Career.Do("click GameCanvas/youthScreen/ToggleButton");
-        Assert.DoesNotContain("\"" + Player.GetName(p, false) + "\"", Career.Screen("GameCanvas/youthScreen"));
     }
 
-    // J11: the monthly intake asks for no more players than the academy has room for, and the
-    // potential bands run from their own minimum up to the next band's.
+    // J11 and issue 19: played past the 15th, the intake brings young players into the academy, each
+    // announced, listed with a card that opens his profile; one moved to the first team and one
+    // released leave the list.
+    [Fact]
+    public void YouthIntakeJoinsTheAcademyAndPlayersLeaveIt()
+    {
+        G.FacilityLevels[Constants.CONST_FACILITY_YOUTH_ACADEMY_ACADEMY_NETWORK] = 2;
+        var before = G.g_PromotedYouthPlayers.ToList();
+        DateTime intake = new DateTime(G.CurrentDate.Year, G.CurrentDate.Month, 15, 10, 0, 0);
+        if (intake < G.CurrentDate) intake = intake.AddMonths(1);
+        CoreTests.PlayOn(() => G.CurrentDate > intake && GameObject.Find("/OverlayCanvas/TopBar") != null
+                               && GameObject.Find("/OverlayCanvasMatch") == null && GameObject.Find("/GameCanvas/matchReportScreen") == null);
+        int[] joined = G.g_PromotedYouthPlayers.Except(before).ToArray();
+        Assert.Equal(2, joined.Length);
+        Assert.All(joined, p => Assert.Contains(Mine.messages, m => m.Type == Constants.CONST_MESSAGE_TYPE_PLAYER_YOUTH_PROMOTION && (int)m.Params[0] == p));
+
+        OpenYouthList();
+        string cards = "GameCanvas/youthScreen/YouthContainer/YouthResults/ScrollView/Cards/";
+        Assert.Equal(Player.GetName(joined[0], false), Career.TextAt(cards + joined[0] + "/PlayerName"));
+        Assert.Contains("(" + G.g_PromotedYouthPlayers.Count + "/" + YouthAcademy.GetInstance().GetYouthAcademyCapacity() + ")", Career.TextAt("GameCanvas/youthScreen/YouthContainer/titlebox/Text"));
+        Assert.Equal(0, YouthAcademy.GetNumUnviewedYouthPlayers());
+        Career.Do("click " + cards + joined[0]);
+        Career.Do("click " + Actions + "MoveToFirstTeam");
+        Assert.True(Player.GetFirstTeam(joined[0]));
+        CloseProfile();
+        Career.Do("click " + cards + joined[1] + "/ReleaseBtn");
+        Career.Do("click " + Confirm);
+        Assert.Equal(0, Player.GetClubID(joined[1]));
+        OpenYouthList();
+        string list = Career.Screen("GameCanvas/youthScreen");
+        Assert.All(joined, p => Assert.DoesNotContain(" " + p + " [button]", list));
+    }
+
+    // J11: an intake asks for no more players than the academy has room for, meets each request
+    // with a player of its position and potential band at the managed club, and drops it; the
+    // bands run from their own minimum up to the next band's.
     [Fact]
     public void YouthIntakeStaysWithinTheAcademysRoom()
     {
         YouthAcademy academy = YouthAcademy.GetInstance();
         var promoted = G.g_PromotedYouthPlayers;
-        var required = G.g_RequiredYouthPlayer;
+        G.g_RequiredYouthPlayer.Clear();
+        G.FacilityLevels[Constants.CONST_FACILITY_YOUTH_ACADEMY_ACADEMY_NETWORK] = 2;
         try
         {
-            G.g_PromotedYouthPlayers = Enumerable.Range(1, academy.GetYouthAcademyCapacity()).ToList();
-            G.g_RequiredYouthPlayer = new System.Collections.Generic.List<RequiredYouthPlayer>();
+            G.g_PromotedYouthPlayers = Club.GetPlayers(Mine.ClubID).Take(academy.GetYouthAcademyCapacity() - 1).ToList();
+            academy.CalculateYouthPlayerRequirements();
+            RequiredYouthPlayer required = Assert.Single(G.g_RequiredYouthPlayer);
+            academy.SetPotentialRatingBands();
+            int low = academy.GetPotentialBandingMinPotential(required.potential), high = academy.GetPotentialBandingMaxPotential(required.potential);
+            academy.ProcessRequiredYouthPlayers();
+            Assert.Empty(G.g_RequiredYouthPlayer);
+            int p = G.g_PromotedYouthPlayers.Last();
+            Assert.Equal(Mine.ClubID, Player.GetClubID(p));
+            Assert.Equal(required.position, Helpers.GetPlayerBasicPosition(Player.GetPosition(p, true)));
+            Assert.InRange(PlayerData.GetPotential(p), low, high - 1);
             academy.CalculateYouthPlayerRequirements();
             Assert.Empty(G.g_RequiredYouthPlayer);
-            G.g_PromotedYouthPlayers = new System.Collections.Generic.List<int>();
-            academy.CalculateYouthPlayerRequirements();
-            Assert.InRange(G.g_RequiredYouthPlayer.Count, 1, 2);
-            Assert.All(G.g_RequiredYouthPlayer, r => Assert.InRange(r.position, 0, 3));
         }
-        finally { G.g_PromotedYouthPlayers = promoted; G.g_RequiredYouthPlayer = required; }
+        finally { G.g_PromotedYouthPlayers = promoted; }
 
         int good = YouthAcademy.GOOD_LEAGUE_ACADEMY_PLAYER, min = academy.GetPotentialBandingMinPotential(good);
         Assert.True(academy.DoesPlayerPotentialMeetRequirement(min, good));
