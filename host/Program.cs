@@ -21,7 +21,7 @@ public static class Program
         string data = "userdata";
         for (int i = 0; i + 1 < args.Length; i++) if (args[i] == "--data") data = args[i + 1];
         Host.Start(data);
-        Console.WriteLine("Game started. Commands: screen [PATH], click PATH, type PATH TEXT, toggle PATH, select PATH INDEX, call PATH METHOD [ARG], wait SECONDS, quit");
+        Console.WriteLine("Game started. Commands: screen [PATH], click PATH, drag FROM TO, type PATH TEXT, toggle PATH, select PATH INDEX, call PATH METHOD [ARG], wait SECONDS, quit");
         string line;
         while ((line = Console.ReadLine()) != null)
         {
@@ -116,6 +116,8 @@ public static class Host
 
     static void CoreScreens()
     {
+        // Each toast is a copy of the game canvas's toast template, which carries the host's reader.
+        Engine.RegisterPrefab("GameCanvas", g => Kid(g, "Toast", typeof(ToastReader)));
         // The tutorial overlay prefab (PrefabControllerMobile's inspector reference) carries the
         // Tutorial that Game keeps and a save restores.
         Engine.RegisterPrefab("mobile", g => Kid(g, "tutorial", typeof(Tutorial)));
@@ -163,13 +165,29 @@ public static class Host
         // The squad list holds only its row template; DrawSquad draws a row where Find("Player"+id) finds none.
         Engine.RegisterPrefab("Screens/SquadScreenMobile", g =>
         {
-            Kid(g, "SquadContainer/ScrollView/SquadPanel/PlayerRow");
+            // ShowPlayerInfo shows view N (general, stats, attributes) with the header group at
+            // sibling index N and the row cells that it lists for N: position, nationality and
+            // name in each view, then the general cells, the compare button (in none), the stats
+            // and the attributes. The list opens on the general view.
+            void Cells(string parent, string names) { foreach (string n in names.Split(' ')) Kid(g, parent + "/" + n); }
+            Cells("SquadContainer/PlayerGeneralHeaders", "Pos Nat Name Info Age Wage Value Condition PlayerMoral");
+            Cells("SquadContainer/PlayerStatslHeader", "Pos Nat Name Appearances Goals Assists Mom Yellow Red AverageRating");
+            Cells("SquadContainer/PlayerAttrlHeader", "Pos Nat Name Att Def");
+            Kid(g, "SquadContainer/PlayerStatslHeader").SetActive(false);
+            Kid(g, "SquadContainer/PlayerAttrlHeader").SetActive(false);
+            Cells("SquadContainer/ScrollView/SquadPanel/PlayerRow/PlayerContent", "POSImage PlayerPos PlayerNation PlayerName "
+                + "PlayerInfoBox PlayerAge PlayerWage PlayerValue PlayerCondition PlayerMoral CompareBtn "
+                + "PlayerApp PlayerGoals PlayerAssists PlayerMoM PlayerYellow PlayerRed PlayerAvg Attack Defense");
             Engine.Complete(Kid(g, "SquadContainer/ScrollView/SquadPanel"));
             // setSquadTab colours the first team / reserves / loaned out buttons by index.
             Tabs(g, "SquadButtons", "FirstTeamButton", "ReserveTeamButton", "LoanedOutButton");
         });
-        // Tactics: 11 pitch slots, 7 bench and 7 squad rows.
-        Engine.RegisterPrefab("Screens/TacticsScreenMobile", g => Shirts(g, ("TacticPitch/Formation", 11), ("SquadContainer/SubBench", 7), ("SquadContainer/SquadPanel", 7)));
+        // Tactics: 11 pitch slots, 7 bench and 7 squad rows, and the formation boxes.
+        Engine.RegisterPrefab("Screens/TacticsScreenMobile", g =>
+        {
+            Shirts(g, ("TacticPitch/Formation", 11), ("SquadContainer/SubBench", 7), ("SquadContainer/SquadPanel", 7));
+            FormationBoxes(g);
+        });
         // Compare player: the squad to pick from is the same kind of list.
         Engine.RegisterPrefab("Modals/PlayerProfileModal", g =>
         {
@@ -183,6 +201,12 @@ public static class Host
         foreach (var (list, n) in lists)
             for (int i = 0; i < n; i++) Kid(g, list + "/Slot" + i + "/PlayerShirt", typeof(Image), typeof(BoxCollider2D), typeof(DragDropElement));
     }
+    /// <summary>A tactics screen's formation boxes (copies of the FormationBox template) are one toggle group: choosing one unticks the other.</summary>
+    static void FormationBoxes(GameObject g)
+    {
+        const string panel = "FormationOptions/FormationContent/ScrollView/FormationPanel";
+        Kid(g, panel + "/FormationBox", typeof(Image), typeof(Toggle)).GetComponent<Toggle>().group = Kid(g, panel, typeof(ToggleGroup)).GetComponent<ToggleGroup>();
+    }
     static void TransferScreens()
     {
         // The contract tab and the bid message show one part at a time: the code activates the
@@ -193,6 +217,10 @@ public static class Host
             foreach (string part in new[] { "NegotiateContract", "RespondToBid", "RespondToBid/TransferOptions/RejectReasons", "RespondToBid/TransferOptions/CounterOffer", "TransferBid/LoanOptions" })
                 Kid(g, "BottomPanel/Container/ContractContent/" + part).SetActive(false);
             Kid(g, "BottomPanel/Container/ProfileContent/LoanPanel").SetActive(false);
+            // The loan bid's duration: the options that ChangeLoanDuration maps to 3 and 6 months.
+            Dropdown duration = Kid(g, "BottomPanel/Container/ContractContent/TransferBid/LoanOptions/LoanDuration", typeof(Dropdown), typeof(InspectorCall)).GetComponent<Dropdown>();
+            duration.options.AddRange(new[] { new Dropdown.OptionData("3 months"), new Dropdown.OptionData("6 months") });
+            duration.GetComponent<InspectorCall>().method = "ChangeLoanDuration";
         });
         // The player search filter sliders: ages 15 to 35+, ratings 0 to 99, values in thousands.
         foreach ((string modal, string kind, int min, int max) in new[] { ("PlayerAgeModal", "Age", 15, 35), ("PlayerRatingModal", "Rating", 0, 99), ("PlayerValueModal", "Value", 0, 99999) })
@@ -206,6 +234,8 @@ public static class Host
                     slider.wholeNumbers = true;
                 }
             });
+        // A scout report that found no players shows the row that says so.
+        Engine.RegisterPrefab("Modals/ScoutAssignmentsModal", g => Kid(g, "BottomPanel/ScrollView/Content/NoPlayersRow/Text", typeof(Text)).GetComponent<Text>().text = "No players found.");
         Engine.RegisterPrefab("Modals/InboxMessageModal", g =>
         {
             foreach (string part in new[] { "", "/NumPad", "/RespondToBid/TransferOptions/RejectReasons", "/RespondToBid/TransferOptions/CounterOffer" })
@@ -226,6 +256,7 @@ public static class Host
         Engine.RegisterPrefab("Screens/Facilities/StadiumScreen", g =>
         {
             Kid(g, "Stadiumbuilder", typeof(StadiumBuilder));
+            Kid(g, "Stadiumbuilder/EditPanel/EditButton", typeof(Image), typeof(Button), typeof(InspectorCall)).GetComponent<InspectorCall>().method = "ToggleEditScreen";
             StadiumBuilderModel model = Kid(g, "Stadiumbuilder/PitchModelHolder", typeof(StadiumBuilderModel)).GetComponent<StadiumBuilderModel>();
             Kid(model.pitchModelPrefab, "Stadium", typeof(StadiumGenerator));
         });
@@ -352,6 +383,8 @@ public static class Host
         Make("debugMatchText", overlay, typeof(Text));
         // MatchOverlay.Start labels the full-time Continue button; OverlayOutroDone wires it.
         Make("Text", Make("EndContinueButton", overlay, typeof(Image), typeof(Button)).transform, typeof(Text));
+        // Its tactics button (MatchOverlay.tacticsBtn) opens the tactics screen at any time.
+        Kid(overlay.GetComponent<MatchOverlay>().tacticsBtn, "", typeof(Image), typeof(Button)).GetComponent<Button>().onClick.AddListener(() => se.OpenTactics());
         Make("Toast", canvas, typeof(Toast));
         // The in-match tactics screen wakes when SeController opens it; its Update finds the
         // confirm and cancel buttons by name, which the inspector wires to SeController.
@@ -360,6 +393,7 @@ public static class Host
         tactics.AddComponent<TacticsMatchScreen>();
         // Its shirts are seen through the main camera: 11 pitch slots and 7 on the bench.
         Shirts(tactics, ("TacticPitch/Formation", 11), ("SquadContainer/SubBench", 7));
+        FormationBoxes(tactics);
         Make("Main Camera", null, typeof(Camera)).tag = "MainCamera";
         foreach (string b in new[] { "ConfirmBtn", "CancelBtn" })
         {
@@ -378,12 +412,19 @@ public static class Host
         if (words.Length == 0) return "";
         string rest = words.Length > 1 ? words[1].Trim() : "";
         var output = new StringBuilder();
+        ToastReader.shown.Clear();
         try
         {
             switch (words[0])
             {
                 case "screen": output.Append(Screen_(rest)); break;
                 case "click": Click(Resolve(rest)); Settle(); break;
+                case "drag":
+                    {
+                        (GameObject from, string to) = ResolveWithArgument(rest);
+                        Drag(from, Resolve(to));
+                        break;
+                    }
                 case "toggle": Toggle_(Resolve(rest)); Settle(); break;
                 case "type":
                     {
@@ -416,6 +457,8 @@ public static class Host
         {
             output.Append("error: " + e.Message);
         }
+        // Each toast that showed during the command (it is gone when the command ends).
+        foreach (string t in ToastReader.shown) output.Append((output.Length > 0 ? "\n" : "") + "toast: \"" + t.Replace("\n", " / ") + "\"");
         // Each error the game's code threw during the command, once, with how often (Unity logs them and goes on).
         foreach (var g in Engine.errors.Skip(reportedErrors).GroupBy(e => e.GetType().Name + ": " + e.Message + " at " + e.StackTrace?.Split('\n')[0].Trim()))
             output.Append((output.Length > 0 ? "\n" : "") + "! game error: " + g.Key + (g.Count() > 1 ? " (x" + g.Count() + ")" : "") + " (details in game.log)");
@@ -471,6 +514,19 @@ public static class Host
         foreach (IPointerDownHandler h in handlers.OfType<IPointerDownHandler>().ToArray()) h.OnPointerDown(e);
         foreach (IPointerUpHandler h in handlers.OfType<IPointerUpHandler>().ToArray()) h.OnPointerUp(e);
         foreach (IPointerClickHandler h in handlers.OfType<IPointerClickHandler>().ToArray()) h.OnPointerClick(e);
+    }
+    /// <summary>Presses the pointer on one object, holds it past a tap, moves it over another and lets go.</summary>
+    static void Drag(GameObject from, GameObject to)
+    {
+        try
+        {
+            Input.Press(from);
+            Engine.RunFor(0.5f);
+            Input.MoveTo(to);
+            Engine.RunFor(0.1f);
+        }
+        finally { Input.Release(); }
+        Settle();
     }
     static void Toggle_(GameObject g)
     {
@@ -532,5 +588,43 @@ public static class Host
             else if (c is Image i && i.fillAmount < 1f && i.type == Image.Type.Filled) parts.Add("(" + Mathf.RoundToInt(i.fillAmount * 100) + "%)");
         }
         return parts.Count == 0 ? "" : " " + string.Join(" ", parts.Distinct());
+    }
+}
+
+/// <summary>
+/// The host's reader of toasts, on the toast template: each toast is a copy of the template whose
+/// text is set before its first frame; the host prints it in the output of the command.
+/// </summary>
+public class ToastReader : MonoBehaviour
+{
+    internal static readonly List<string> shown = new List<string>();
+
+    void Start()
+    {
+        string text = GetComponentInChildren<Text>().text;
+        if (text.Length > 0) shown.Add(text);
+    }
+}
+
+/// <summary>
+/// A call that the inspector wires from a prefab's button or dropdown to a method of a component
+/// above it (a dropdown passes itself). Unity keeps such a call in every copy of the prefab, on the
+/// copy's component; this holder is copied with the prefab and adds the call to the copy's event.
+/// </summary>
+public class InspectorCall : MonoBehaviour
+{
+    public string method;
+
+    void Awake()
+    {
+        Dropdown dropdown = GetComponents<Dropdown>().FirstOrDefault();
+        if (dropdown != null) dropdown.onValueChanged.AddListener(_ => Call(dropdown));
+        else GetComponent<Button>().onClick.AddListener(() => Call());
+    }
+
+    void Call(params object[] args)
+    {
+        MonoBehaviour target = GetComponentsInParent<MonoBehaviour>().First(m => m.GetType().GetMethod(method) != null);
+        target.GetType().GetMethod(method).Invoke(target, args);
     }
 }

@@ -75,17 +75,6 @@ public static class Career
     public static Game G { get { return Game.instance; } }
     public static ManagedClub Mine { get { return Game.GetCurrentUserClub(G.g_currUser); } }
 
-    /// <summary>Presses the pointer on one shirt, holds it past a tap, moves it over another and lets go.</summary>
-    public static void Drag(GameObject from, GameObject to)
-    {
-        try
-        {
-            Input.Press(from);
-            Do("wait 0.5");
-            Input.MoveTo(to);
-            Do("wait 0.1");
-        }
-        finally { Input.Release(); }
-        Do("wait 0.1");
-    }
+    /// <summary>Drags one shirt onto another with the host's drag command.</summary>
+    public static void Drag(GameObject from, GameObject to) { Do("drag " + Host.PathOf(from) + " " + Host.PathOf(to)); }
 }

@@ -192,7 +192,7 @@ public class FacilityTests
         Career.Do("click OverlayCanvas/SideBar/Menu/Panel/Facilities");
         Career.Do("click OverlayCanvas/SideBar/FacilitiesTabs/Stadium");
         Career.Do("click GameCanvas/stadiumScreen/ToggleButton");
-        Career.Do("call " + Builder + " ToggleEditScreen");
+        Career.Do("click " + Builder + "/EditPanel/EditButton");
         int stand = Enumerable.Range(0, 4).Select(i => i * 2).First(i => Stadium.yourStadium[i].pieceLevel < 8);
         string box = new[] { "StandN", "StandE", "StandS", "StandW" }[stand / 2];
         int level = Stadium.yourStadium[stand].pieceLevel;
