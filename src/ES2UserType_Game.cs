@@ -131,6 +131,7 @@ public class ES2UserType_Game : ES2Type
 		writer.Write(Tutorial.currentStage);
 		writer.Write(Tutorial.waitForScreen);
 		writer.Write(Tutorial.screenIDForNextStage);
+		writer.Write(ManagerTraits.getAvailableTraits());
 		}
 	}
 
@@ -243,6 +244,7 @@ public class ES2UserType_Game : ES2Type
 		writer.Write(Tutorial.currentStage);
 		writer.Write(Tutorial.waitForScreen);
 		writer.Write(Tutorial.screenIDForNextStage);
+		writer.Write(ManagerTraits.getAvailableTraits());
 	}
 
 	/// <summary>

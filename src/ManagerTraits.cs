@@ -18,11 +18,11 @@ class ManagerTraits {
 	}
 
 	/// <summary>
-	/// This appends to the static list and never clears it, so each call adds 15 more entries.
-	/// Within one call the entries are unique, but across calls they can repeat.
+	/// A new career's traits: 15 unique entries.
 	/// </summary>
 	public static void fillLevelManagerTraits()
 	{
+		availableTraits.Clear();
 		List<int> temp = ManagerTraitData.AllManagerTraits;
 		var totalTraits = temp.Count();
 
@@ -62,5 +62,13 @@ class ManagerTraits {
 	public static List<int> getAvailableTraits()
 	{
 		return availableTraits;
+	}
+
+	/// <summary>
+	/// The traits of a loaded career.
+	/// </summary>
+	public static void setAvailableTraits(List<int> traits)
+	{
+		availableTraits = traits;
 	}
 }

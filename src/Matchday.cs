@@ -845,13 +845,15 @@ public class Matchday
     }
 
     /// <summary>
-    /// Post-match work. PostFixture runs first, then the RNG seed saved before the match is
-    /// restored, so later random draws do not depend on how the match played out.
+    /// Post-match work. PostFixture runs first and the match's achievements are checked, then the
+    /// RNG seed saved before the match is restored, so later random draws do not depend on how the
+    /// match played out.
     /// </summary>
     public static void ProcessAfterMatchDay()
     {
         Save.saveInProgress = false;
         Game.PostFixture(Game.instance.g_matchday_nextfix, Game.instance.CurrentDate);
+        CheckMatchDayAchievements(Game.instance.g_matchday_nextfix);
         Game.instance.Random.SetSeed(Game.instance.g_matchday_saveseed);
         // Flowpos 11 sends the next Process call to the match report step, which clears nextfix.
         // Nextfix must therefore stay set until the end of this method.

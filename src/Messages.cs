@@ -147,7 +147,8 @@ public static class Messages
                 v["Countries"] = CountryNames(Get(p, 0)); v["Staff Name"] = StaffName(p, 2);
                 break;
             case Constants.CONST_MESSAGE_TYPE_PLAYER_SCOUT_SEARCH_BEGUN:
-                v["Countries"] = CountryNames(Get(p, 0)); v["Staff Name"] = StaffName(p, 1);
+                int watched = ((ListInt)Get(p, 0)).List[0];
+                v["Player Name"] = Player.GetLink(watched); v["Staff Name"] = StaffName(p, 1); PlayerBox(m, watched);
                 break;
             case Constants.CONST_MESSAGE_TYPE_SCOUT_SEARCH_COMPLETED:
                 v["Staff Name"] = StaffName(p, 0); m.InfoBoxType = Constants.CONST_MESSAGE_INFO_BOX_TYPE_SCOUT_REPORT;

@@ -3468,7 +3468,7 @@ public class Player {
             }
             else
             {
-                Team.ReplaceDuplicate(replacementPlayerID);
+                managedClub.Lineup[index] = Team.ReplaceDuplicate(playerID);
             }
 		}
 	}

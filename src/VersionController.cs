@@ -16,8 +16,7 @@ public class VersionController {
 	}
 
 	/// <summary>
-	/// saveVersion is not used; versions 1 and 2 are always attempted, and only version 1 reads
-	/// anything.
+	/// saveVersion is not used; versions 1 and 2 are always attempted.
 	/// </summary>
 	public void LoadDataForVersion(int saveVersion)
 	{
@@ -30,6 +29,9 @@ public class VersionController {
 		switch (version) {
 		case 1:
 			this.LoadForVersion1();
+			break;
+		case 2:
+			ManagerTraits.setAvailableTraits(reader.ReadList<int>());
 			break;
 		}
 	}

@@ -115,6 +115,37 @@ public class ManagerTests
     }
 
     [Fact]
+    public void LoadedCareerShowsItsOwnTraits()
+    {
+        const string Settings = Modal + "SettingsModal/BottomPanel/SettingsContents/";
+        Func<string> traits = () => { Career.Do("click OverlayCanvas/TopBar/ClubPoints"); return Career.Screen("GameCanvas/managerTraitsScreen/Level2"); };
+        Action exit = () =>
+        {
+            Career.Do("click OverlayCanvas/SideBar/Menu/Settings");
+            Career.Do("click " + Settings + "Exit/Button");
+            if (GameObject.Find("/" + Modal + "UsernameModal(Clone)") != null) Career.Do("click " + Modal + "UsernameModal(Clone)/TopPanel/CloseBtn");
+        };
+        string saved = traits();
+        Career.Do("click OverlayCanvas/SideBar/Menu/Settings");
+        Career.Do("click " + Settings + "Save/Button");
+        Career.Do("click " + Modal + "SaveLoadModal(Clone)/BottomPanel/Slots/Slot3");
+        exit();
+
+        // A new career in between draws its own.
+        Career.Do("click GameCanvas/SplashLoadingScreen/BackPanel/NewGameButton");
+        Career.Do("toggle GameCanvas/CountryPickerScreen/CountryList/ScrollView/CountryListPanel/CountryBox0");
+        Career.Do("click GameCanvas/CountryPickerScreen/ConfirmBtn");
+        Career.Do("click GameCanvas/ClubPickerScreen/ClubPickerPanel/TakeControlBtn");
+        Career.Do("click " + Modal + "SaveLoadModal(Clone)/BottomPanel/Slots/Slot2");
+        Assert.NotEqual(saved, traits());
+        exit();
+
+        Career.Do("click GameCanvas/SplashLoadingScreen/BackPanel/LoadGameButton");
+        Career.Do("click " + Modal + "SaveLoadModal(Clone)/BottomPanel/Slots/Slot3");
+        Assert.Equal(saved, traits());
+    }
+
+    [Fact]
     public void LevelUpPaysItsRewardAndIsAnnouncedOnContinue()
     {
         int level = G.ManagerLevel, clubPoints = G.ClubPoints;
@@ -135,15 +166,18 @@ public class ManagerTests
     [Fact]
     public void AchievementUnlocksOnceWhenItsTargetIsFirstReached()
     {
-        Assert.False(Achievements.IsUnlocked(AchievementType.MATCH_DIFFERENT_SCORERS));
-        Achievements.SetDifferentScorers(4);
-        Assert.False(Achievements.IsUnlocked(AchievementType.MATCH_DIFFERENT_SCORERS));
-        Achievements.SetDifferentScorers(5);
-        Achievements.SetDifferentScorers(1);
-        Assert.True(Achievements.IsUnlocked(AchievementType.MATCH_DIFFERENT_SCORERS));
-
-        Achievements.SetBigWinAchievement(-6);
-        Assert.False(Achievements.IsUnlocked(AchievementType.MATCH_BIG_WIN));
+        // The first clean sheet target is a competitive match won to nil: matches played before
+        // it, friendlies included, leave it locked.
+        PlayerPrefs.DeleteKey("achievement_" + AchievementType.MATCH_CLEAN_SHEET_1);
+        CoreTests.PlayOn(() =>
+        {
+            Fixture f = G.g_matchday_nextfix;
+            if (GameObject.Find("/GameCanvas/matchReportScreen") == null || f == null) return false;
+            int us = f.clubid[0] == Mine.ClubID ? 0 : 1;
+            bool reached = f.score[1 - us] == 0 && f.score[us] > 0 && f.competitiontype != Constants.CONST_COMPETITION_TYPE_FRIENDLY;
+            Assert.Equal(reached, Achievements.IsUnlocked(AchievementType.MATCH_CLEAN_SHEET_1));
+            return reached;
+        }, 4000);
     }
 
     [Fact]

@@ -222,6 +222,13 @@ public class ShopTests : System.IDisposable
         Career.Do("click " + menu + "SupportTicketBtn");
         Transform conversation = Host.Resolve(Help_ + "SupportTicketView/ConversationPanel/Conversation").transform;
         Assert.Contains(report, conversation.GetComponentsInChildren<Text>().Select(t => t.text));
+
+        // The latest save went with the ticket, packed behind its checksum.
+        JsonNode ticket = JsonNode.Parse(File.ReadAllText(Path.Combine(Career.Data, "gameserver.json")))["tickets"].AsArray()
+            .Single(t => t["messages"].AsArray().Any(m => (string)m["message"] == report));
+        byte[] save = File.ReadAllBytes(Path.Combine(Career.Data, (string)ticket["saveFile"]));
+        Assert.StartsWith(System.Convert.ToHexString(System.Security.Cryptography.MD5.HashData(save)).ToLowerInvariant(),
+            string.Concat(ticket["saveChunks"].AsArray().Select(c => (string)c)));
     }
 
     [Fact]

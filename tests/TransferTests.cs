@@ -248,6 +248,46 @@ public class TransferTests
         Assert.All(players, p => Assert.NotEqual(0, Player.GetPosition(p) & fc));
     }
 
+    // Issue 18: a free scout sent from a player's profile goes to watch him; the inbox says whom.
+    [Fact]
+    public void ScoutSentFromAProfileWatchesThePlayer()
+    {
+        int player = Listed().First(p => Club.GetAssociationID(Player.GetClubID(p)) == Mine.AssociationID && Scouting.IsPlayerBeingScouted(p) == -1);
+        Career.Do("click " + Rows + "Transfers" + player);
+        Career.Do("click " + Profile + "ActionButtons/ScoutPlayer");
+        Career.Do("click " + Modal + "PlayerProfileModal(Clone)/TopPanel/CloseBtn");
+        Assert.True(Scouting.IsPlayerBeingScouted(player) > -1);
+        Career.Do("click OverlayCanvas/TopBar/Home");
+        Career.Do("click GameCanvas/overviewScreen/OverviewInbox/InboxContainer/ScrollView/InboxPanel/Message " + Mine.messages.FindLastIndex(m => m.Type == Constants.CONST_MESSAGE_TYPE_PLAYER_SCOUT_SEARCH_BEGUN));
+        string shown = Career.Screen(Modal + "InboxMessageModal(Clone)");
+        Assert.Contains("has gone to watch " + Player.GetLink(player) + ".", shown);
+        Assert.Contains("PlayerName \"" + Player.GetShortName(player) + "\"", shown);
+    }
+
+    // Issue 18: both first-team forwards sold, no departed player stays in the line-up and the
+    // next match day is played.
+    [Fact]
+    public void SellingBothForwardsLeavesALineupThatPlays()
+    {
+        int buyer = G.g_ClubData.Keys.First(c => c != Mine.ClubID && Club.GetNumPlayers(c) > 0);
+        int[] forwards = Mine.Lineup.Take(11).Where(p => Helpers.GetPlayerBasicPosition(Player.GetPosition(p)) == 3).ToArray();
+        // A computer club bids for each, and the manager accepts in the inbox.
+        foreach (int player in forwards)
+        {
+            TransferBid bid = new TransferBid() { clubidfrom = buyer, clubidto = Mine.ClubID, playerid = player, date = G.CurrentDate, amount = (int)Player.GetValue(player, false, G.CurrentDate) };
+            Transfers.GetInstance().transferBids.Add(bid);
+            Messages.Add(Constants.CONST_MESSAGE_TYPE_TRANSFER_BID_RECEIVED, new object[] { buyer, player, bid.amount });
+            OpenMessage(Constants.CONST_MESSAGE_TYPE_TRANSFER_BID_RECEIVED, 1, player);
+            Career.Do("click " + Message + "ContractContent/RespondToBid/TransferOptions/AcceptBtn");
+        }
+        CoreTests.PlayOn(() => forwards.All(p => Player.GetClubID(p) == buyer));
+        Assert.Empty(Mine.Lineup.Intersect(forwards));
+
+        Func<int> played = () => G.g_season.Schedule.schedule.List.SelectMany(s => s.Fixtures).Count(f => Fixture.IsPlayed(f) && Fixture.IsFixtureForClub(f, Mine.ClubID));
+        int before = played();
+        CoreTests.PlayOn(() => played() > before);
+    }
+
     // A bid turned down with a counter offer: the bidding club pays up to 1.3 times the value
     // (1.6 with rich owners), otherwise it walks away.
     [Fact]

@@ -1,8 +1,8 @@
 // Stand-in for the game's web server (the ajax endpoint on www.game-portal.example that
 // AjaxRequest posts to). Not a rebuild of it: a plain in-process handler, written from the
 // callbacks in src/, that answers each posted `action` with the fields its callback reads.
-// It keeps its state (customers, name pack choice, credits, support tickets, bug reports, the
-// name-pack list and the FAQ, which starts as the questions of the game's help text) in
+// It keeps its state (customers, name pack choice, credits, support tickets with their saves, bug
+// reports, the name-pack list and the FAQ, which starts as the questions of the game's help text) in
 // gameserver.json under the data folder. The only name pack it offers is 16, the one that ships
 // with the game. `buycredits` credits a purchase only when the store stand-in
 // (UnityEngine.Purchasing) paid for it and its token was not used before: as every store purchase
@@ -29,7 +29,12 @@ public static class GameServer
         public long created, freePackDate;
     }
     public class Message { public bool isCust, read; public string message; public int timestamp; }
-    public class Ticket { public int ticketID, custId, status = 1, lastMessageTime; public string name; public List<Message> messages = new List<Message>(); }
+    public class Ticket
+    {
+        public int ticketID, custId, status = 1, lastMessageTime; public string name, saveFile;
+        public List<Message> messages = new List<Message>();
+        public List<string> saveChunks = new List<string>();
+    }
     public class BugReport { public int custId, timestamp; public string managerName, text; }
     public class NamePack { public int id; public string name, rating; }
     public class Question { public string q, a; }
@@ -175,6 +180,14 @@ public static class GameServer
                 open.messages.Add(m);
                 open.lastMessageTime = m.timestamp;
                 ok["ticketData"] = TicketJson(open, new[] { m });
+                return ok;
+            case "uploadsavefile":
+                // The save sent with a ticket, a chunk a post in order; a chunk sent again replaces it and those after it.
+                Ticket sent = c == null ? null : s.tickets.FirstOrDefault(t => t.custId == c.id && t.ticketID.ToString() == Get("ticketid"));
+                if (sent == null || !int.TryParse(Get("chunk"), out int chunk) || chunk > sent.saveChunks.Count) return no;
+                sent.saveFile = Get("filename");
+                sent.saveChunks.RemoveRange(chunk, sent.saveChunks.Count - chunk);
+                sent.saveChunks.Add(Get("data") ?? "");
                 return ok;
             case "getSupportInitialData":
                 Ticket last = c == null ? null : s.tickets.LastOrDefault(t => t.custId == c.id);
