@@ -2567,6 +2567,18 @@ public class Game : MonoBehaviour
                         Messages.CleanupInbox();
 
                         yield return CielaSpike.Ninja.JumpBack;
+
+                        if (CurrentDate > startDateForAwards && CurrentDate <= endDate)
+                        {
+                            managerOfTheMonth();
+                            TeamOfTheMonth();
+                            BestPlayerOfTheMonth();
+                        }
+                    }
+
+                    if (CurrentDate.Date == endDate.Date.AddDays(1))
+                    {
+                        calculateGoldenAwards();
                     }
 
                     break;
@@ -5237,10 +5249,9 @@ public class Game : MonoBehaviour
             }
         }
 
-        Manager m = new Manager();
-
         foreach (int division in scoreManager.Keys)
         {
+            Manager m = new Manager();
             int score = 0;
 
             foreach (int clubId in scoreManager[division].Keys)
@@ -5343,7 +5354,7 @@ public class Game : MonoBehaviour
         // Pick one arbitrary top flight
         int clubId = GetCurrentUserClubID();
         int managerDivision = Club.GetDivision(clubId);
-        League thisLeague = g_season.Leagues[managerDivision];
+        League thisLeague = Helpers.GetLeagueFromSeason(Club.GetLeagueDataId(clubId));
 
         int clubCount = thisLeague.NumClubs;
         Dictionary<string, Dictionary<int, float>> orderedPlayersByPostition = new Dictionary<string, Dictionary<int, float>>();
@@ -5409,14 +5420,11 @@ public class Game : MonoBehaviour
         }
 
         // Order
-        orderedPlayersByPostition["gk"] = orderedPlayersByPostition["gk"]
-                                          .OrderByDescending(kv => kv.Value).ToDictionary(kv => kv.Key, kv => kv.Value);
-        orderedPlayersByPostition["def"] = orderedPlayersByPostition["def"]
-                                           .OrderByDescending(kv => kv.Value).ToDictionary(kv => kv.Key, kv => kv.Value);
-        orderedPlayersByPostition["mid"] = orderedPlayersByPostition["mid"]
-                                           .OrderByDescending(kv => kv.Value).ToDictionary(kv => kv.Key, kv => kv.Value);
-        orderedPlayersByPostition["forward"] = orderedPlayersByPostition["forward"].OrderByDescending(kv => kv.Value)
-                                               .ToDictionary(kv => kv.Key, kv => kv.Value);
+        foreach (string position in orderedPlayersByPostition.Keys.ToList())
+        {
+            orderedPlayersByPostition[position] = orderedPlayersByPostition[position]
+                                                  .OrderByDescending(kv => kv.Value).ToDictionary(kv => kv.Key, kv => kv.Value);
+        }
 
         BestTeamDictionary teamOfMonth = new BestTeamDictionary();
         foreach (string position in orderedPlayersByPostition.Keys)
@@ -5530,6 +5538,7 @@ public class Game : MonoBehaviour
         for (int i = 0; i < g_season.Leagues.Count; i++)
         {
             League leag = g_season.Leagues[i];
+            if (leag.AssocID != ManagedClub[g_currUser].AssociationID) continue; // a division number keys the awards
             string leagueName = LeagueData.GetName(leag.LeagueDataID);
             divBestPlayer.Add(leag.Division, new BestPlayer());
             int teams = leag.NumClubs;
@@ -5607,6 +5616,7 @@ public class Game : MonoBehaviour
         {
             int playerMaxStats = 0;
             League leag = g_season.Leagues[i];
+            if (leag.AssocID != ManagedClub[g_currUser].AssociationID) continue; // awarded at the end of the managed country's season
             string leagueName = LeagueData.GetName(leag.LeagueDataID);
             int cleanSheetCount = 0;
             leagueCleanSheets.Add(leag.Division, new List<GoldenAwardsPlayer>());
@@ -5626,7 +5636,7 @@ public class Game : MonoBehaviour
 
                     for (int z = 0; z < playerTotalSeason.Count; z++)
                     {
-                        if ((playerPos & 1) != 0)
+                        if ((playerPos & 1) == 0) // outfield players score, goalkeepers keep clean sheets
                         {
                             if (playerTotalSeason[z].GS >= playerMaxStats)
                             {

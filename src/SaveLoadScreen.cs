@@ -6,7 +6,8 @@ using UnityEngine.UI;
 /// The save/load modal's slot list ("BottomPanel/Slots/Slot0".."Slot7", each a button with "Name"
 /// and "Info" texts). In load mode a used slot loads that career; in save mode a slot takes the
 /// career in play; for a new game the chosen slot becomes the career's slot and the club picked on
-/// the club picker is taken over. Overwriting another career asks first.
+/// the club picker is taken over. Overwriting another career asks first. Only the slots that the
+/// server gives the account are offered (a used slot beyond them still loads).
 /// </summary>
 public class SaveLoadScreen : MonoBehaviour
 {
@@ -34,6 +35,8 @@ public class SaveLoadScreen : MonoBehaviour
     public void drawSaveSlots()
     {
         Dictionary<int, SaveMetadata> saves = Save.GetSaveGameSlotMetadata();
+        int offered;
+        if (!int.TryParse(PlayerPrefs.GetString(Constants.PREFS_SERVER_SAVE_SLOTS), out offered)) offered = Constants.SAVE_GAME_NUM_SLOTS;
         for (int slot = 0; slot < Constants.SAVE_GAME_NUM_SLOTS; slot++)
         {
             int thisSlot = slot;
@@ -52,7 +55,7 @@ public class SaveLoadScreen : MonoBehaviour
             button.onClick.RemoveAllListeners();
             button.interactable = !loadGame || used;
             button.onClick.AddListener(() => SlotChosen(thisSlot, used));
-            row.gameObject.SetActive(true);
+            row.gameObject.SetActive(slot < offered || loadGame && used);
         }
     }
 
@@ -67,7 +70,7 @@ public class SaveLoadScreen : MonoBehaviour
         System.Action take = newGame ? (System.Action)(() => StartNewGame(slot)) : () => SaveToSlot(slot);
         if (used && (newGame || slot != Save.currentSlot))
         {
-            ModalController.Instance().ShowConfirmModal(Translation.GetText("save-game-slots"), Translation.GetText("confirm"), take, Translation.GetText("save"));
+            ModalController.Instance().ShowConfirmModal(Translation.GetText("save-game-slots"), Translation.GetText("confirm"), () => { ModalController.Instance().CloseModal(); take(); }, Translation.GetText("save"));
         }
         else
         {

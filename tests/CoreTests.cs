@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -111,6 +112,10 @@ public class CoreTests
         Career.Do("click OverlayCanvas/SideBar/Menu/Settings");
         Career.Do("click " + settings + "Save/Button");
         Career.Do("click OverlayCanvas/ModalPanel(Clone)/SaveLoadModal(Clone)/BottomPanel/Slots/Slot3");
+        // The career's first slot is used: saving over it asks, and the confirmation closes.
+        Career.Do("click OverlayCanvas/ModalPanel(Clone)/SaveLoadModal(Clone)/BottomPanel/Slots/Slot0");
+        Career.Do("click OverlayCanvas/ModalPanel(Clone)/ConfirmModal(Clone)/BottomPanel/ConfirmBtn");
+        Assert.False(Active("/OverlayCanvas/ModalPanel(Clone)/ConfirmModal(Clone)"));
         Career.Do("click OverlayCanvas/SideBar/Menu/Settings");
         Career.Do("click " + settings + "Exit/Button");
         Assert.True(Active("/GameCanvas/SplashLoadingScreen/BackPanel/LoadGameButton"));
@@ -124,6 +129,52 @@ public class CoreTests
         Assert.Equal(date, Game.instance.CurrentDate);
         Assert.Equal(season, SeasonAndInjuries());
         Assert.Contains(Club.GetName(clubId), Career.Screen("OverlayCanvas/TopBar/TeamName"));
+    }
+
+    [Fact]
+    public void FacebookLoginDoublesTheSaveSlots()
+    {
+        const string slots = "OverlayCanvas/ModalPanel(Clone)/SaveLoadModal(Clone)/BottomPanel/Slots";
+        const string settings = "OverlayCanvas/ModalPanel(Clone)/SettingsModal/BottomPanel/SettingsContents/";
+        Func<int> offered = () =>
+        {
+            Career.Do("click OverlayCanvas/SideBar/Menu/Settings");
+            Career.Do("click " + settings + "Save/Button");
+            int n = Enumerable.Range(0, Constants.SAVE_GAME_NUM_SLOTS).Count(i => Active("/" + slots + "/Slot" + i));
+            ModalController.Instance().CloseAllModals();
+            return n;
+        };
+        Assert.Equal(4, offered());
+
+        Career.Do("click OverlayCanvas/SideBar/Menu/Settings");
+        Career.Do("click " + settings + "Exit/Button");
+        if (Active("/OverlayCanvas/ModalPanel(Clone)/UsernameModal(Clone)")) Career.Do("click OverlayCanvas/ModalPanel(Clone)/UsernameModal(Clone)/TopPanel/CloseBtn");
+        Career.Do("click GameCanvas/SplashLoadingScreen/FacebookConnect/FBButton");
+        Assert.False(Active("/GameCanvas/SplashLoadingScreen/FacebookConnect"));
+        Assert.NotEqual("0", PlayerPrefs.GetString("preffacebookid", "0"));
+
+        Career.Do("click GameCanvas/SplashLoadingScreen/BackPanel/ContinuePanel/ContinueGameButton");
+        Assert.Equal(8, offered());
+    }
+
+    [Fact]
+    public void MonthlyAwardsArriveOnAMonthsFirstDayAfterLeagueMatchesAndTheFirstFourWeeks()
+    {
+        int club = Career.Mine.ClubID;
+        PlayOn(() => Game.instance.g_season.Schedule.schedule.List.SelectMany(s => s.Fixtures)
+            .Any(f => Fixture.IsLeague(f) && Fixture.IsPlayed(f) && Fixture.IsFixtureForClub(f, club)));
+        DateTime from = new[] { Game.instance.CurrentDate, Game.instance.StartDate.AddDays(28) }.Max();
+        DateTime first = new DateTime(from.Year, from.Month, 1).AddMonths(1);
+        PlayOn(() => Game.instance.CurrentDate >= first.AddHours(1));
+
+        var awards = Career.Mine.messages.Where(m => m.Date.Date == first).Select(m => m.Type).ToList();
+        Assert.Contains(Constants.CONST_MESSAGE_TYPE_MANAGER_MONTH, awards);
+        Assert.Contains(Constants.CONST_MESSAGE_TYPE_TEAM_MONTH, awards);
+        Assert.Contains(Constants.CONST_MESSAGE_TYPE_PLAYER_MONTH, awards);
+        // One manager a division (numbered from 0), each of a club in it.
+        ManagerList managers = Game.instance.g_ManagersOfTheMonth[first.AddMonths(-1).Month];
+        Assert.Equal(new[] { 0, 1 }, managers.List.Select(m => m.division).OrderBy(d => d));
+        Assert.All(managers.List, m => Assert.Equal(m.division, Club.GetDivision(m.clubID)));
     }
 
     static League Division(int d)
@@ -154,5 +205,11 @@ public class CoreTests
         var newSecond = Division(2).ClubID.Take(Division(2).NumClubs).ToHashSet();
         Assert.Equal(top.Take(top.Length - 2).Concat(second.Take(2)).ToHashSet(), newTop);
         Assert.Equal(second.Skip(2).Concat(top.Skip(top.Length - 2)).ToHashSet(), newSecond);
+        // The golden boot goes to the top outfield scorers, the golden glove to the goalkeepers with most clean sheets.
+        Func<int, List<GoldenAwardsPlayer>> winners = type => ((Dictionary<int, List<GoldenAwardsPlayer>>)Career.Mine.messages
+            .Last(m => m.Type == type).Params[0]).Values.SelectMany(w => w).ToList();
+        Assert.NotEmpty(winners(Constants.CONST_MESSAGE_TYPE_GOLDEN_BOOT));
+        Assert.All(winners(Constants.CONST_MESSAGE_TYPE_GOLDEN_BOOT), w => Assert.True(w.totalGoals > 0 && (Player.GetPosition(w.playerID) & 1) == 0));
+        Assert.All(winners(Constants.CONST_MESSAGE_TYPE_GOLDEN_GLOVE), w => Assert.True(w.totalCleanSheets > 0 && (Player.GetPosition(w.playerID) & 1) != 0));
     }
 }
