@@ -3047,6 +3047,8 @@ public static partial class Constants
 	  {CONST_FACILITY_STADIUM_FRANCHISING, new CupTypeData(){typeId=CupTypeID.DomesticCup,id="COL",rating=1}},
 	  {53, new CupTypeData(){typeId=CupTypeID.DomesticCup,id="CHI",rating=0}},
 	  {169, new CupTypeData(){typeId=CupTypeID.DomesticCup,id="CHI",rating=1}},
+	  {6, new CupTypeData(){typeId=CupTypeID.DomesticCup,id="URU",rating=0}},
+	  {8, new CupTypeData(){typeId=CupTypeID.DomesticCup,id="URU",rating=1}},
 	  {14, new CupTypeData(){typeId=CupTypeID.DomesticCup,id="JPN",rating=0}},
 	  {CONST_FACILITY_STADIUM_WALL_OF_SOUND, new CupTypeData(){typeId=CupTypeID.DomesticCup,id="JPN",rating=1}},
 	  {126, new CupTypeData(){typeId=CupTypeID.DomesticCup,id="KOR",rating=0}},

@@ -23,13 +23,21 @@ public class RuleTests
     [Fact]
     public void DataFileLoadsItsRowsAndEveryClubPicksAFullTeam()
     {
-        // The data file holds 38 country rows (2 special), 3 leagues, 30 clubs, 660 players.
+        // The data file holds 38 country rows (2 special), 36 leagues, 294 clubs, 6468 players.
         Assert.Equal(38, G.g_CountryData.Count);
-        Assert.Equal(3, G.g_LeagueData.Count);
-        Assert.Equal(30, G.g_ClubData.Count);
+        Assert.Equal(36, G.g_LeagueData.Count);
+        Assert.Equal(294, G.g_ClubData.Count);
         // Players made later (youth, regens) take ids from g_PlayerData_NextPlayerID, one past the file's highest.
-        Assert.Equal(Enumerable.Range(1, 660), G.g_PlayerData.Keys.Where(id => id <= 660).OrderBy(id => id));
-        Assert.True(G.g_PlayerData_NextPlayerID > 660);
+        Assert.Equal(Enumerable.Range(1, 6468), G.g_PlayerData.Keys.Where(id => id <= 6468).OrderBy(id => id));
+        Assert.True(G.g_PlayerData_NextPlayerID > 6468);
+        // Every country the picker offers has a league of clubs (all picked below) and a named first cup, which
+        // a career there lists as a trophy and looks up by name when the final is played.
+        foreach (string code in Constants.g_countrydata_playable_list)
+        {
+            Assert.Contains(G.g_LeagueData.Values, l => CountryData.GetCode(l.AssociationID) == code && l.ClubIDs.Count >= l.NumTeams && l.NumTeams > 0
+                                                        && l.ClubIDs.All(G.g_ClubData.ContainsKey));
+            Assert.False(string.IsNullOrEmpty(G.g_CupData[code][0].Name), code + " has no cup name");
+        }
 
         foreach (int club in G.g_ClubData.Keys)
         {
