@@ -131,17 +131,24 @@ public static class Messages
                 v["Club Name"] = ClubLink(p, 0); v["Staff Name"] = StaffName(p, 1);
                 break;
             case Constants.CONST_MESSAGE_TYPE_SCOUT_SEARCH_BEGUN:
-                v["Countries"] = CountryNames(Get(p, 0)); v["Staff Name"] = StaffName(p, 2);
+                v["Countries"] = CountryNames(Get(p, 0)); v["Staff Name"] = ScoutName(p, 2);
                 break;
             case Constants.CONST_MESSAGE_TYPE_PLAYER_SCOUT_SEARCH_BEGUN:
                 int watched = ((ListInt)Get(p, 0)).List[0];
-                v["Player Name"] = Player.GetLink(watched); v["Staff Name"] = StaffName(p, 1); PlayerBox(m, watched);
+                v["Player Name"] = Player.GetLink(watched); v["Staff Name"] = ScoutName(p, 1); PlayerBox(m, watched);
                 break;
             case Constants.CONST_MESSAGE_TYPE_SCOUT_SEARCH_COMPLETED:
-                v["Staff Name"] = StaffName(p, 0); m.InfoBoxType = Constants.CONST_MESSAGE_INFO_BOX_TYPE_SCOUT_REPORT;
+                v["Staff Name"] = ScoutName(p, 0); m.InfoBoxType = Constants.CONST_MESSAGE_INFO_BOX_TYPE_SCOUT_REPORT;
                 break;
             case Constants.CONST_MESSAGE_TYPE_SCOUT_SEARCH_CANCELLED:
-                v["Staff Name"] = StaffName(p, 0); v["Countries"] = CountryNames(Get(p, 1));
+                // The recalled search is still held: one that watched a player names him.
+                int recalled = Game.instance.g_Scouts.ContainsKey(Int(p, 0)) ? Game.instance.g_Scouts[Int(p, 0)].GetCurrentAssignmentIndex() : -1;
+                if (recalled > -1 && Game.instance.g_ScoutingSearch[recalled].type == (int)ScoutAssignmentTypes.Player)
+                {
+                    subType = 0; v["Player Name"] = Player.GetLink(Game.instance.g_ScoutingSearch[recalled].id[0]);
+                }
+                else v["Countries"] = CountryNames(Get(p, 1));
+                v["Staff Name"] = ScoutName(p, 0);
                 break;
             case Constants.CONST_MESSAGE_TYPE_CUP_BYE_RECEIVED:
                 v["Club Name"] = ClubLink(p, 0); v["Cup Name"] = CupName(p, 1, 2); v["Round"] = Show(Get(p, 3)); ClubBox(m, Int(p, 0));
@@ -328,6 +335,8 @@ public static class Messages
     static string ClubLink(object[] p, int i) { return Club.GetLink(Int(p, i)); }
     static string PlayerLink(object[] p, int i) { return Player.GetLink(Int(p, i)); }
     static string StaffName(object[] p, int i) { return Game.instance.g_staffdata.ContainsKey(Int(p, i)) ? Staff.GetName(Int(p, i)) : string.Empty; }
+
+    static string ScoutName(object[] p, int i) { return Game.instance.g_Scouts.ContainsKey(Int(p, i)) ? Game.instance.g_Scouts[Int(p, i)].GetName() : string.Empty; }
 
     static string CupName(object[] p, int countryIndex, int competitionIndex)
     {

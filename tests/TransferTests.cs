@@ -260,11 +260,20 @@ public class TransferTests
         Career.Do("click OverlayCanvas/TopBar/Home");
         Career.Do("click GameCanvas/overviewScreen/OverviewInbox/InboxContainer/ScrollView/InboxPanel/Message " + Mine.messages.FindLastIndex(m => m.Type == Constants.CONST_MESSAGE_TYPE_PLAYER_SCOUT_SEARCH_BEGUN));
         string shown = Career.Screen(Modal + "InboxMessageModal(Clone)");
-        Assert.Contains("has gone to watch " + Player.GetLink(player) + ".", shown);
+        int scout = G.g_ScoutingSearch[Scouting.IsPlayerBeingScouted(player)].staffid;
+        Assert.Contains(G.g_Scouts[scout].GetName() + " has gone to watch " + Player.GetLink(player) + ".", shown);
         Assert.Contains("PlayerName \"" + Player.GetShortName(player) + "\"", shown);
+
+        // Recalled from the scouting screen, he stops watching him, and the inbox says so.
+        Career.Do("click OverlayCanvas/SideBar/Menu/Panel/Facilities");
+        Career.Do("click OverlayCanvas/SideBar/FacilitiesTabs/Scouting");
+        Career.Do("click GameCanvas/scoutScreen/ToggleButton");
+        Career.Do("click GameCanvas/scoutScreen/ScoutAssignments/Scouts/ScoutList/Scout " + scout + "/RecallBtn");
+        Assert.Equal(-1, Scouting.IsPlayerBeingScouted(player));
+        Assert.Equal(G.g_Scouts[scout].GetName() + " has stopped watching " + Player.GetLink(player) + ".", Mine.messages.Last().FullText);
     }
 
-    // Issue 18: both first-team forwards sold, no departed player stays in the line-up and the
+    // Both first-team forwards sold, no departed player stays in the line-up and the
     // next match day is played.
     [Fact]
     public void SellingBothForwardsLeavesALineupThatPlays()
