@@ -230,4 +230,20 @@ public class CompetitionTests
             foreach (int club in tie.clubid.Take(2))
                 Assert.DoesNotContain(all, f => Fixture.IsLeague(f) && Fixture.IsFixtureForClub(f, club) && Math.Abs((f.Time.Date - tie.Time.Date).TotalDays) <= 1);
     }
+
+    [Fact]
+    public void NextSeasonsContinentalFieldIsFullWhicheverClubWonItLast()
+    {
+        // The winner's own association gets no extra places: the others must be able to fill the field.
+        foreach (ContinentalComp comp in G.g_continentalCompetitions.Values.Where(c => c.associations.Count > 0))
+        {
+            List<int> clubs = comp.clubs;
+            foreach (int winner in comp.associations.SelectMany(a => G.g_ClubData.Keys.Where(c => Club.GetAssociationID(c) == a.associd)).ToList())
+            {
+                ContinentalComp.PopulateClubList(comp, winner);
+                Assert.Equal(comp.numclubs, comp.clubs.Distinct().Count());
+            }
+            comp.clubs = clubs;
+        }
+    }
 }
