@@ -1,7 +1,7 @@
 // The start: does Unity's part and no more. It sets the player settings, registers the game's
 // three scenes with the objects, components and inspector references that the code finds by
 // name, registers the components that prefabs carry and no code adds, maps the game server's
-// URL to its stand-in, loads the splash scene and runs frames; then it reads commands, one a
+// and the name-pack server's URLs to their stand-ins, loads the splash scene and runs frames; then it reads commands, one a
 // line, from standard input and prints what the screens show.
 using System;
 using System.Collections.Generic;

@@ -1730,7 +1730,7 @@ public class Game : MonoBehaviour
             foreach (int cid in g_ClubData.Keys)
             {
                 g_ClubData[cid].Name = "Club " + g_ClubData[cid].ClubDataID;
-                g_ClubData[cid].LogoFilename = null;
+                g_ClubData[cid].LogoFilename = string.Empty;
             }
         }
 

@@ -125,10 +125,16 @@ public class ManagerTests
             Career.Do("click " + Settings + "Exit/Button");
             if (GameObject.Find("/" + Modal + "UsernameModal(Clone)") != null) Career.Do("click " + Modal + "UsernameModal(Clone)/TopPanel/CloseBtn");
         };
+        // Another test may have used the slot: saving over it asks first.
+        Action<int> slot = n =>
+        {
+            Career.Do("click " + Modal + "SaveLoadModal(Clone)/BottomPanel/Slots/Slot" + n);
+            if (GameObject.Find("/" + Modal + "ConfirmModal(Clone)") != null) Career.Do("click " + Modal + "ConfirmModal(Clone)/BottomPanel/ConfirmBtn");
+        };
         string saved = traits();
         Career.Do("click OverlayCanvas/SideBar/Menu/Settings");
         Career.Do("click " + Settings + "Save/Button");
-        Career.Do("click " + Modal + "SaveLoadModal(Clone)/BottomPanel/Slots/Slot3");
+        slot(3);
         exit();
 
         // A new career in between draws its own.
@@ -136,7 +142,7 @@ public class ManagerTests
         Career.Do("toggle GameCanvas/CountryPickerScreen/CountryList/ScrollView/CountryListPanel/CountryBox0");
         Career.Do("click GameCanvas/CountryPickerScreen/ConfirmBtn");
         Career.Do("click GameCanvas/ClubPickerScreen/ClubPickerPanel/TakeControlBtn");
-        Career.Do("click " + Modal + "SaveLoadModal(Clone)/BottomPanel/Slots/Slot2");
+        slot(2);
         Assert.NotEqual(saved, traits());
         exit();
 
