@@ -107,11 +107,10 @@ public class TransferTests
         int seller = Player.GetClubID(player);
         Bid(player, (long)Math.Ceiling(Player.GetValue(player, false, G.CurrentDate) * 0.6f));
         double spent = TransfersOut;
-        int squad = Club.GetNumPlayers(Mine.ClubID);
 
         CoreTests.PlayOn(() => Mine.messages.Any(m => m.Type == Constants.CONST_MESSAGE_TYPE_TRANSFER_BID_REJECTED && (int)m.Params[0] == player));
+        // He stays at his club (the squad may grow meanwhile: the youth intake).
         Assert.Equal(seller, Player.GetClubID(player));
-        Assert.Equal(squad, Club.GetNumPlayers(Mine.ClubID));
         Assert.Equal(spent, TransfersOut);
         Assert.Null(Transfers.getPendingTransfer(player, G.CurrentDate));
         OpenMessage(Constants.CONST_MESSAGE_TYPE_TRANSFER_BID_REJECTED, 0, player);
@@ -248,7 +247,7 @@ public class TransferTests
         Assert.All(players, p => Assert.NotEqual(0, Player.GetPosition(p) & fc));
     }
 
-    // Issue 18: a free scout sent from a player's profile goes to watch him; the inbox says whom.
+    // A free scout sent from a player's profile goes to watch him; the inbox says whom.
     [Fact]
     public void ScoutSentFromAProfileWatchesThePlayer()
     {
