@@ -25,29 +25,45 @@ public static class Career
         else if (caller != owner)
         {
             Ready();
-            Do("click OverlayCanvas/SideBar/Menu/Settings");
-            Do("click OverlayCanvas/ModalPanel(Clone)/SettingsModal/BottomPanel/SettingsContents/Exit/Button");
+            Exit();
         }
         if (caller != owner) NewCareer();
         owner = caller;
         Ready();
     }
 
-    public static void NewCareer()
+    /// <summary>The start screen asks a new user for a name; the question is closed unanswered.</summary>
+    static void CloseUsernameQuestion()
     {
         if (GameObject.Find("/OverlayCanvas/ModalPanel(Clone)/UsernameModal(Clone)") != null)
             Do("click OverlayCanvas/ModalPanel(Clone)/UsernameModal(Clone)/TopPanel/CloseBtn");
+    }
+
+    /// <summary>Settings > Exit, back to the start screen.</summary>
+    public static void Exit()
+    {
+        Do("click OverlayCanvas/SideBar/Menu/Settings");
+        Do("click OverlayCanvas/ModalPanel(Clone)/SettingsModal/BottomPanel/SettingsContents/Exit/Button");
+        CloseUsernameQuestion();
+    }
+
+    /// <summary>Picks a slot of the save/load modal; taking a used one asks first, and is confirmed.</summary>
+    public static void PickSlot(int slot)
+    {
+        Do("click OverlayCanvas/ModalPanel(Clone)/SaveLoadModal(Clone)/BottomPanel/Slots/Slot" + slot);
+        if (GameObject.Find("/OverlayCanvas/ModalPanel(Clone)/ConfirmModal(Clone)") != null)
+            Do("click OverlayCanvas/ModalPanel(Clone)/ConfirmModal(Clone)/BottomPanel/ConfirmBtn");
+    }
+
+    /// <summary>New Game from the start screen, England, its first club; with careers saved already, in that slot.</summary>
+    public static void NewCareer(int slot = 0)
+    {
+        CloseUsernameQuestion();
         Do("click GameCanvas/SplashLoadingScreen/BackPanel/NewGameButton");
         Do("toggle GameCanvas/CountryPickerScreen/CountryList/ScrollView/CountryListPanel/CountryBox0");
         Do("click GameCanvas/CountryPickerScreen/ConfirmBtn");
         Do("click GameCanvas/ClubPickerScreen/ClubPickerPanel/TakeControlBtn");
-        // With careers saved already, the new one takes the first slot.
-        if (GameObject.Find("/OverlayCanvas/ModalPanel(Clone)/SaveLoadModal(Clone)") != null)
-        {
-            Do("click OverlayCanvas/ModalPanel(Clone)/SaveLoadModal(Clone)/BottomPanel/Slots/Slot0");
-            if (GameObject.Find("/OverlayCanvas/ModalPanel(Clone)/ConfirmModal(Clone)") != null)
-                Do("click OverlayCanvas/ModalPanel(Clone)/ConfirmModal(Clone)/BottomPanel/ConfirmBtn");
-        }
+        if (GameObject.Find("/OverlayCanvas/ModalPanel(Clone)/SaveLoadModal(Clone)") != null) PickSlot(slot);
         Assert.NotNull(GameObject.Find("/OverlayCanvas/TopBar"));
     }
 

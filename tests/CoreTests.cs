@@ -116,10 +116,8 @@ public class CoreTests
         Career.Do("click OverlayCanvas/ModalPanel(Clone)/SaveLoadModal(Clone)/BottomPanel/Slots/Slot0");
         Career.Do("click OverlayCanvas/ModalPanel(Clone)/ConfirmModal(Clone)/BottomPanel/ConfirmBtn");
         Assert.False(Active("/OverlayCanvas/ModalPanel(Clone)/ConfirmModal(Clone)"));
-        Career.Do("click OverlayCanvas/SideBar/Menu/Settings");
-        Career.Do("click " + settings + "Exit/Button");
+        Career.Exit();
         Assert.True(Active("/GameCanvas/SplashLoadingScreen/BackPanel/LoadGameButton"));
-        if (Active("/OverlayCanvas/ModalPanel(Clone)/UsernameModal(Clone)")) Career.Do("click OverlayCanvas/ModalPanel(Clone)/UsernameModal(Clone)/TopPanel/CloseBtn");
         Career.Do("click GameCanvas/SplashLoadingScreen/BackPanel/LoadGameButton");
         Career.Do("click OverlayCanvas/ModalPanel(Clone)/SaveLoadModal(Clone)/BottomPanel/Slots/Slot3");
 
@@ -146,9 +144,7 @@ public class CoreTests
         };
         Assert.Equal(4, offered());
 
-        Career.Do("click OverlayCanvas/SideBar/Menu/Settings");
-        Career.Do("click " + settings + "Exit/Button");
-        if (Active("/OverlayCanvas/ModalPanel(Clone)/UsernameModal(Clone)")) Career.Do("click OverlayCanvas/ModalPanel(Clone)/UsernameModal(Clone)/TopPanel/CloseBtn");
+        Career.Exit();
         Career.Do("click GameCanvas/SplashLoadingScreen/FacebookConnect/FBButton");
         Assert.False(Active("/GameCanvas/SplashLoadingScreen/FacebookConnect"));
         Assert.NotEqual("0", PlayerPrefs.GetString("preffacebookid", "0"));

@@ -119,32 +119,16 @@ public class ManagerTests
     {
         const string Settings = Modal + "SettingsModal/BottomPanel/SettingsContents/";
         Func<string> traits = () => { Career.Do("click OverlayCanvas/TopBar/ClubPoints"); return Career.Screen("GameCanvas/managerTraitsScreen/Level2"); };
-        Action exit = () =>
-        {
-            Career.Do("click OverlayCanvas/SideBar/Menu/Settings");
-            Career.Do("click " + Settings + "Exit/Button");
-            if (GameObject.Find("/" + Modal + "UsernameModal(Clone)") != null) Career.Do("click " + Modal + "UsernameModal(Clone)/TopPanel/CloseBtn");
-        };
-        // Another test may have used the slot: saving over it asks first.
-        Action<int> slot = n =>
-        {
-            Career.Do("click " + Modal + "SaveLoadModal(Clone)/BottomPanel/Slots/Slot" + n);
-            if (GameObject.Find("/" + Modal + "ConfirmModal(Clone)") != null) Career.Do("click " + Modal + "ConfirmModal(Clone)/BottomPanel/ConfirmBtn");
-        };
         string saved = traits();
         Career.Do("click OverlayCanvas/SideBar/Menu/Settings");
         Career.Do("click " + Settings + "Save/Button");
-        slot(3);
-        exit();
+        Career.PickSlot(3);
+        Career.Exit();
 
         // A new career in between draws its own.
-        Career.Do("click GameCanvas/SplashLoadingScreen/BackPanel/NewGameButton");
-        Career.Do("toggle GameCanvas/CountryPickerScreen/CountryList/ScrollView/CountryListPanel/CountryBox0");
-        Career.Do("click GameCanvas/CountryPickerScreen/ConfirmBtn");
-        Career.Do("click GameCanvas/ClubPickerScreen/ClubPickerPanel/TakeControlBtn");
-        slot(2);
+        Career.NewCareer(2);
         Assert.NotEqual(saved, traits());
-        exit();
+        Career.Exit();
 
         Career.Do("click GameCanvas/SplashLoadingScreen/BackPanel/LoadGameButton");
         Career.Do("click " + Modal + "SaveLoadModal(Clone)/BottomPanel/Slots/Slot3");

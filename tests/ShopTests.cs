@@ -178,8 +178,7 @@ public class ShopTests : System.IDisposable
     /// <summary>From the start screen's settings, picks a data pack, then starts a new career.</summary>
     static void NewCareerWithDataPack(string button)
     {
-        Career.Do("click OverlayCanvas/SideBar/Menu/Settings");
-        Career.Do("click " + Settings_ + "Exit/Button");
+        Career.Exit();
         Career.Do("click GameCanvas/SplashLoadingScreen/SettingsBtn");
         Career.Do("click " + Settings_ + "DataPack/Button");
         Career.Do("click " + Modals + "DataPackModal(Clone)/BottomPanel/" + button);
