@@ -386,7 +386,7 @@ public static class Host
         Make("Text", Make("EndContinueButton", overlay, typeof(Image), typeof(Button)).transform, typeof(Text));
         // Its tactics button (MatchOverlay.tacticsBtn) opens the tactics screen at any time.
         Kid(overlay.GetComponent<MatchOverlay>().tacticsBtn, "", typeof(Image), typeof(Button)).GetComponent<Button>().onClick.AddListener(() => se.OpenTactics());
-        Make("Toast", canvas, typeof(Toast));
+        Make("Toast", canvas, typeof(Toast), typeof(ToastReader));
         // The in-match tactics screen wakes when SeController opens it; its Update finds the
         // confirm and cancel buttons by name, which the inspector wires to SeController.
         GameObject tactics = Make("TacticsScreenMatch", canvas);

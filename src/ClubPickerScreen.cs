@@ -972,13 +972,13 @@ public class ClubPickerScreen : MonoBehaviour
 			Save.buildVersion = Application.version;
 		}
 		Save.saveDataPack = "DataFile-2017-10";
+		ManagerTraits.fillLevelManagerTraits();
 		Task task;
 		// Init runs as a background task, and UI drawing waits until it has finished, back on the
 		// main thread.
 		this.StartCoroutineAsync(Game.instance.Init(clubID), out task);
 		yield return task.Wait();
 		ImageController.LoadTrophyImages();
-		ManagerTraits.fillLevelManagerTraits();
 		ui.DrawInGameUI();
 		HideClubPickerUI();
 		AppsFlyerPluginWrapper.TrackRichEvent("NewGameClub", new Dictionary<string, string>

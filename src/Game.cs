@@ -1705,7 +1705,7 @@ public class Game : MonoBehaviour
             {
                 g_PlayerData[pid].Forename = "Player";
                 g_PlayerData[pid].Surname = g_PlayerData[pid].PlayerDataID.ToString();
-                g_PlayerData[pid].PhotoFileName = null;
+                g_PlayerData[pid].PhotoFileName = string.Empty;
             }
         }
 
@@ -1887,7 +1887,7 @@ public class Game : MonoBehaviour
 
     public void ChangeNamePack(int packID, string packName)
     {
-        if (packID != CurrentNamePackID)
+        if (packID != CurrentNamePackID || packID != DatabaseNamePackID)
         {
             if (packName != string.Empty)
             {
@@ -2579,6 +2579,7 @@ public class Game : MonoBehaviour
                     if (CurrentDate.Date == endDate.Date.AddDays(1))
                     {
                         calculateGoldenAwards();
+                        resetAwards();
                     }
 
                     break;
@@ -5522,7 +5523,7 @@ public class Game : MonoBehaviour
     /// </summary>
     private void BestPlayerOfTheMonth()
     {
-        DateTime monthAgo = CurrentDate.AddSeconds(2419200);
+        DateTime monthAgo = CurrentDate.AddSeconds(-2419200);
         int month = monthAgo.Month;
 
         BestPlayerDictionary divBestPlayer = new BestPlayerDictionary();

@@ -92,5 +92,5 @@ public static class Career
     public static ManagedClub Mine { get { return Game.GetCurrentUserClub(G.g_currUser); } }
 
     /// <summary>Drags one shirt onto another with the host's drag command.</summary>
-    public static void Drag(GameObject from, GameObject to) { Do("drag " + Host.PathOf(from) + " " + Host.PathOf(to)); }
+    public static string Drag(GameObject from, GameObject to) { return Do("drag " + Host.PathOf(from) + " " + Host.PathOf(to)); }
 }

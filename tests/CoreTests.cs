@@ -156,6 +156,12 @@ public class CoreTests
     [Fact]
     public void MonthlyAwardsArriveOnAMonthsFirstDayAfterLeagueMatchesAndTheFirstFourWeeks()
     {
+        MonthlyAwardsArrive();
+    }
+
+    /// <summary>Plays past the season's first league match of the club and four weeks into the career; the next month's first day brings the awards.</summary>
+    static void MonthlyAwardsArrive()
+    {
         int club = Career.Mine.ClubID;
         PlayOn(() => Game.instance.g_season.Schedule.schedule.List.SelectMany(s => s.Fixtures)
             .Any(f => Fixture.IsLeague(f) && Fixture.IsPlayed(f) && Fixture.IsFixtureForClub(f, club)));
@@ -184,8 +190,11 @@ public class CoreTests
     {
         string season = Game.instance.g_season.SeasonID;
         int[] top = null, second = null;
+        var monthly = new HashSet<(int type, DateTime day)>();
         PlayOn(() =>
         {
+            monthly.UnionWith(Career.Mine.messages.Where(m => m.Type == Constants.CONST_MESSAGE_TYPE_MANAGER_MONTH || m.Type == Constants.CONST_MESSAGE_TYPE_PLAYER_MONTH)
+                .Select(m => (m.Type, m.Date.Date)));
             if (Game.instance.g_season.SeasonID != season) return true;
             League one = Division(1), two = Division(2);
             if (one.GamesPld.Take(one.NumClubs).Sum() > 0)
@@ -207,5 +216,9 @@ public class CoreTests
         Assert.NotEmpty(winners(Constants.CONST_MESSAGE_TYPE_GOLDEN_BOOT));
         Assert.All(winners(Constants.CONST_MESSAGE_TYPE_GOLDEN_BOOT), w => Assert.True(w.totalGoals > 0 && (Player.GetPosition(w.playerID) & 1) == 0));
         Assert.All(winners(Constants.CONST_MESSAGE_TYPE_GOLDEN_GLOVE), w => Assert.True(w.totalCleanSheets > 0 && (Player.GetPosition(w.playerID) & 1) != 0));
+        // Every month's manager award came with the players', and the new season has its own.
+        Assert.Equal(monthly.Where(m => m.type == Constants.CONST_MESSAGE_TYPE_MANAGER_MONTH).Select(m => m.day).OrderBy(d => d),
+            monthly.Where(m => m.type == Constants.CONST_MESSAGE_TYPE_PLAYER_MONTH).Select(m => m.day).OrderBy(d => d));
+        MonthlyAwardsArrive();
     }
 }

@@ -125,14 +125,19 @@ public class ManagerTests
         Career.PickSlot(3);
         Career.Exit();
 
-        // A new career in between draws its own.
+        // A new career in between draws its own, and its first save holds them.
         Career.NewCareer(2);
-        Assert.NotEqual(saved, traits());
+        string drawn = traits();
+        Assert.NotEqual(saved, drawn);
         Career.Exit();
 
         Career.Do("click GameCanvas/SplashLoadingScreen/BackPanel/LoadGameButton");
         Career.Do("click " + Modal + "SaveLoadModal(Clone)/BottomPanel/Slots/Slot3");
         Assert.Equal(saved, traits());
+        Career.Exit();
+        Career.Do("click GameCanvas/SplashLoadingScreen/BackPanel/LoadGameButton");
+        Career.Do("click " + Modal + "SaveLoadModal(Clone)/BottomPanel/Slots/Slot2");
+        Assert.Equal(drawn, traits());
     }
 
     [Fact]

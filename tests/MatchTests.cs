@@ -115,7 +115,7 @@ public class MatchTests
         for (int i = 0; i < 3; i++) Career.Drag(bench[i].gameObject, pitch[i].gameObject);
         Assert.Equal(3, screen.subsPending.Count);
         int fourth = pitch[3].lineupIndex, kept = screen.lineup[fourth];
-        Career.Drag(bench[3].gameObject, pitch[3].gameObject);
+        Assert.Contains("toast: \"" + Translation.GetText("swaperr-used-subs") + "\"", Career.Drag(bench[3].gameObject, pitch[3].gameObject));
         Assert.Equal(kept, screen.lineup[fourth]);
         Assert.Equal(3, screen.subsPending.Count);
 

@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.UI;
@@ -188,10 +189,22 @@ public class ShopTests : System.IDisposable
     [Fact]
     public void NoDataPackGivesGenericNamesAndTheWorldPackBringsThemBack()
     {
-        string name = TextAt("OverlayCanvas/TopBar/TeamName");
+        string name = TextAt("OverlayCanvas/TopBar/TeamName"), generic = "Club " + G.g_ClubData[Mine.ClubID].ClubDataID;
         NewCareerWithDataPack("NoDataPack");
-        Assert.Equal("Club " + G.g_ClubData[Mine.ClubID].ClubDataID, TextAt("OverlayCanvas/TopBar/TeamName"));
+        Assert.Equal(generic, TextAt("OverlayCanvas/TopBar/TeamName"));
+        // Players without photos: the squad list and the match report draw them.
+        Career.Do("click OverlayCanvas/SideBar/Menu/Panel/Club");
+        string squad = Career.Screen("GameCanvas/squadScreen/SquadContainer/ScrollView/SquadPanel");
+        Assert.Equal(Club.GetPlayers(Mine.ClubID).Count, Regex.Matches(squad, "^  Player\\d+ ", RegexOptions.Multiline).Count);
+        CoreTests.PlayOn(() => GameObject.Find("/GameCanvas/matchReportScreen") != null);
+        // The game server keeps the choice for the next career, and the world pack when it is chosen again.
+        Career.Exit();
+        Career.NewCareer();
+        Assert.Equal(generic, TextAt("OverlayCanvas/TopBar/TeamName"));
         NewCareerWithDataPack("ScrollView/Content/16");
+        Assert.Equal(name, TextAt("OverlayCanvas/TopBar/TeamName"));
+        Career.Exit();
+        Career.NewCareer();
         Assert.Equal(name, TextAt("OverlayCanvas/TopBar/TeamName"));
     }
 

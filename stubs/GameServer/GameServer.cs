@@ -4,7 +4,7 @@
 // It keeps its state (customers, name pack choice, credits, support tickets with their saves, bug
 // reports, the name-pack list and the FAQ, which starts as the questions of the game's help text) in
 // gameserver.json under the data folder. The only name pack it offers is 16, the one that ships
-// with the game. `buycredits` credits a purchase only when the store stand-in
+// with the game; a customer may also choose the game's "no data pack" (18). `buycredits` credits a purchase only when the store stand-in
 // (UnityEngine.Purchasing) paid for it and its token was not used before: as every store purchase
 // fails unpaid, so does this, unless a test paid. `buypack` opens the free bonus pack (one every
 // 4 hours, up to two waiting); boughtSpecialOffer is refused; `sync` spends credits this server holds.
@@ -37,6 +37,8 @@ public static class GameServer
     }
     public class BugReport { public int custId, timestamp; public string managerName, text; }
     public class NamePack { public int id; public string name, rating; }
+    /// <summary>The game's "no data pack" (18), offered beside the listed packs.</summary>
+    static readonly NamePack NoDataPack = new NamePack { id = 18, name = "No data pack", rating = "0" };
     public class Question { public string q, a; }
     public class FaqCategory { public string title; public List<Question> questions = new List<Question>(); }
     public class State
@@ -106,7 +108,7 @@ public static class GameServer
             case "getnamepacks":
                 return new JsonObject { ["namepacks"] = new JsonArray(s.namepacks.Select(p => (JsonNode)new JsonArray(p.id.ToString(), p.name, p.rating)).ToArray()) };
             case "setdatapack":
-                if (c == null || !int.TryParse(Get("datapackid"), out int pack) || !s.namepacks.Any(p => p.id == pack)) return no;
+                if (c == null || !int.TryParse(Get("datapackid"), out int pack) || !s.namepacks.Append(NoDataPack).Any(p => p.id == pack)) return no;
                 c.dataPackId = pack;
                 return ok;
             case "savemanagername":
@@ -218,7 +220,7 @@ public static class GameServer
     /// <summary>The account answer that StartBackendSyncCallback reads (values as text, as the server sends them).</summary>
     static JsonObject Sync(State s, Customer c)
     {
-        NamePack pack = s.namepacks.FirstOrDefault(p => p.id == c.dataPackId) ?? s.namepacks.First();
+        NamePack pack = s.namepacks.Append(NoDataPack).FirstOrDefault(p => p.id == c.dataPackId) ?? s.namepacks.First();
         int unread = s.tickets.Where(t => t.custId == c.id).SelectMany(t => t.messages).Count(m => !m.isCust && !m.read);
         return new JsonObject
         {
