@@ -2771,20 +2771,6 @@ public static partial class Constants
     public const int SCHEDULE_DEBUG_SCREEN = 100;
     public const int DEBUG_TOOLS_PANEL = 101;
 
-    /// <summary>
-    /// Names the navigation code uses for the screen ids above. FACILITIES is the sub-view passed as
-    /// FacilityScreenStackOpts.forceScreen, not a screen id.
-    /// </summary>
-    public static class Screens
-    {
-        public const int None = SPLASH_SCREEN, Debug = DEBUG_TOOLS_PANEL, OVERVIEW = CLUB_OVERVIEW_SCREEN, FINANCE = FINANACE_SCREEN, FINANCES = FINANACE_SCREEN;
-        public const int CLUB = SQUAD_SCREEN, UI_TEAMTACTICS = TACTICS_SCREEN, UI_EVENTS = SCHEDULE_SCREEN, FIXTURES_LIST = SCHEDULE_SCREEN, TEAM_TRANSFERS = CLUB_TRANSFERS_SCREEN;
-        public const int MANAGER = MANAGER_SCREEN, MANAGER_STATS = MANAGER_TRAITS_SCREEN, SHOP = SHOP_SCREEN, TRANSFERS = TRANSFER_SCREEN, TOURNAMENT = LEAGUE_TABLES_SCREEN, PLAY_HUB = COMMUNITY_SCREEN;
-        public const int SEARCH = SEARCH_SCREEN, SEARCHWORLD = WORLD_SCREEN, CLUBSEARCH = CLUB_SEARCH_SCREEN;
-        public const int UI_Facilities = FACILITIES_OVERVIEW_SCREEN, UI_FACILITIES_TRAINING = TRAINING_SCREEN, UI_FACILITIES_SCOUTING = SCOUT_SCREEN;
-        public const int UI_FACILITIES_YOUTH = YOUTH_SCREEN, UI_FACILITIES_STADIUM = STADIUM_SCREEN, FACILITIES = CONST_FACILITY_TECH_TREE_SCREEN;
-    }
-
     /* ----------------------------------------------------------------------------------
 	 * Constants for saving to persistent data
 	 * ---------------------------------------------------------------------------------- */

@@ -5351,9 +5351,8 @@ public class Game : MonoBehaviour
             return;
         }
 
-        // Pick one arbitrary top flight
+        // Take the managed club's league
         int clubId = GetCurrentUserClubID();
-        int managerDivision = Club.GetDivision(clubId);
         League thisLeague = Helpers.GetLeagueFromSeason(Club.GetLeagueDataId(clubId));
 
         int clubCount = thisLeague.NumClubs;

@@ -42,23 +42,6 @@ public class Transfers
 	/// </summary>
 	public DateTime lastDailyRun = DateTime.MinValue;
 
-	const int UNPROCESSED = Constants.CONST_TRANSFER_UNPROCESSED;
-	const int ACCEPTED = Constants.CONST_TRANSFER_PROCESSED_ACCEPTED;
-	const int FINALISED = Constants.CONST_TRANSFER_PROCESSED_ACCEPTED_FINALISED;
-	const int TRANSFER_SOON = Constants.CONST_TRANSFER_PROCESSED_ACCEPTED_TRANSFER_SOON;
-	const int TRANSFER_NOW = Constants.CONST_TRANSFER_PROCESSED_ACCEPTED_TRANSFER_NOW;
-	const int REJECTED_IMPORTANT = Constants.CONST_TRANSFER_PROCESSED_CLUB_REJECTED_IMPORTANT_PLAYER;
-	const int REJECTED_TOO_LOW = Constants.CONST_TRANSFER_PROCESSED_CLUB_REJECTED_BID_TOO_LOW;
-	const int REJECTED_CLUB_RATING = Constants.CONST_TRANSFER_PROCESSED_PLAYER_REJECTED_CLUB_RATING;
-	const int REJECTED_CONTRACT = Constants.CONST_TRANSFER_PROCESSED_PLAYER_REJECTED_CONTRACT;
-	const int DEADLINE_PASSED = Constants.CONST_TRANSFER_PROCESSED_CLUB_REJECTED_DEADLINE_PASSED;
-	const int CONSIDERING = Constants.CONST_TRANSFER_PROCESSED_UNMANAGED_CONSIDERING;
-	const int NO_FUNDS = Constants.CONST_TRANSFER_PROCESSED_INSUFFICIENT_FUNDS;
-	const int BETTER_OFFER = Constants.CONST_TRANSFER_PROCESSED_CLUB_REJECTED_HAD_BETTER_OFFER;
-	const int REJECTED_RIVALS = Constants.CONST_TRANSFER_PROCESSED_CLUB_REJECTED_SELL_TO_RIVALS;
-	const int NO_REASON = Constants.CONST_TRANSFER_PROCESSED_CLUB_REJECTED_NO_REASON_GIVEN;
-	const int NO_MORE_NEGOTIATIONS = Constants.CONST_TRANSFER_PROCESSED_CLUB_REJECTED_NO_MORE_NEGOTIATIONS;
-
 	const int MAX_NEGOTIATIONS = 3;
 	const int AI_DEALS_PER_DAY = 1;
 	/// <summary>
@@ -125,7 +108,7 @@ public class Transfers
 	/// </summary>
 	static bool IsOpen(TransferBid bid)
 	{
-		return bid.processed == UNPROCESSED || bid.processed == ACCEPTED || bid.processed == REJECTED_CONTRACT || bid.processed == CONSIDERING;
+		return bid.processed == Constants.CONST_TRANSFER_UNPROCESSED || bid.processed == Constants.CONST_TRANSFER_PROCESSED_ACCEPTED || bid.processed == Constants.CONST_TRANSFER_PROCESSED_PLAYER_REJECTED_CONTRACT || bid.processed == Constants.CONST_TRANSFER_PROCESSED_UNMANAGED_CONSIDERING;
 	}
 
 	/// <summary>
@@ -133,7 +116,7 @@ public class Transfers
 	/// </summary>
 	static bool InPlay(TransferBid bid)
 	{
-		return IsOpen(bid) || bid.processed == REJECTED_TOO_LOW;
+		return IsOpen(bid) || bid.processed == Constants.CONST_TRANSFER_PROCESSED_CLUB_REJECTED_BID_TOO_LOW;
 	}
 
 	/// <summary>
@@ -540,8 +523,8 @@ public class Transfers
 		MovePlayer(playerId, loan.ClubIDNew, loan.ClubIDOld);
 		AddHistory(playerId, loan.ClubIDOld, loan.ClubIDNew, Constants.CONST_TRANSFER_LOAN_RETURN_AMOUNT, date);
 		PlayerData.SetOnLoan(playerId, false);
-		foreach (LoanBid bid in GetInstance().loanBids.Where(b => b.playerid == playerId && b.processed == ACCEPTED))
-			bid.processed = FINALISED;
+		foreach (LoanBid bid in GetInstance().loanBids.Where(b => b.playerid == playerId && b.processed == Constants.CONST_TRANSFER_PROCESSED_ACCEPTED))
+			bid.processed = Constants.CONST_TRANSFER_PROCESSED_ACCEPTED_FINALISED;
 	}
 
 	/// <summary>
@@ -790,7 +773,7 @@ public class Transfers
 	/// </summary>
 	public static int getImminentTransferBidIndex(int playerId)
 	{
-		return GetInstance().transferBids.FindIndex(b => b.playerid == playerId && (b.processed == TRANSFER_SOON || b.processed == TRANSFER_NOW));
+		return GetInstance().transferBids.FindIndex(b => b.playerid == playerId && (b.processed == Constants.CONST_TRANSFER_PROCESSED_ACCEPTED_TRANSFER_SOON || b.processed == Constants.CONST_TRANSFER_PROCESSED_ACCEPTED_TRANSFER_NOW));
 	}
 
 	public static TransferBid GetTransferBid(int clubIdFrom, int playerId)
@@ -801,7 +784,7 @@ public class Transfers
 
 	public static int getUnprocessedLoanBidIndex(int playerId, int clubIdFrom)
 	{
-		return GetInstance().loanBids.FindIndex(b => b.playerid == playerId && (clubIdFrom == -1 || b.clubidfrom == clubIdFrom) && b.processed == UNPROCESSED);
+		return GetInstance().loanBids.FindIndex(b => b.playerid == playerId && (clubIdFrom == -1 || b.clubidfrom == clubIdFrom) && b.processed == Constants.CONST_TRANSFER_UNPROCESSED);
 	}
 
 	public static LoanBid GetLoanBid(int clubIdFrom, int playerId)
@@ -817,7 +800,7 @@ public class Transfers
 
 	public static int GetNumberActiveLoanInBids(int clubId)
 	{
-		return GetInstance().loanBids.Count(b => b.clubidfrom == clubId && b.processed == UNPROCESSED);
+		return GetInstance().loanBids.Count(b => b.clubidfrom == clubId && b.processed == Constants.CONST_TRANSFER_UNPROCESSED);
 	}
 
 	#endregion
@@ -973,7 +956,7 @@ public class Transfers
 		bid.clubidto = clubIdTo;
 		bid.amount = amount;
 		bid.date = Now;
-		bid.processed = UNPROCESSED;
+		bid.processed = Constants.CONST_TRANSFER_UNPROCESSED;
 		Messages.Add(Constants.CONST_MESSAGE_TYPE_TRANSFER_BID_SENT, new object[] { playerId, clubIdTo, amount });
 		return true;
 	}
@@ -988,13 +971,13 @@ public class Transfers
 		int clubIdTo = Player.GetClubID(playerId);
 		if (clubIdTo == 0 || clubIdTo == clubIdFrom || HasMadeLoanBid(clubIdFrom, playerId))
 			return;
-		GetInstance().loanBids.Add(new LoanBid() { clubidfrom = clubIdFrom, clubidto = clubIdTo, playerid = playerId, date = Now, monthlyfee = monthlyFee, duration = duration, processed = UNPROCESSED });
+		GetInstance().loanBids.Add(new LoanBid() { clubidfrom = clubIdFrom, clubidto = clubIdTo, playerid = playerId, date = Now, monthlyfee = monthlyFee, duration = duration, processed = Constants.CONST_TRANSFER_UNPROCESSED });
 		Messages.Add(Constants.CONST_MESSAGE_TYPE_LOAN_BID_SENT, new object[] { playerId, clubIdTo, monthlyFee, duration });
 	}
 
 	public static void withdrawLoanBid(int playerId)
 	{
-		GetInstance().loanBids.RemoveAll(b => b.playerid == playerId && b.clubidfrom == UserClubID && b.processed == UNPROCESSED);
+		GetInstance().loanBids.RemoveAll(b => b.playerid == playerId && b.clubidfrom == UserClubID && b.processed == Constants.CONST_TRANSFER_UNPROCESSED);
 	}
 
 	/// <summary>
@@ -1017,7 +1000,7 @@ public class Transfers
 		if (transferValue > 0)
 			bid.amount = transferValue;
 		bid.sellonpercentage = sellOnPercentage;
-		bid.processed = ACCEPTED;
+		bid.processed = Constants.CONST_TRANSFER_PROCESSED_ACCEPTED;
 		bid.date = Now;
 		DeleteMessages(Constants.CONST_MESSAGE_TYPE_TRANSFER_CONTRACT_REJECTED, playerId, 0);
 	}
@@ -1032,31 +1015,31 @@ public class Transfers
 		int required = RequiredFee(playerId, seller, bid.clubidfrom);
 
 		if (Player.GetClubID(playerId) != seller || PlayerData.GetOnLoan(playerId) || playerIsTransferBanned(playerId) || getPendingTransfer(playerId, Now) != null)
-			bid.processed = NO_REASON;
+			bid.processed = Constants.CONST_TRANSFER_PROCESSED_CLUB_REJECTED_NO_REASON_GIVEN;
 		else if (Club.AreRivals(seller, bid.clubidfrom) && !listed)
-			bid.processed = REJECTED_RIVALS;
+			bid.processed = Constants.CONST_TRANSFER_PROCESSED_CLUB_REJECTED_SELL_TO_RIVALS;
 		else if (!listed && IsTopPlayer(playerId, seller, 11) && bid.amount < required * 2)
-			bid.processed = REJECTED_IMPORTANT;
+			bid.processed = Constants.CONST_TRANSFER_PROCESSED_CLUB_REJECTED_IMPORTANT_PLAYER;
 		else if (bid.amount >= required)
-			bid.processed = ACCEPTED;
+			bid.processed = Constants.CONST_TRANSFER_PROCESSED_ACCEPTED;
 		else if (bid.negotiationcount >= MAX_NEGOTIATIONS)
-			bid.processed = NO_MORE_NEGOTIATIONS;
+			bid.processed = Constants.CONST_TRANSFER_PROCESSED_CLUB_REJECTED_NO_MORE_NEGOTIATIONS;
 		else
 		{
-			bid.processed = REJECTED_TOO_LOW;
+			bid.processed = Constants.CONST_TRANSFER_PROCESSED_CLUB_REJECTED_BID_TOO_LOW;
 			bid.suggestedAmount = required;
 		}
 
-		if (bid.processed == ACCEPTED && WillingnessScore(playerId, bid.clubidfrom) < Constants.CONST_TRANSFERS_PLAYER_TALK_TO_CLUB_REQUIRED_SCORE)
+		if (bid.processed == Constants.CONST_TRANSFER_PROCESSED_ACCEPTED && WillingnessScore(playerId, bid.clubidfrom) < Constants.CONST_TRANSFERS_PLAYER_TALK_TO_CLUB_REQUIRED_SCORE)
 		{
 			// The clubs agree but the player will not talk to the managed club.
-			bid.processed = REJECTED_CLUB_RATING;
+			bid.processed = Constants.CONST_TRANSFER_PROCESSED_PLAYER_REJECTED_CLUB_RATING;
 			Messages.Add(Constants.CONST_MESSAGE_TYPE_TRANSFER_BID_ACCEPTED_PLAYER_REJECT, new object[] { playerId, bid.clubidfrom });
 		}
-		else if (bid.processed == ACCEPTED)
+		else if (bid.processed == Constants.CONST_TRANSFER_PROCESSED_ACCEPTED)
 			Messages.Add(Constants.CONST_MESSAGE_TYPE_TRANSFER_CONTRACT_NEGOTIATIONS, new object[] { playerId, seller, bid.amount });
 		else
-			Messages.Add(Constants.CONST_MESSAGE_TYPE_TRANSFER_BID_REJECTED, new object[] { playerId, seller, bid.processed, bid.processed == REJECTED_TOO_LOW ? bid.suggestedAmount : 0 });
+			Messages.Add(Constants.CONST_MESSAGE_TYPE_TRANSFER_BID_REJECTED, new object[] { playerId, seller, bid.processed, bid.processed == Constants.CONST_TRANSFER_PROCESSED_CLUB_REJECTED_BID_TOO_LOW ? bid.suggestedAmount : 0 });
 	}
 
 	/// <summary>
@@ -1074,23 +1057,23 @@ public class Transfers
 		// his club accepted the fee.
 		if (bid.clubidto == 0 && WillingnessScore(playerId, clubId) < Constants.CONST_TRANSFERS_PLAYER_TALK_TO_CLUB_REQUIRED_SCORE)
 		{
-			bid.processed = REJECTED_CLUB_RATING;
+			bid.processed = Constants.CONST_TRANSFER_PROCESSED_PLAYER_REJECTED_CLUB_RATING;
 			reason = Constants.CONST_TRANSFER_CONTRACT_REJECT_REASON_NEGOTIATIONS;
 		}
 		else if (contract.wagespw >= contract.demandedWages * 0.95)
 		{
-			bid.processed = TRANSFER_SOON;
+			bid.processed = Constants.CONST_TRANSFER_PROCESSED_ACCEPTED_TRANSFER_SOON;
 			CreatePending(playerId, bid.clubidto, clubId, bid.clubidto == 0 ? 0 : bid.amount, contract);
 			Messages.Add(Constants.CONST_MESSAGE_TYPE_TRANSFER_CONTRACT_ACCEPTED, new object[] { playerId, clubId, contract.wagespw });
 		}
 		else if (contract.negotiationCount >= MAX_NEGOTIATIONS)
 		{
-			bid.processed = NO_MORE_NEGOTIATIONS;
+			bid.processed = Constants.CONST_TRANSFER_PROCESSED_CLUB_REJECTED_NO_MORE_NEGOTIATIONS;
 			reason = Constants.CONST_TRANSFER_CONTRACT_REJECT_REASON_NEGOTIATIONS;
 		}
 		else
 		{
-			bid.processed = REJECTED_CONTRACT;
+			bid.processed = Constants.CONST_TRANSFER_PROCESSED_PLAYER_REJECTED_CONTRACT;
 			reason = contract.wagespw < contract.demandedWages / 2 ? Constants.CONST_TRANSFER_CONTRACT_REJECT_REASON_INSULTED : Constants.CONST_TRANSFER_CONTRACT_REJECT_REASON_WAGES;
 		}
 
@@ -1113,13 +1096,13 @@ public class Transfers
 
 		if (ok)
 		{
-			bid.processed = ACCEPTED;
+			bid.processed = Constants.CONST_TRANSFER_PROCESSED_ACCEPTED;
 			StartLoan(playerId, parent, bid.clubidfrom, bid.duration);
 			Messages.Add(Constants.CONST_MESSAGE_TYPE_TRANSFERS_LOAN_BID_ACCEPTED, new object[] { playerId, parent });
 		}
 		else
 		{
-			bid.processed = available ? REJECTED_TOO_LOW : REJECTED_IMPORTANT;
+			bid.processed = available ? Constants.CONST_TRANSFER_PROCESSED_CLUB_REJECTED_BID_TOO_LOW : Constants.CONST_TRANSFER_PROCESSED_CLUB_REJECTED_IMPORTANT_PLAYER;
 			Messages.Add(Constants.CONST_MESSAGE_TYPE_TRANSFERS_LOAN_BID_REJECTED, new object[] { playerId, parent });
 		}
 	}
@@ -1143,18 +1126,18 @@ public class Transfers
 		bid.contract = contract;
 		if (completeNow)
 		{
-			bid.processed = FINALISED;
+			bid.processed = Constants.CONST_TRANSFER_PROCESSED_ACCEPTED_FINALISED;
 			transferPlayer(playerId, bid.clubidto, bid.clubidfrom, bid.amount, true);
 		}
 		else
 		{
-			bid.processed = TRANSFER_SOON;
+			bid.processed = Constants.CONST_TRANSFER_PROCESSED_ACCEPTED_TRANSFER_SOON;
 			CreatePending(playerId, bid.clubidto, bid.clubidfrom, bid.amount, contract);
 		}
 
 		// Other clubs' bids for him lapse.
 		foreach (TransferBid other in GetInstance().transferBids.Where(b => b != bid && b.playerid == playerId && InPlay(b)))
-			other.processed = BETTER_OFFER;
+			other.processed = Constants.CONST_TRANSFER_PROCESSED_CLUB_REJECTED_HAD_BETTER_OFFER;
 	}
 
 	/// <summary>
@@ -1167,7 +1150,7 @@ public class Transfers
 			return;
 		bid.processed = reason;
 		bid.previousOffer = bid.amount;
-		bid.suggestedAmount = reason == REJECTED_TOO_LOW && counterBid > 0 ? (int)counterBid : 0;
+		bid.suggestedAmount = reason == Constants.CONST_TRANSFER_PROCESSED_CLUB_REJECTED_BID_TOO_LOW && counterBid > 0 ? (int)counterBid : 0;
 		bid.date = Now;
 	}
 
@@ -1175,14 +1158,14 @@ public class Transfers
 	{
 		if (bid == null || Player.GetClubID(bid.playerid) != bid.clubidto)
 			return;
-		bid.processed = ACCEPTED;
+		bid.processed = Constants.CONST_TRANSFER_PROCESSED_ACCEPTED;
 		StartLoan(bid.playerid, bid.clubidto, bid.clubidfrom, bid.duration);
 	}
 
 	public static void rejectLoanBid(LoanBid bid)
 	{
 		if (bid != null)
-			bid.processed = NO_REASON;
+			bid.processed = Constants.CONST_TRANSFER_PROCESSED_CLUB_REJECTED_NO_REASON_GIVEN;
 	}
 
 	/// <summary>
@@ -1205,8 +1188,8 @@ public class Transfers
 			foreach (int playerId in p.PlayersIn)
 			{
 				PlayerData.SetPendingTransferExists(playerId, false);
-				foreach (TransferBid bid in t.transferBids.Where(b => b.playerid == playerId && b.processed == TRANSFER_SOON))
-					bid.processed = NO_REASON;
+				foreach (TransferBid bid in t.transferBids.Where(b => b.playerid == playerId && b.processed == Constants.CONST_TRANSFER_PROCESSED_ACCEPTED_TRANSFER_SOON))
+					bid.processed = Constants.CONST_TRANSFER_PROCESSED_CLUB_REJECTED_NO_REASON_GIVEN;
 				if (sendMessages)
 					Messages.Add(Constants.CONST_MESSAGE_TYPE_PENDING_TRANSFER_FALLEN_THROUGH, new object[] { playerId, p.ClubIdOld, p.ClubIdNew });
 			}
@@ -1229,7 +1212,7 @@ public class Transfers
 			return false;
 
 		removeUnprocessedTransferBids(playerId, 0);
-		GetInstance().loanBids.RemoveAll(b => b.playerid == playerId && b.processed == UNPROCESSED);
+		GetInstance().loanBids.RemoveAll(b => b.playerid == playerId && b.processed == Constants.CONST_TRANSFER_UNPROCESSED);
 		if (user != null && user.ClubID == clubId && compensation > 0)
 			AddMoney(user, -compensation, false);
 		transferPlayer(playerId, clubId, 0, 0, true);
@@ -1286,25 +1269,25 @@ public class Transfers
 			t.pendingTransfers.List.Remove(p);
 			int playerId = p.PlayersIn[0];
 			PlayerData.SetPendingTransferExists(playerId, false);
-			TransferBid bid = t.transferBids.FirstOrDefault(b => b.playerid == playerId && b.clubidfrom == p.ClubIdNew && b.processed == TRANSFER_SOON);
+			TransferBid bid = t.transferBids.FirstOrDefault(b => b.playerid == playerId && b.clubidfrom == p.ClubIdNew && b.processed == Constants.CONST_TRANSFER_PROCESSED_ACCEPTED_TRANSFER_SOON);
 			bool involved = userClub != 0 && (userClub == p.ClubIdNew || userClub == p.ClubIdOld);
 
 			if (Player.GetClubID(playerId) != p.ClubIdOld || PlayerData.GetOnLoan(playerId))
 			{
-				if (bid != null) bid.processed = NO_REASON;
+				if (bid != null) bid.processed = Constants.CONST_TRANSFER_PROCESSED_CLUB_REJECTED_NO_REASON_GIVEN;
 				if (involved)
 					Messages.Add(Constants.CONST_MESSAGE_TYPE_PENDING_TRANSFER_FALLEN_THROUGH, new object[] { playerId, p.ClubIdOld, p.ClubIdNew });
 				continue;
 			}
 			if (userClub != 0 && userClub == p.ClubIdNew && user.Balance < p.Amount + p.Contract.signingFee)
 			{
-				if (bid != null) bid.processed = NO_FUNDS;
+				if (bid != null) bid.processed = Constants.CONST_TRANSFER_PROCESSED_INSUFFICIENT_FUNDS;
 				Messages.Add(Constants.CONST_MESSAGE_TYPE_TRANSFER_FAILED_LACK_OF_FUNDS, new object[] { playerId, p.ClubIdOld, p.Amount });
 				continue;
 			}
 
 			transferPlayer(playerId, p.ClubIdOld, p.ClubIdNew, p.Amount, false);
-			if (bid != null) bid.processed = FINALISED;
+			if (bid != null) bid.processed = Constants.CONST_TRANSFER_PROCESSED_ACCEPTED_FINALISED;
 			if (userClub != 0 && userClub == p.ClubIdNew)
 			{
 				if (p.Contract.wagespw > 0)
@@ -1315,7 +1298,7 @@ public class Transfers
 			if (involved)
 				Messages.Add(Constants.CONST_MESSAGE_TYPE_PENDING_TRANSFER_COMPLETED, new object[] { playerId, p.ClubIdOld, p.ClubIdNew, p.Amount });
 			foreach (TransferBid other in t.transferBids.Where(b => b != bid && b.playerid == playerId && InPlay(b)))
-				other.processed = BETTER_OFFER;
+				other.processed = Constants.CONST_TRANSFER_PROCESSED_CLUB_REJECTED_HAD_BETTER_OFFER;
 		}
 	}
 
@@ -1413,29 +1396,29 @@ public class Transfers
 		{
 			if (bid.clubidfrom == user && user != 0)
 			{
-				if (bid.processed == UNPROCESSED)
+				if (bid.processed == Constants.CONST_TRANSFER_UNPROCESSED)
 					AnswerBid(bid);
-				else if (bid.processed == ACCEPTED && bid.contract != null && bid.contract.wagespw > 0)
+				else if (bid.processed == Constants.CONST_TRANSFER_PROCESSED_ACCEPTED && bid.contract != null && bid.contract.wagespw > 0)
 					AnswerContract(bid);
-				else if (bid.processed == ACCEPTED && (Now - bid.date).TotalSeconds > Constants.CONST_TRANSFERS_BID_RESPONSE_DEADLINE_SECS)
+				else if (bid.processed == Constants.CONST_TRANSFER_PROCESSED_ACCEPTED && (Now - bid.date).TotalSeconds > Constants.CONST_TRANSFERS_BID_RESPONSE_DEADLINE_SECS)
 				{
 					// No contract offered in time: the selling club calls the deal off.
-					bid.processed = DEADLINE_PASSED;
+					bid.processed = Constants.CONST_TRANSFER_PROCESSED_CLUB_REJECTED_DEADLINE_PASSED;
 					DeleteMessages(Constants.CONST_MESSAGE_TYPE_TRANSFER_CONTRACT_NEGOTIATIONS, bid.playerid, 0);
 				}
 			}
 			else if (bid.clubidto == user && user != 0)
 			{
-				if (bid.processed == REJECTED_TOO_LOW && bid.suggestedAmount > 0)
+				if (bid.processed == Constants.CONST_TRANSFER_PROCESSED_CLUB_REJECTED_BID_TOO_LOW && bid.suggestedAmount > 0)
 					AnswerCounterOffer(bid);
-				else if (bid.processed == UNPROCESSED && (Now - bid.date).TotalSeconds > Constants.CONST_TRANSFERS_BID_RESPONSE_DEADLINE_SECS)
+				else if (bid.processed == Constants.CONST_TRANSFER_UNPROCESSED && (Now - bid.date).TotalSeconds > Constants.CONST_TRANSFERS_BID_RESPONSE_DEADLINE_SECS)
 				{
-					bid.processed = DEADLINE_PASSED;
+					bid.processed = Constants.CONST_TRANSFER_PROCESSED_CLUB_REJECTED_DEADLINE_PASSED;
 					DeleteMessages(Constants.CONST_MESSAGE_TYPE_TRANSFER_BID_RECEIVED, bid.playerid, 1);
 				}
 			}
 		}
-		foreach (LoanBid bid in t.loanBids.Where(b => b.processed == UNPROCESSED && b.clubidfrom == user && b.date.Date < today).ToList())
+		foreach (LoanBid bid in t.loanBids.Where(b => b.processed == Constants.CONST_TRANSFER_UNPROCESSED && b.clubidfrom == user && b.date.Date < today).ToList())
 			AnswerLoanBid(bid);
 
 		// Loans that have run their time.
@@ -1463,8 +1446,8 @@ public class Transfers
 			RunMarket();
 			// Closed bids are kept a while for the screens, then dropped; so are the bids of a club
 			// the manager has left.
-			t.transferBids.RemoveAll(b => b.processed != TRANSFER_SOON && ((!IsOpen(b) && b.date < Now.AddDays(-CLOSED_BID_KEEP_DAYS)) || (b.clubidfrom != user && b.clubidto != user)));
-			t.loanBids.RemoveAll(b => b.processed != ACCEPTED && ((b.processed != UNPROCESSED && b.date < Now.AddDays(-CLOSED_BID_KEEP_DAYS)) || (b.clubidfrom != user && b.clubidto != user)));
+			t.transferBids.RemoveAll(b => b.processed != Constants.CONST_TRANSFER_PROCESSED_ACCEPTED_TRANSFER_SOON && ((!IsOpen(b) && b.date < Now.AddDays(-CLOSED_BID_KEEP_DAYS)) || (b.clubidfrom != user && b.clubidto != user)));
+			t.loanBids.RemoveAll(b => b.processed != Constants.CONST_TRANSFER_PROCESSED_ACCEPTED && ((b.processed != Constants.CONST_TRANSFER_UNPROCESSED && b.date < Now.AddDays(-CLOSED_BID_KEEP_DAYS)) || (b.clubidfrom != user && b.clubidto != user)));
 		}
 
 		return Inbox.Count != messages;
@@ -1478,7 +1461,7 @@ public class Transfers
 		ManagedClub user = UserClub;
 		if (user == null || user.ClubID == 0)
 			return;
-		foreach (LoanBid bid in GetInstance().loanBids.Where(b => b.processed == ACCEPTED && PlayerData.GetOnLoan(b.playerid)))
+		foreach (LoanBid bid in GetInstance().loanBids.Where(b => b.processed == Constants.CONST_TRANSFER_PROCESSED_ACCEPTED && PlayerData.GetOnLoan(b.playerid)))
 		{
 			if (bid.clubidfrom == user.ClubID)
 				AddMoney(user, -bid.monthlyfee, false);
@@ -1500,13 +1483,13 @@ public class Transfers
 			bid.amount = bid.suggestedAmount;
 			bid.suggestedAmount = 0;
 			bid.negotiationcount++;
-			bid.processed = UNPROCESSED;
+			bid.processed = Constants.CONST_TRANSFER_UNPROCESSED;
 			bid.date = Now;
 			Messages.Add(Constants.CONST_MESSAGE_TYPE_TRANSFER_BID_RECEIVED, new object[] { bid.clubidfrom, bid.playerid, bid.amount });
 		}
 		else
 		{
-			bid.processed = NO_MORE_NEGOTIATIONS;
+			bid.processed = Constants.CONST_TRANSFER_PROCESSED_CLUB_REJECTED_NO_MORE_NEGOTIATIONS;
 			Messages.Add(Constants.CONST_MESSAGE_TYPE_TRANSFER_BID_WITHDRAWN, new object[] { bid.playerid, bid.clubidfrom });
 		}
 	}
@@ -1554,7 +1537,7 @@ public class Transfers
 				continue;
 			int buyer = buyers[game.Random.GetRand(buyers.Count - 1)];
 			double fee = Player.GetValue(playerId, false, Now) * (IsOnTransferList(playerId) ? Constants.CONST_TRANSFERS_REQUIRED_BID_TRANSFER_LISTED_ADJUSTMENT : 1.0) * game.Random.GetRand(0.9, 1.2);
-			TransferBid bid = new TransferBid() { clubidfrom = buyer, clubidto = user, playerid = playerId, date = Now, amount = RoundFee(fee), processed = UNPROCESSED };
+			TransferBid bid = new TransferBid() { clubidfrom = buyer, clubidto = user, playerid = playerId, date = Now, amount = RoundFee(fee), processed = Constants.CONST_TRANSFER_UNPROCESSED };
 			t.transferBids.Add(bid);
 			Messages.Add(Constants.CONST_MESSAGE_TYPE_TRANSFER_BID_RECEIVED, new object[] { buyer, playerId, bid.amount });
 		}
@@ -1580,7 +1563,7 @@ public class Transfers
 			return;
 		int borrower = borrowers[game.Random.GetRand(borrowers.Count - 1)];
 		int fee = Math.Max(100, (int)(Math.Round(Player.GetWages(playerId, user, Now) * 26 / 12d / 100) * 100));
-		t.loanBids.Add(new LoanBid() { clubidfrom = borrower, clubidto = user, playerid = playerId, date = Now, monthlyfee = fee, duration = 6, processed = UNPROCESSED });
+		t.loanBids.Add(new LoanBid() { clubidfrom = borrower, clubidto = user, playerid = playerId, date = Now, monthlyfee = fee, duration = 6, processed = Constants.CONST_TRANSFER_UNPROCESSED });
 		Messages.Add(Constants.CONST_MESSAGE_TYPE_LOAN_BID_RECEIVED, new object[] { playerId, borrower, fee, 6 });
 	}
 

@@ -308,7 +308,7 @@ public partial class UI : MonoBehaviour
 			// 0 means no screen was chosen yet, so the overlay falls back to the overview screen.
 			if (g_currentscreen == 0)
 			{
-				g_currentscreen = Constants.Screens.OVERVIEW;
+				g_currentscreen = Constants.CLUB_OVERVIEW_SCREEN;
 			}
 			OverlaySpecifics(g_currentscreen, 0);
 		}
@@ -436,7 +436,7 @@ public partial class UI : MonoBehaviour
 
 			var topBarDate = overlayCanvas.transform.Find("TopBar/GameCalendar").GetComponent<Button>();
 			topBarDate.onClick.RemoveAllListeners();
-			topBarDate.onClick.AddListener(() => { ChangeScreen(Constants.Screens.FIXTURES_LIST, false); });
+			topBarDate.onClick.AddListener(() => { ChangeScreen(Constants.SCHEDULE_SCREEN, false); });
 
 			var menuBtn = overlayCanvas.transform.Find("TopBar/MenuBtn").GetComponent<Button>();
 			menuBtn.onClick.RemoveAllListeners();
@@ -450,28 +450,28 @@ public partial class UI : MonoBehaviour
 
 			var topBarCash = overlayCanvas.transform.Find("TopBar/CurrencyBar/ClubCash").GetComponent<Button>();
 			topBarCash.onClick.RemoveAllListeners();
-			topBarCash.onClick.AddListener(() => { ChangeScreen(Constants.Screens.FINANCE, false); });
+			topBarCash.onClick.AddListener(() => { ChangeScreen(Constants.FINANACE_SCREEN, false); });
 
 			var topBarCurrency = overlayCanvas.transform.Find("TopBar/CurrencyBar/SMCredits").GetComponent<Button>();
 			topBarCurrency.onClick.RemoveAllListeners();
-			topBarCurrency.onClick.AddListener(() => { ChangeScreen(Constants.Screens.SHOP, ShopScreen.ScreenTypes.Credits); });
+			topBarCurrency.onClick.AddListener(() => { ChangeScreen(Constants.SHOP_SCREEN, ShopScreen.ScreenTypes.Credits); });
 
 			var topBarClubPoints = overlayCanvas.transform.Find("TopBar/CurrencyBar/Clubpoints").GetComponent<Button>();
 			topBarClubPoints.onClick.RemoveAllListeners();
-			topBarClubPoints.onClick.AddListener(() => { ChangeScreen(Constants.Screens.SHOP, ShopScreen.ScreenTypes.Points); });
+			topBarClubPoints.onClick.AddListener(() => { ChangeScreen(Constants.SHOP_SCREEN, ShopScreen.ScreenTypes.Points); });
 
 
 			var clubPointsName = overlayCanvas.transform.Find("TopBar/ClubPoints/managerName").GetComponent<Button>();
 			clubPointsName.onClick.RemoveAllListeners();
-			clubPointsName.onClick.AddListener(() => { ChangeScreen(Constants.Screens.MANAGER, ManagerScreen.ScreenTypes.Profile); });
+			clubPointsName.onClick.AddListener(() => { ChangeScreen(Constants.MANAGER_SCREEN, ManagerScreen.ScreenTypes.Profile); });
 
 			var topBarHomeBtn = overlayCanvas.transform.Find("TopBar/Home").GetComponent<Button>();
 			topBarHomeBtn.onClick.RemoveAllListeners();
-			topBarHomeBtn.onClick.AddListener(() => { ChangeScreen(Constants.Screens.OVERVIEW, false); });
+			topBarHomeBtn.onClick.AddListener(() => { ChangeScreen(Constants.CLUB_OVERVIEW_SCREEN, false); });
 
 			var topBarManagerSettings = overlayCanvas.transform.Find("TopBar/ClubPoints").GetComponent<Button>();
 			topBarManagerSettings.onClick.RemoveAllListeners();
-			topBarManagerSettings.onClick.AddListener(() => { ChangeScreen(Constants.Screens.MANAGER_STATS, false) ;});
+			topBarManagerSettings.onClick.AddListener(() => { ChangeScreen(Constants.MANAGER_TRAITS_SCREEN, false) ;});
 
 			//Top Title Icons
 			var teamLogoPageName = overlayCanvas.transform.Find("TopBar/ClubLogo").GetComponent<Button>();
@@ -480,9 +480,9 @@ public partial class UI : MonoBehaviour
 			teamLogoPageName.onClick.RemoveAllListeners();
 			teamIconTeamName.onClick.RemoveAllListeners();
 			teamPageNameTeamName.onClick.RemoveAllListeners();
-			teamLogoPageName.onClick.AddListener(() => { ChangeScreen(Constants.Screens.OVERVIEW, false); });
-			teamIconTeamName.onClick.AddListener(() => { ChangeScreen(Constants.Screens.OVERVIEW, false); });
-			teamPageNameTeamName.onClick.AddListener(()=> { ChangeScreen(Constants.Screens.OVERVIEW, false); });
+			teamLogoPageName.onClick.AddListener(() => { ChangeScreen(Constants.CLUB_OVERVIEW_SCREEN, false); });
+			teamIconTeamName.onClick.AddListener(() => { ChangeScreen(Constants.CLUB_OVERVIEW_SCREEN, false); });
+			teamPageNameTeamName.onClick.AddListener(()=> { ChangeScreen(Constants.CLUB_OVERVIEW_SCREEN, false); });
 
 		}
 		else {
@@ -518,15 +518,15 @@ public partial class UI : MonoBehaviour
 		var continueBtn = topBar.transform.Find("ContinueBtn").GetComponent<Button>();
 		continueBtn.onClick.RemoveAllListeners();
 		continueBtn.onClick.AddListener(() => { Game.instance.StartCoroutine(ContinueButtonClick(continueBtn)); });
-		managerTopbar.GetComponent<Button>().onClick.AddListener(() => { ChangeScreen(Constants.Screens.MANAGER, ManagerScreen.ScreenTypes.Profile); });
-		clubPointsTopbar.GetComponent<Button>().onClick.AddListener(() => { ChangeScreen(Constants.Screens.MANAGER_STATS); });
-		teamNameTopbar.GetComponent<Button>().onClick.AddListener(() => { ChangeScreen(Constants.Screens.OVERVIEW, false); });
-		teamPageNameTopbar.GetComponent<Button>().onClick.AddListener(() => { ChangeScreen(Constants.Screens.OVERVIEW, false); });
-		teamlogoTopbar.GetComponent<Button>().onClick.AddListener(() => { ChangeScreen(Constants.Screens.OVERVIEW, false); });
-		currencyDateTopbar.GetComponent<Button>().onClick.AddListener(() => { ChangeScreen(Constants.Screens.FIXTURES_LIST, false); });
-		currencyClubCashTopbar.GetComponent<Button>().onClick.AddListener(() => { ChangeScreen(Constants.Screens.FINANCE, false); });
-		currencyCreditsBar.GetComponent<Button>().onClick.AddListener(() => { ChangeScreen(Constants.Screens.SHOP, ShopScreen.ScreenTypes.Credits);});
-		currencyPointsTopbar.GetComponent<Button>().onClick.AddListener(() => { ChangeScreen(Constants.Screens.SHOP, ShopScreen.ScreenTypes.Points); });
+		managerTopbar.GetComponent<Button>().onClick.AddListener(() => { ChangeScreen(Constants.MANAGER_SCREEN, ManagerScreen.ScreenTypes.Profile); });
+		clubPointsTopbar.GetComponent<Button>().onClick.AddListener(() => { ChangeScreen(Constants.MANAGER_TRAITS_SCREEN); });
+		teamNameTopbar.GetComponent<Button>().onClick.AddListener(() => { ChangeScreen(Constants.CLUB_OVERVIEW_SCREEN, false); });
+		teamPageNameTopbar.GetComponent<Button>().onClick.AddListener(() => { ChangeScreen(Constants.CLUB_OVERVIEW_SCREEN, false); });
+		teamlogoTopbar.GetComponent<Button>().onClick.AddListener(() => { ChangeScreen(Constants.CLUB_OVERVIEW_SCREEN, false); });
+		currencyDateTopbar.GetComponent<Button>().onClick.AddListener(() => { ChangeScreen(Constants.SCHEDULE_SCREEN, false); });
+		currencyClubCashTopbar.GetComponent<Button>().onClick.AddListener(() => { ChangeScreen(Constants.FINANACE_SCREEN, false); });
+		currencyCreditsBar.GetComponent<Button>().onClick.AddListener(() => { ChangeScreen(Constants.SHOP_SCREEN, ShopScreen.ScreenTypes.Credits);});
+		currencyPointsTopbar.GetComponent<Button>().onClick.AddListener(() => { ChangeScreen(Constants.SHOP_SCREEN, ShopScreen.ScreenTypes.Points); });
 
 
 

@@ -143,7 +143,7 @@ public class ShopTests : System.IDisposable
         Career.Do("wait 3");
         Assert.True(G.SMCredits > credits || G.ClubPoints == points + 1 || Mine.Balance > balance);
         Assert.StartsWith("+", Host.Resolve(Modals + "BonusModal(Clone)/BottomPanel/Panel").GetComponentsInChildren<Text>().Single().text);
-        Assert.Contains(NotificationController.scheduled, n => n.kind == "free-pack");
+        Assert.Contains(LocalNotifications.scheduled, n => n.id == "free-pack");
     }
 
     [Fact]

@@ -1,11 +1,9 @@
 // Stand-in for the name-pack download server (www.namepacks.example) that Game.LoadNamePackFromWeb
 // reads with System.Net.WebClient. Not a rebuild of it: an in-process WebRequest that the host
 // registers for that server's URL. `sp-name-pack-download.php?packid=N` answers with the `filename`
-// of pack N's file on this server, and that file is the pack: 16, the pack the game server lists,
-// is the one that ships with the game (Resources/NamePack-2017-10); 18, "no data pack", has its
+// of pack N's file on this server, and that file is the pack: 18, "no data pack", has its
 // sections empty, so the game gives its generic names. Any other pack or file is refused (404).
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Text;
@@ -14,8 +12,8 @@ using System.Web;
 
 public class NamePackServer : IWebRequestCreate
 {
-    /// <summary>The file of each pack: a resource that ships with the game, or null for a pack with no names.</summary>
-    static readonly Dictionary<int, string> packs = new Dictionary<int, string> { [16] = "NamePack-2017-10", [18] = null };
+    /// <summary>The one pack served: "no data pack", a pack with no names.</summary>
+    const int NoDataPack = 18;
     /// <summary>The sections of a pack file (players, clubs, leagues, cups, ..., image URLs, stadiums).</summary>
     const int Sections = 13;
 
@@ -24,10 +22,10 @@ public class NamePackServer : IWebRequestCreate
     static string Answer(Uri uri)
     {
         string path = uri.AbsolutePath.TrimStart('/');
-        if (path == "sp-name-pack-download.php" && int.TryParse(HttpUtility.ParseQueryString(uri.Query)["packid"], out int id) && packs.ContainsKey(id))
+        if (path == "sp-name-pack-download.php" && int.TryParse(HttpUtility.ParseQueryString(uri.Query)["packid"], out int id) && id == NoDataPack)
             return new JsonObject { ["filename"] = "//" + uri.Authority + "/packs/" + id }.ToJsonString();
-        if (path.StartsWith("packs/") && int.TryParse(path.Substring(6), out id) && packs.TryGetValue(id, out string file))
-            return file == null ? new string((char)1, Sections - 1) : File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", file));
+        if (path == "packs/" + NoDataPack)
+            return new string((char)1, Sections - 1);
         throw new WebException("The remote server returned an error: (404) Not Found.", WebExceptionStatus.ProtocolError);
     }
 
