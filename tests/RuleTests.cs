@@ -51,6 +51,19 @@ public class RuleTests
     }
 
     [Fact]
+    public void GeneratedNamesOfACountrysNewPlayersVary()
+    {
+        // The youth intake, regens and staff take a forename and a surname of the data file's players of
+        // their country; GetPlayerName seeds from the id and date, so these twenty names are the same every run.
+        int country = Club.GetCountryDataID(Mine.ClubID);
+        List<string[]> names = Enumerable.Range(0, 20)
+            .Select(i => Generator.GetPlayerName(10000 + i, new DateTime(2000, 1, 1).AddDays(37 * i), country).Split(',')).ToList();
+        string all = string.Join("; ", names.Select(n => n[0] + " " + n[1]));
+        Assert.True(names.Select(n => n[0]).Distinct().Count() >= 5, all);
+        Assert.True(names.Select(n => n[1]).Distinct().Count() >= 5, all);
+    }
+
+    [Fact]
     public void FixtureArrayPairsEveryClubOncePerRoundSetWithHomeAndAwayBalanced()
     {
         // The league sizes and passes League.Init asks for, a continental group's, and an odd count.
