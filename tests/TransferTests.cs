@@ -65,6 +65,9 @@ public class TransferTests
         Career.Do("click " + Modal + "PlayerProfileModal(Clone)/TopPanel/CloseBtn");
     }
 
+    /// <summary>PlayOn's steps for what waits for the next transfer window: a computer club's bid, or a deal agreed after the window closed.</summary>
+    const int ToNextWindow = 20000;
+
     static List<int> Listed()
     {
         Career.Do("click OverlayCanvas/SideBar/Menu/Panel/Transfers");
@@ -90,7 +93,7 @@ public class TransferTests
         Career.Do("click " + Profile + "ContractContent/NegotiateContract/TransferOptions/ConfirmBtn");
 
         double spent = TransfersOut;
-        CoreTests.PlayOn(() => Player.GetClubID(player) == Mine.ClubID);
+        CoreTests.PlayOn(() => Player.GetClubID(player) == Mine.ClubID, ToNextWindow);
         Assert.Equal(wage, Mine.PlayerStatus[player].wages);
         Assert.Equal(fee, TransfersOut - spent);
         Transfer move = Transfers.getPlayerTransfers(player).Last();
@@ -131,14 +134,14 @@ public class TransferTests
         Assert.True(Transfers.IsOnTransferList(player));
         Career.Do("click " + Modal + "PlayerProfileModal(Clone)/TopPanel/CloseBtn");
         Func<TransferBid> bid = () => Transfers.GetInstance().transferBids.FirstOrDefault(b => b.playerid == player && b.clubidto == Mine.ClubID && b.processed == 0);
-        CoreTests.PlayOn(() => bid() != null);
+        CoreTests.PlayOn(() => bid() != null, ToNextWindow);
         TransferBid offer = bid();
 
         OpenMessage(Constants.CONST_MESSAGE_TYPE_TRANSFER_BID_RECEIVED, 1, player);
         Assert.Contains(Helpers.GetLongValueText(offer.amount), Career.Screen(Message + "ContractContent/RespondToBid/TransferOptions/Summary"));
         Career.Do("click " + Message + "ContractContent/RespondToBid/TransferOptions/AcceptBtn");
         double earned = TransfersIn;
-        CoreTests.PlayOn(() => Player.GetClubID(player) == offer.clubidfrom);
+        CoreTests.PlayOn(() => Player.GetClubID(player) == offer.clubidfrom, ToNextWindow);
         Assert.Equal(offer.amount, TransfersIn - earned);
         Assert.False(Mine.PlayerStatus.ContainsKey(player));
     }
@@ -288,7 +291,7 @@ public class TransferTests
             OpenMessage(Constants.CONST_MESSAGE_TYPE_TRANSFER_BID_RECEIVED, 1, player);
             Career.Do("click " + Message + "ContractContent/RespondToBid/TransferOptions/AcceptBtn");
         }
-        CoreTests.PlayOn(() => forwards.All(p => Player.GetClubID(p) == buyer));
+        CoreTests.PlayOn(() => forwards.All(p => Player.GetClubID(p) == buyer), ToNextWindow);
         Assert.Empty(Mine.Lineup.Intersect(forwards));
 
         Func<int> played = () => G.g_season.Schedule.schedule.List.SelectMany(s => s.Fixtures).Count(f => Fixture.IsPlayed(f) && Fixture.IsFixtureForClub(f, Mine.ClubID));
