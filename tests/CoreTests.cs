@@ -119,7 +119,7 @@ public class CoreTests
         Career.Exit();
         Assert.True(Active("/GameCanvas/SplashLoadingScreen/BackPanel/LoadGameButton"));
         Career.Do("click GameCanvas/SplashLoadingScreen/BackPanel/LoadGameButton");
-        Career.Do("click OverlayCanvas/ModalPanel(Clone)/SaveLoadModal(Clone)/BottomPanel/Slots/Slot3");
+        Career.PickSlot(3);
 
         club = Career.Mine;
         Assert.Equal(clubId, club.ClubID);

@@ -132,11 +132,11 @@ public class ManagerTests
         Career.Exit();
 
         Career.Do("click GameCanvas/SplashLoadingScreen/BackPanel/LoadGameButton");
-        Career.Do("click " + Modal + "SaveLoadModal(Clone)/BottomPanel/Slots/Slot3");
+        Career.PickSlot(3);
         Assert.Equal(saved, traits());
         Career.Exit();
         Career.Do("click GameCanvas/SplashLoadingScreen/BackPanel/LoadGameButton");
-        Career.Do("click " + Modal + "SaveLoadModal(Clone)/BottomPanel/Slots/Slot2");
+        Career.PickSlot(2);
         Assert.Equal(drawn, traits());
     }
 
