@@ -424,13 +424,14 @@ public class Transfers
 	{
 		Game game = Game.instance;
 		ManagedClub user = UserClub;
+		// He leaves the squad first, so that the line-up's replacements are picked among those who stay.
+		if (fromClubId != 0)
+			ClubPlayer.RemovePlayer(fromClubId, playerId);
 		if (user != null && user.ClubID != 0 && fromClubId == user.ClubID)
 		{
 			Player.SwapDepartingPlayerFromLineup(playerId, true);
 			user.PlayerStatus.Remove(playerId);
 		}
-		if (fromClubId != 0)
-			ClubPlayer.RemovePlayer(fromClubId, playerId);
 		game.g_playerclub[playerId] = toClubId;
 		if (toClubId != 0)
 		{

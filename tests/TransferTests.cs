@@ -282,6 +282,9 @@ public class TransferTests
     {
         int buyer = G.g_ClubData.Keys.First(c => c != Mine.ClubID && Club.GetNumPlayers(c) > 0);
         int[] forwards = Mine.Lineup.Take(11).Where(p => Helpers.GetPlayerBasicPosition(Player.GetPosition(p)) == 3).ToArray();
+        // The first one's best replacement sits on the bench: he steps up, and the bench takes another.
+        int spare = Team.PickBestReplacementPlayer(forwards[0]);
+        if (!Mine.Lineup.Contains(spare)) Mine.Lineup[17] = spare;
         // A computer club bids for each, and the manager accepts in the inbox.
         foreach (int player in forwards)
         {
