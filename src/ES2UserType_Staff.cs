@@ -2,7 +2,7 @@ using UnityEngine;
 
 
 /// <summary>
-/// Serializer for Staff. It writes no fields, so a loaded Staff has only constructor defaults.
+/// Serializer for Staff: type, country, attributes, rating, then club ID.
 /// </summary>
 public class ES2UserType_Staff : ES2Type
 {
@@ -11,6 +11,11 @@ public class ES2UserType_Staff : ES2Type
 	public override void Write(object obj, ES2Writer writer)
 	{
 		Staff data = (Staff) obj;
+		writer.Write<int>(data.Type);
+		writer.Write<int>(data.CountryDataID);
+		writer.Write<int>(data.Attributes);
+		writer.Write<int>(data.Rating);
+		writer.Write<int>(data.ClubID);
 	}
 
 	public override object Read(ES2Reader reader)
@@ -23,5 +28,10 @@ public class ES2UserType_Staff : ES2Type
 	public override void Read(ES2Reader reader, object c)
 	{
 		Staff data = (Staff) c;
+		data.Type = reader.Read<int>();
+		data.CountryDataID = reader.Read<int>();
+		data.Attributes = reader.Read<int>();
+		data.Rating = reader.Read<int>();
+		data.ClubID = reader.Read<int>();
 	}
 }

@@ -25,6 +25,8 @@ public class Facilities
 		
 		Game.instance.SpendClubPoints (cost);
 		Game.SaveNextContinue = true;
+		if (id == Constants.CONST_FACILITY_SCOUTING_NETWORK_NUMBER_SCOUTS)
+			Scouting.RefreshScouts();
 		
 		return level;
 	}

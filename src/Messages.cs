@@ -100,6 +100,7 @@ public static class Messages
                 v["Home Club"] = ClubLink(p, 0); v["Away Club"] = ClubLink(p, 1); Versus(m, Int(p, 0), Int(p, 1));
                 break;
             case Constants.CONST_MESSAGE_TYPE_PLAYER_INJURED_FROM_LAST_MATCH:
+            case Constants.CONST_MESSAGE_TYPE_PLAYER_INJURED_FROM_TRAINING:
                 v["Player Name"] = PlayerLink(p, 0); v["Club Name"] = ClubLink(p, 1); v["Days"] = Show(Get(p, 2)); v["Date"] = Show(Get(p, 3));
                 v["Injury"] = InjuryName(Int(p, 4)); PlayerBox(m, Int(p, 0));
                 break;

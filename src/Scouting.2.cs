@@ -46,12 +46,10 @@ public class Scouting {
     public static void RefreshScouts() {
         int numScoutsNeeded = Scout.GetNumberOfScouts();
         int currScoutsInScreen = Game.instance.g_Scouts.Count;
-        UI.GetInstance().scoutScreen.RemoveScouts();
-
 
         // The loop only ever adds scouts up to Scout.GetNumberOfScouts(). Surplus scouts are never
-        // removed here, which ResetScouts handles. The screen is cleared first, so only newly
-        // created scouts are added back to it.
+        // removed here, which ResetScouts handles. Only the newly created scouts are added to the
+        // screen, next to the rows it already lists.
         for (; currScoutsInScreen < numScoutsNeeded; currScoutsInScreen++) {
             int scoutId = Scout.CreateScout();
 			UI.GetInstance().CheckForAndCreateScreenIfNeeded(20);

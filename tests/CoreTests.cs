@@ -108,6 +108,9 @@ public class CoreTests
         long balance = (long)club.Balance;
         DateTime date = Game.instance.CurrentDate;
         string season = SeasonAndInjuries();
+        Func<string> staff = () => string.Join(",", Club.GetStaff(clubId).Select(s => s + ":" + Staff.GetType(s)));
+        string staffBefore = staff();
+        Assert.NotEmpty(Club.GetStaff(clubId));
         const string settings = "OverlayCanvas/ModalPanel(Clone)/SettingsModal/BottomPanel/SettingsContents/";
         Career.Do("click OverlayCanvas/SideBar/Menu/Settings");
         Career.Do("click " + settings + "Save/Button");
@@ -126,6 +129,7 @@ public class CoreTests
         Assert.Equal(balance, (long)club.Balance);
         Assert.Equal(date, Game.instance.CurrentDate);
         Assert.Equal(season, SeasonAndInjuries());
+        Assert.Equal(staffBefore, staff());
         Assert.Contains(Club.GetName(clubId), Career.Screen("OverlayCanvas/TopBar/TeamName"));
     }
 

@@ -72,6 +72,26 @@ public class FacilityTests
         CloseModal(Upgrade);
     }
 
+    // J14: the "Number of scouts" upgrade on the scout screen's tree hires a scout, listed with the others and free to go out.
+    [Fact]
+    public void NumberOfScoutsUpgradeHiresAScout()
+    {
+        G.FacilityLevels[Constants.CONST_FACILITY_SCOUTING_NETWORK_REPORT_SIZE] = 2;
+        if (G.ClubPoints < 1) G.AddClubPoints(1);
+        List<int> before = G.g_Scouts.Keys.ToList();
+        Career.Do("click OverlayCanvas/SideBar/Menu/Panel/Facilities");
+        Career.Do("click OverlayCanvas/SideBar/FacilitiesTabs/Scouting");
+        Career.Do("click GameCanvas/scoutScreen/TrainingTreeContainer/Branch2/Container/Tier 2/scouting-number-scouts");
+        Career.Do("click " + Upgrade + "BottomPanel/UpgradeBtn");
+        CloseModal(Upgrade);
+        Career.Do("click GameCanvas/scoutScreen/ToggleButton");
+        int hired = G.g_Scouts.Keys.Single(s => !before.Contains(s));
+        string list = Career.Screen("GameCanvas/scoutScreen/ScoutAssignments/Scouts/ScoutList");
+        Assert.All(before.Append(hired), s => Assert.Contains("Scout " + s, list));
+        Career.Do("click GameCanvas/scoutScreen/ScoutAssignments/Scouts/ScoutList/Scout " + hired + "/AssignBtn");
+        Assert.Contains("ConfirmBtn", Career.Screen("OverlayCanvas/ModalPanel(Clone)/AssignScoutModal(Clone)/BottomPanel"));
+    }
+
     // J14: a locked tier, a full facility and an empty purse spend nothing.
     [Fact]
     public void UpgradeIsRefusedWhenLockedFullOrUnaffordable()
@@ -182,6 +202,13 @@ public class FacilityTests
 
         Training.Process();
         Assert.Same(week, G.g_LastTrainingReport);
+
+        // A knock in training: the inbox names the player and his injury.
+        Func<bool> knocked = () => Mine.messages.Any(m => m.Type == Constants.CONST_MESSAGE_TYPE_PLAYER_INJURED_FROM_TRAINING);
+        for (int day = 0; day < 2000 && !knocked(); day++)
+            Training.randomlyInjuryPlayerTraining();
+        Message knock = Mine.messages.Last(m => m.Type == Constants.CONST_MESSAGE_TYPE_PLAYER_INJURED_FROM_TRAINING);
+        Assert.StartsWith(Player.GetLink((int)knock.Params[0]) + " picked up an injury (", knock.FullText);
     }
 
     // J15: build a stand from the stadium builder; the cost is paid now and the seats come when the build ends.
