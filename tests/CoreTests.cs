@@ -110,7 +110,7 @@ public class CoreTests
         string season = SeasonAndInjuries();
         Func<string> staff = () => string.Join(",", Club.GetStaff(clubId).Select(s => s + ":" + Staff.GetType(s)));
         string staffBefore = staff();
-        Assert.NotEmpty(Club.GetStaff(clubId));
+        Assert.NotEmpty(staffBefore);
         const string settings = "OverlayCanvas/ModalPanel(Clone)/SettingsModal/BottomPanel/SettingsContents/";
         Career.Do("click OverlayCanvas/SideBar/Menu/Settings");
         Career.Do("click " + settings + "Save/Button");
