@@ -408,7 +408,7 @@ public class Attributes
         if (opts.fogofwar)
         {
             att.attrsDisplay = FogOfWarifyAttributes(playerdata.playerid, playerdata.rating,
-                playerdata.pos == 1, att.attrsDisplay);
+                (playerdata.pos & 1) != 0, att.attrsDisplay);
         }
         // Grouped scores are always computed from the unfogged values. Only the -1 markers from
         // fog of war decide whether a group is shown as hidden.
@@ -416,7 +416,7 @@ public class Attributes
             att.attrsDisplay.Select(i => i == -1 ? 1 : 0).ToArray(), playerdata.desc, opts.alwaysShowAttDef);
         att.desc = playerdata.desc;
         att.orderedAttrsVotes = playerdata.orderAttrVotes;
-        att.isKeeper = playerdata.pos == 1;
+        att.isKeeper = (playerdata.pos & 1) != 0;
 
         return att;
     }
@@ -821,7 +821,7 @@ public class Attributes
         int potential = playerdata.potential - 59;
         if (potential < 1) potential = 1;
 
-        bool ISKEEPER = playerdata.pos == 1;
+        bool ISKEEPER = (playerdata.pos & 1) != 0;
 
         AttrPlayerStruct voteattrplayerdata = new AttrPlayerStruct();
         voteattrplayerdata.playerid = playerdata.playerid;
@@ -932,7 +932,7 @@ public class Attributes
 
         int rating = playerdata.rating;
         int age = playerdata.age;
-        bool isKeeper = playerdata.pos == 1;
+        bool isKeeper = (playerdata.pos & 1) != 0;
 
         int potential = playerdata.potential;
 
