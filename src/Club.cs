@@ -1238,7 +1238,7 @@ public class Club
 		// A positive comp means the club sits higher in the table than its rating predicts.
 		// Predicted 5 and actual 2 give 3, which returns 1; a gap of 2 or less in either direction
 		// returns 0.
-		int comp = Club.GetPredictedLeaguePosition(clubId) - Club.GetLeaguePosition(clubId);
+		int comp = (Club.GetPredictedLeaguePosition(clubId) + 1) - Club.GetLeaguePosition(clubId);
 		
 		if (comp > -3 && comp < 3)
 		{
