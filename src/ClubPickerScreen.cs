@@ -667,6 +667,7 @@ public class ClubPickerScreen : MonoBehaviour
 		}
 		// leagueIndex goes back to 0 because the first league of the new country is selected.
 		leagueIndex = 0;
+		clubIndex = 0;
 		countryIndex = countrySelectedIndex;
 		countryCodeSelected = countriesSelected[countryIndex];
 		leagueCodeSelected = leaguesSelected[countryCodeSelected][0];
@@ -737,8 +738,8 @@ public class ClubPickerScreen : MonoBehaviour
 		GameObject clubPanel = clubPickerPanel.transform.Find("ClubPickerClub").gameObject;
 		GameObject gameObject = clubPickerPanel.transform.Find("ClubLeftBtn").gameObject;
 		GameObject gameObject2 = clubPickerPanel.transform.Find("ClubRightBtn").gameObject;
-		// Always shows club 0, but calculateStarRating uses clubIndex. After ChangeCountry,
-		// clubIndex is not reset, so the stars can belong to another club.
+		// Always shows club 0, but calculateStarRating uses clubIndex. ChangeCountry and
+		// ChangeLeague reset clubIndex to 0, so the stars match the club shown.
 		clubPanel.GetComponentInChildren<Text>().text = Club.GetName(clubsSelected[leagueCodeSelected][0]);
 		string logoFilename = Game.instance.g_ClubData[clubsSelected[leagueCodeSelected][0]].LogoFilename;
 		StartCoroutine(Game.instance.LoadImage(Helpers.GetClubImageUrl(logoFilename), logoFilename, clubPickerPanel.transform.Find("Image").GetComponent<Image>(), Game.instance.cachedClubImages, "SM2018_club_image_cache", "https://images.example/images/logos/clubs/"));
