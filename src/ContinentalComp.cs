@@ -73,7 +73,7 @@ public class ContinentalComp
 		bool result = true;
 		int winnerID = 0;
 		// The season has already been played to a winner, so it must not be set up again.
-		if (Game.instance.g_continental_seasonlog.Count > comp.competitionid + 1 && Game.instance.g_continental_seasonlog[comp.competitionid] != null && Game.instance.g_continental_seasonlog[comp.competitionid].ContainsKey(seasonid))
+		if (Game.instance.g_continental_seasonlog.Count > comp.competitionid && Game.instance.g_continental_seasonlog[comp.competitionid] != null && Game.instance.g_continental_seasonlog[comp.competitionid].ContainsKey(seasonid))
 		{
 			winnerID = Game.instance.g_continental_seasonlog[comp.competitionid][seasonid];
 			if (winnerID != 0)
@@ -83,7 +83,7 @@ public class ContinentalComp
 		}
 		string previousSeasonID = Season.GetPreviousSeasonID(seasonid);
 		bool populated = false;
-		if (Game.instance.g_continental_seasonlog.Count > comp.competitionid + 1 && Game.instance.g_continental_seasonlog[comp.competitionid] != null)
+		if (Game.instance.g_continental_seasonlog.Count > comp.competitionid && Game.instance.g_continental_seasonlog[comp.competitionid] != null)
 		{
 			if (Game.instance.g_continental_seasonlog[comp.competitionid].ContainsKey(previousSeasonID))
 			{
@@ -103,15 +103,19 @@ public class ContinentalComp
 				populated = true;
 			}
 		}
-		// There is no winner for the previous season. Copy each logged winner under the previous
-		// season's key (the last key read wins) and retry, which then finds a winner.
-		if (!populated && Game.instance.g_continental_seasonlog.Count > comp.competitionid + 1 && Game.instance.g_continental_seasonlog[comp.competitionid].Count() > 0)
+		// There is no winner for the previous season. Copy each nonzero logged winner under the
+		// previous season's key (the last nonzero one read wins) and retry, which then finds a winner.
+		if (!populated && Game.instance.g_continental_seasonlog.Count > comp.competitionid && Game.instance.g_continental_seasonlog[comp.competitionid] != null && Game.instance.g_continental_seasonlog[comp.competitionid].Count() > 0)
 		{
 			bool copiedEntry = false;
 			foreach (string key in Game.instance.g_continental_seasonlog[comp.competitionid].Keys())
 			{
-				copiedEntry = true;
-				Game.instance.g_continental_seasonlog[comp.competitionid][previousSeasonID] = Game.instance.g_continental_seasonlog[comp.competitionid][key];
+				int loggedWinner = Game.instance.g_continental_seasonlog[comp.competitionid][key];
+				if (loggedWinner != 0)
+				{
+					copiedEntry = true;
+					Game.instance.g_continental_seasonlog[comp.competitionid][previousSeasonID] = loggedWinner;
+				}
 			}
 			if (copiedEntry)
 			{
