@@ -733,8 +733,10 @@ public class ContinentalCompScreen : MonoBehaviour
 
         GameObject noFixtures = tabContents[ContinentalCompTabs.Fixtures].transform.Find("FixturesPanel/ScrollView/FixturesContent/NoFixtures").gameObject;
 
-        // noFixtures is only switched on here, never off in this method, so it stays visible after
-        // paging to a turn that has fixtures.
+        nextBtn.gameObject.SetActive(true);
+        prevBtn.gameObject.SetActive(true);
+
+        // noFixtures is switched on when this turn has nothing unplayed, and off otherwise.
         if (!fixturesToShow)
         {
             noFixtures.SetActive(true);
@@ -743,6 +745,7 @@ public class ContinentalCompScreen : MonoBehaviour
         }
         else
         {
+            noFixtures.SetActive(false);
             initFixtureNextPrevButtons(nextBtn, prevBtn, turnIndex);
         }
     }
@@ -1035,9 +1038,8 @@ public class ContinentalCompScreen : MonoBehaviour
             nextBtn.interactable = false;
         }
 
-        // Uses <= so the previous button is disabled on turn 1 as well as turn 0, matching
-        // getLatestResultsTurnIndex, which never scans turn 0.
-        if (prevTurnIndex <= 0)
+        // The previous button is disabled only on turn 0, where there is no earlier turn.
+        if (prevTurnIndex < 0)
         {
             prevBtn.interactable = false;
         }
