@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -67,10 +68,10 @@ public class CountryData
 			this.Nationality = fields [3];
 			this.Continent = int.Parse (fields [4]);
 			this.Economy = int.Parse (fields [5]);
-			// float.Parse uses the current culture, so a device locale with a comma decimal
-			// separator can misread or reject these coordinates.
-			this.Latitude = float.Parse (fields [6]);
-			this.Longitude = float.Parse (fields [7]);
+			// Coordinates are parsed with the invariant culture, so the data's dot decimal
+			// separator is read the same on every device locale.
+			this.Latitude = float.Parse (fields [6], CultureInfo.InvariantCulture);
+			this.Longitude = float.Parse (fields [7], CultureInfo.InvariantCulture);
 			this.HomeColour1 = fields [14];
 			// Codes treated as popular; membership is an exact, case-sensitive match on the code
 			// column.
