@@ -406,7 +406,7 @@ public class Cup {
 
         // Rounds are named from the end of the cup. With 5 rounds, round index 4 is the final and
         // index 1 is the "2nd round".
-        switch (numRounds - currentRound)
+        switch (numRounds - currentRound - 1)
         {
             case 0:
                 roundName = Translation.GetText("string-cup-final");
@@ -490,7 +490,7 @@ public class Cup {
 			if (!replay) {
 				// Messages are sent only when the result is handled within three hours of
 				// kick-off, so old or catch-up results are posted without news.
-				if (Game.instance.CurrentDate.Subtract(fixturetime).Hours<3) {
+				if (Game.instance.CurrentDate.Subtract(fixturetime).TotalHours<3) {
 					if (fix.clubid [0] == Game.instance.ManagedClub [Game.instance.g_currUser].ClubID || fix.clubid [1] == Game.instance.ManagedClub [Game.instance.g_currUser].ClubID) {
 						if (cup.InCup.Count > 1) {
 							switch (winner) {								
@@ -525,7 +525,7 @@ public class Cup {
 				if (!replay) {
 					// Final messages and trophies are handled only for cups in the managed club's
 					// own association.
-					if (Game.instance.CurrentDate.Subtract(fixturetime).Hours<3 && (int)fix.countryid == Club.GetAssociationID(Game.instance.ManagedClub[Game.instance.g_currUser].ClubID)) {
+					if (Game.instance.CurrentDate.Subtract(fixturetime).TotalHours<3 && (int)fix.countryid == Club.GetAssociationID(Game.instance.ManagedClub[Game.instance.g_currUser].ClubID)) {
 						if (fix.clubid [0] == Game.instance.ManagedClub [Game.instance.g_currUser].ClubID ||
 						    fix.clubid [1] == Game.instance.ManagedClub [Game.instance.g_currUser].ClubID) {							
                             
