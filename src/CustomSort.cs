@@ -333,8 +333,8 @@ public class CustomSort : MonoBehaviour
     }
 
     /// <summary>
-    /// Compares int arrays on index 0, then 1, then 2, each descending. It never returns 0, so full
-    /// ties come out as -1. Sorts with this comparer can leave tied entries in any order.
+    /// Compares int arrays on index 0, then 1, then 2, each descending. Full ties return 0.
+    /// Sorts with this comparer can leave tied entries in any order.
     /// </summary>
     public static int ClubSortRatingMatchdayRatingAge(int[] a, int[] b)
     {
@@ -368,7 +368,14 @@ public class CustomSort : MonoBehaviour
                         }
                         else
                         {
-                            return -1;
+                            if (a[2] > b[2])
+                            {
+                                return -1;
+                            }
+                            else
+                            {
+                                return 0;
+                            }
                         }
                     }
                 }
