@@ -41,7 +41,7 @@ public class EngineQuick
             if (comp.Status == ContinentalCompStatus.CupStage || comp.Status == ContinentalCompStatus.AwaitingCupDraw)
             {
                 bool finalGame = (comp.cup != null && comp.cup.InCup.Count == 2);
-                if (!finalGame)
+                if (!finalGame && comp.cup != null)
                 {
                     List<Turn> allTurns = comp.cup.Turn;
                     int turnNo = 0;
@@ -749,7 +749,7 @@ public class EngineQuick
                             for (int i = 0; i < 14; i++)
                             {
                                 if (tmstats[team_count].timestart[i] == -1
-                                        && PlayerData.GetPosition(_tm[team_count].lineup[i]) != 1)
+                                        && (PlayerData.GetPosition(_tm[team_count].lineup[i]) & 1) == 0)
                                 {
                                     gotnotfirst11 = true;
                                 }
