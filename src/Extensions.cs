@@ -61,7 +61,7 @@ public static class Extensions
 	{
 		int n = list.Count;
 		while (n-- > 0) {
-			int k = (int)(Game.instance.Random.GetRand(0f, 1f) * n) | 0;
+			int k = (int)(Game.instance.Random.GetRand(0f, 1f) * (n + 1)) | 0;
 			T value = list[n];
 			list[n] = list[k];
 			list[k] = value;
