@@ -75,15 +75,15 @@ public class PlayerStatusInfo
 	public DateTime transferDate;
 
 	/// <summary>
-	/// With shirt number 0, takes the largest shirt number already in the dictionary, or 1 if there
-	/// is none. An existing entry is kept and its derived fields refreshed.
+	/// With shirt number 0, takes one more than the largest shirt number already in the dictionary,
+	/// or 1 if there is none. An existing entry is kept and its derived fields refreshed.
 	/// </summary>
 	public static void Init(Dictionary<int, PlayerStatusInfo> playerStatus, int playerid, int shirtnum)
 	{
 		int clubId = Game.instance.ManagedClub[Game.instance.g_currUser].ClubID;
 		if(shirtnum == 0)
 		{
-			shirtnum = 1;
+			shirtnum = 0;
 			foreach(int num in playerStatus.Keys)
 			{
 				if(playerStatus[num].shirtNum > shirtnum)
@@ -91,6 +91,7 @@ public class PlayerStatusInfo
 					shirtnum = playerStatus[num].shirtNum;
 				}
 			}
+			shirtnum++;
 		}
 		if(!playerStatus.ContainsKey(playerid))
 		{
