@@ -325,8 +325,7 @@ public class Help : MonoBehaviour {
     }
 
     /// <summary>
-    /// Falls back to creating a Help with new when Start has not run; Unity does not set such an
-    /// object up, so it has no scene references until Init is called.
+    /// Falls back to finding the Help component in the scene when Start has not run yet.
     /// </summary>
     public static Help GetInstance()
     {
@@ -335,7 +334,7 @@ public class Help : MonoBehaviour {
             return _instance;
         }
 
-        _instance = new Help();
+        _instance = FindObjectOfType<Help>();
 
         return _instance;
     }
