@@ -115,9 +115,10 @@ public class InboxScreen : MonoBehaviour
             }
 
             msgRow.SetActive(false); //Removed default row
-            msgBlob.transform.Find("Text").GetComponent<Text>().text = (game.ManagedClub[game.g_currUser].messages.Count - msgReadCount).ToString();
+            int unreadCount = (game.ManagedClub == null || game.ManagedClub.Length == 0 || game.ManagedClub[game.g_currUser] == null) ? 0 : game.ManagedClub[game.g_currUser].messages.Count - msgReadCount;
+            msgBlob.transform.Find("Text").GetComponent<Text>().text = unreadCount.ToString();
 
-            if (Game.instance.ManagedClub[Game.instance.g_currUser].messages.Count - msgReadCount == 0)
+            if (unreadCount == 0)
             {
                 msgBlob.SetActive(false);
             }
