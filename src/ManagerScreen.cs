@@ -141,11 +141,12 @@ public class ManagerScreen : MonoBehaviour {
 	{
 		foreach(KeyValuePair<string, Trophy> trophy in Game.instance.g_trophies)
 		{
-			// Only unwon trophies are tinted. A trophy won later keeps the black tint unless
-			// something else resets the colour.
+			// Only unwon trophies are tinted. A trophy won later has its colour reset to white.
 			if (trophy.Value.playerWonCount == 0) {
 				//user has not won the trophy yet, so black out the trophy
 				trophyContent.transform.Find("CurrentContainer/TrophiesViewport/TrophiesContainer/" + trophy.Value.trophyName + "/Trophy").GetComponent<Image>().color = Helpers.HexToColour("000000FF");
+			} else {
+				trophyContent.transform.Find("CurrentContainer/TrophiesViewport/TrophiesContainer/" + trophy.Value.trophyName + "/Trophy").GetComponent<Image>().color = Color.white;
 			}
 			trophyContent.transform.Find("CurrentContainer/TrophiesViewport/TrophiesContainer/" + trophy.Value.trophyName + "/TrophyTimesWon").GetComponent<Text>().text = trophy.Value.playerWonCount.ToString();
         }
