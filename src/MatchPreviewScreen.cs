@@ -66,8 +66,9 @@ public class MatchPreviewScreen : MonoBehaviour
                                             Game.instance.g_ClubData[awayClubId].HomeColour1, Game.instance.g_ClubData[awayClubId].HomeColour2,
                                             Game.instance.g_ClubData[awayClubId].AwayColour1, Game.instance.g_ClubData[awayClubId].AwayColour2);
 
-            // AddListener adds another handler each time this runs, so repeated draws on the same
-            // button leave several listeners attached.
+            // Earlier handlers are cleared first, so repeated draws on the same button leave only
+            // one listener attached.
+            playMatchBtn.onClick.RemoveAllListeners();
             playMatchBtn.onClick.AddListener(() =>
             {
                 StartCoroutine(UI.GetInstance().ContinueButtonClick(playMatchBtn));
