@@ -61,6 +61,7 @@ public class MatchReportScreen : MonoBehaviour
     private List<Formation> homeFormations, awayFormations;
     private List<int[]> matchEvents;
     private List<GameObject> activePlayers;
+    private List<GameObject> timelineMarkers = new List<GameObject>();
 
     public void Update()
     {
@@ -666,6 +667,12 @@ public class MatchReportScreen : MonoBehaviour
         GameObject HomeHelperIncident = homeTeamEvents.transform.Find("HelperIncedent").gameObject;
         GameObject AwayHelperIncident = awayTeamEvents.transform.Find("HelperIncedent").gameObject;
 
+        // Markers from an earlier report are removed before this fixture's markers are drawn.
+        foreach (GameObject marker in timelineMarkers)
+            Destroy(marker);
+        timelineMarkers.Clear();
+        activePlayers.Clear();
+
         // Draw 1st and 2nd half separators
         timelineContainer.transform.Find("Timeline/KO").GetComponent<Text>().text = Game.instance.IsChinaBuild? Translation.GetText("mrbar-ko") : Translation.GetText("kick-off-abbr");
         timelineContainer.transform.Find("Timeline/HT").GetComponent<Text>().text = Game.instance.IsChinaBuild ? Translation.GetText("mrbar-ht") : Translation.GetText("half-time-abbr");
@@ -769,6 +776,7 @@ public class MatchReportScreen : MonoBehaviour
                     break;
             }
 
+            timelineMarkers.Add(matchEventTemp);
             matchEventTemp.transform.Find("IncedentTime").GetComponent<Text>().text = eventTime.ToString();
             matchEventTemp.SetActive(true);
 
