@@ -389,6 +389,7 @@ public class Matchday
                 LiveScoreGameEvent.playerID = fixture.goal[i].playerid;
                 LiveScoreGameEvent.playerName = Player.GetName(LiveScoreGameEvent.playerID);
                 LiveScoreGameEvent.goalEvent = true;
+                LiveScoreGameEvent.redCard = false;
 
                 if (LiveScoreGameEvent.homeClubID == Player.GetClubID(LiveScoreGameEvent.playerID))
                 {
@@ -901,15 +902,15 @@ public class Matchday
             PlayerPrefs.SetInt("prefanalyticsmatchcomplete", 1);
         }
 
-        // These use ManagedClub[0], not g_currUser, to pick the user's side. If the first managed
-        // club is in neither slot, managedClubId falls to the away club.
-        int managedClubId = Game.instance.g_matchday_nextfix.clubid[0] == Game.instance.ManagedClub[0].ClubID ? Game.instance.g_matchday_nextfix.clubid[0] : Game.instance.g_matchday_nextfix.clubid[1];
-        int oppClubId = Game.instance.g_matchday_nextfix.clubid[0] != Game.instance.ManagedClub[0].ClubID ? Game.instance.g_matchday_nextfix.clubid[0] : Game.instance.g_matchday_nextfix.clubid[1];
+        // These use the current user's managed club to pick the user's side. If that club is in
+        // neither slot, managedClubId falls to the away club.
+        int managedClubId = Game.instance.g_matchday_nextfix.clubid[0] == Game.instance.ManagedClub[Game.instance.g_currUser].ClubID ? Game.instance.g_matchday_nextfix.clubid[0] : Game.instance.g_matchday_nextfix.clubid[1];
+        int oppClubId = Game.instance.g_matchday_nextfix.clubid[0] != Game.instance.ManagedClub[Game.instance.g_currUser].ClubID ? Game.instance.g_matchday_nextfix.clubid[0] : Game.instance.g_matchday_nextfix.clubid[1];
         
-        // Exactly one of the win, loss and draw blocks matches when ManagedClub[0] plays in the
-        // fixture. Only a win adds manager points and can trigger the rate prompt, after more than
-        // 5 games at the current club.
-        if (Game.instance.g_matchday_nextfix.clubid[0] == Game.instance.ManagedClub[0].ClubID && Game.instance.g_matchday_nextfix.score[0] > Game.instance.g_matchday_nextfix.score[1] || Game.instance.g_matchday_nextfix.clubid[1] == Game.instance.ManagedClub[0].ClubID && Game.instance.g_matchday_nextfix.score[1] > Game.instance.g_matchday_nextfix.score[0])
+        // Exactly one of the win, loss and draw blocks matches when the current user's club plays
+        // in the fixture. Only a win adds manager points and can trigger the rate prompt, after
+        // more than 5 games at the current club.
+        if (Game.instance.g_matchday_nextfix.clubid[0] == Game.instance.ManagedClub[Game.instance.g_currUser].ClubID && Game.instance.g_matchday_nextfix.score[0] > Game.instance.g_matchday_nextfix.score[1] || Game.instance.g_matchday_nextfix.clubid[1] == Game.instance.ManagedClub[Game.instance.g_currUser].ClubID && Game.instance.g_matchday_nextfix.score[1] > Game.instance.g_matchday_nextfix.score[0])
         {//Congrats! Add manager matchday reward
             Game.instance.AddManagerPoints(Constants.CONST_MANAGER_REWARD_WIN_MATCH);
 
@@ -927,7 +928,7 @@ public class Matchday
             }            
         }
 
-        if (Game.instance.g_matchday_nextfix.clubid[0] == Game.instance.ManagedClub[0].ClubID && Game.instance.g_matchday_nextfix.score[0] < Game.instance.g_matchday_nextfix.score[1] || Game.instance.g_matchday_nextfix.clubid[1] == Game.instance.ManagedClub[0].ClubID && Game.instance.g_matchday_nextfix.score[1] < Game.instance.g_matchday_nextfix.score[0])
+        if (Game.instance.g_matchday_nextfix.clubid[0] == Game.instance.ManagedClub[Game.instance.g_currUser].ClubID && Game.instance.g_matchday_nextfix.score[0] < Game.instance.g_matchday_nextfix.score[1] || Game.instance.g_matchday_nextfix.clubid[1] == Game.instance.ManagedClub[Game.instance.g_currUser].ClubID && Game.instance.g_matchday_nextfix.score[1] < Game.instance.g_matchday_nextfix.score[0])
         {//Boooo! Your rubbish..
             //Update Career and History
             if (Game.instance.g_matchday_nextfix.competitiontype != 5)
@@ -936,7 +937,7 @@ public class Matchday
             }
         }
 
-        if (Game.instance.g_matchday_nextfix.clubid[0] == Game.instance.ManagedClub[0].ClubID && Game.instance.g_matchday_nextfix.score[0] == Game.instance.g_matchday_nextfix.score[1] || Game.instance.g_matchday_nextfix.clubid[1] == Game.instance.ManagedClub[0].ClubID && Game.instance.g_matchday_nextfix.score[1] == Game.instance.g_matchday_nextfix.score[0])
+        if (Game.instance.g_matchday_nextfix.clubid[0] == Game.instance.ManagedClub[Game.instance.g_currUser].ClubID && Game.instance.g_matchday_nextfix.score[0] == Game.instance.g_matchday_nextfix.score[1] || Game.instance.g_matchday_nextfix.clubid[1] == Game.instance.ManagedClub[Game.instance.g_currUser].ClubID && Game.instance.g_matchday_nextfix.score[1] == Game.instance.g_matchday_nextfix.score[0])
         {//Draw! Humdrum..
             //Update Career and History
             if (Game.instance.g_matchday_nextfix.competitiontype != 5)
