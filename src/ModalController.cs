@@ -1320,11 +1320,11 @@ public class ModalController : MonoBehaviour
 
         // Nationality IDs are sorted in descending order so that equal IDs sit next to each other.
         // The loop counts each run of equal codes.
-        foreach (int countryID in dict.Values.Select(x => x.CountryDataID).OrderByDescending(i => i).ToList())
+        foreach (int? countryID in dict.Values.Select(x => (int?)x.CountryDataID).OrderByDescending(i => i).Concat(new int?[] { null }).ToList())
         {
             // only if more than 25 players, add to search array.
 
-            thisNat = CountryData.GetCode(countryID);
+            thisNat = countryID.HasValue ? CountryData.GetCode(countryID.Value) : string.Empty;
 
             // Same code as the previous one, so the current run grows by one.
             if (thisNat == lastNat)
@@ -2408,6 +2408,7 @@ public class ModalController : MonoBehaviour
         freeKicksDD.ClearOptions();
 
         int captainI = 0;
+        int outfieldI = 0;
 
         // Every lineup player goes into the captain list, while goalkeepers are left out of the
         // other lists. The other lists can therefore be shorter than the captain list.
@@ -2418,6 +2419,7 @@ public class ModalController : MonoBehaviour
             if (Game.instance.ManagedClub[Game.instance.g_currUser].Captain == playerID)
             {
                 captainI = i;
+                outfieldI = viceCapDD.options.Count;
             }
 
             int playerPosition = PlayerData.GetPosition(playerID);
@@ -2442,11 +2444,12 @@ public class ModalController : MonoBehaviour
 
         capDD.captionText.text = capDD.options[captainI].text;
 
-        viceCapDD.captionText.text = viceCapDD.options[captainI].text;
-        targetDD.captionText.text = targetDD.options[captainI].text;
-        playmakerDD.captionText.text = playmakerDD.options[captainI].text;
-        penaltyDD.captionText.text = penaltyDD.options[captainI].text;
-        freeKicksDD.captionText.text = freeKicksDD.options[captainI].text;
+        outfieldI = Mathf.Min(outfieldI, viceCapDD.options.Count - 1);
+        viceCapDD.captionText.text = viceCapDD.options[outfieldI].text;
+        targetDD.captionText.text = targetDD.options[outfieldI].text;
+        playmakerDD.captionText.text = playmakerDD.options[outfieldI].text;
+        penaltyDD.captionText.text = penaltyDD.options[outfieldI].text;
+        freeKicksDD.captionText.text = freeKicksDD.options[outfieldI].text;
     }
     // TEAM OF THE MONTH
     public void showTeamOfTheMonth(BestTeamDictionary team)
