@@ -916,6 +916,11 @@ public class OverviewScreen : MonoBehaviour
 
 					loopEnd = leaguePosOfUserClub + 1;
 				}
+				else if (currLeague.NumClubs - 3 == leaguePosOfUserClub)
+				{
+					loopStart = leaguePosOfUserClub - 4;
+					loopEnd = leaguePosOfUserClub + 2;
+				}
 				else
 				{
 					loopStart = leaguePosOfUserClub - 3;
