@@ -988,7 +988,7 @@ public class Player {
         // We are asking for the player's clubid in the past
         //    We always store the original club for each player at the start of the game = g_playerclub_int
         //    From here we can process the transfer history to work out if we need to move them on
-        if (theDate == Game.instance.StartDate) 
+        else if (theDate == Game.instance.StartDate) 
         {
             if (Game.instance.g_playerclub_int.ContainsKey(playerID))
             {
@@ -1953,10 +1953,10 @@ public class Player {
                 {
                     if (theMonth > currentMonth)
                     {
-                        ratingOne = (int)(currentPlayerRating + Math.Round((double)((cachedPlayerRating - currentPlayerRating) * ((theMonth - currentMonth) / additionalMonths))));
+                        ratingOne = (int)(currentPlayerRating + Math.Round((double)((cachedPlayerRating - currentPlayerRating) * ((double)(theMonth - currentMonth) / additionalMonths))));
                     }
 
-                    ratingTwo = (int)(currentPlayerRating + Math.Round((double)((cachedPlayerRating - currentPlayerRating) * ((theMonth - currentMonth) / additionalMonths))));
+                    ratingTwo = (int)(currentPlayerRating + Math.Round((double)((cachedPlayerRating - currentPlayerRating) * ((double)(theMonth - currentMonth) / additionalMonths))));
 
                     if (ratingOne != ratingTwo)
                     {
@@ -1995,10 +1995,10 @@ public class Player {
 
                 if (theMonth > 1)
                 {
-                    ratingOne = (int)(currentPlayerRating + Math.Round((double)(cachedPlayerRating - currentPlayerRating) * (double)((theMonth - 1) / 12)));
+                    ratingOne = (int)(currentPlayerRating + Math.Round((double)(cachedPlayerRating - currentPlayerRating) * ((double)(theMonth - 1) / 12)));
                 }
 
-                ratingTwo = (int)(currentPlayerRating + Math.Round((double)(cachedPlayerRating - currentPlayerRating) * (double)(theMonth / 12)));
+                ratingTwo = (int)(currentPlayerRating + Math.Round((double)(cachedPlayerRating - currentPlayerRating) * ((double)theMonth / 12)));
 
                 if (ratingOne != ratingTwo)
                 {
@@ -2358,14 +2358,14 @@ public class Player {
         List<float> playersAppAverage = new List<float>();
 
         foreach (KeyValuePair<int, PlayerData> kvp in Game.instance.g_PlayerData) {
-            PlayerStats playerStats = playerStatsDict[kvp.Key];
+            PlayerStats playerStats = playerStatsDict.ContainsKey(kvp.Key) ? playerStatsDict[kvp.Key] : null;
 
             if (playerStats != null) {
                 playersAppAverage.Add(playerStats.AvP);
             }
         }
 
-        float allplayersAverage = playersAppAverage.Average();
+        float allplayersAverage = playersAppAverage.Count > 0 ? playersAppAverage.Average() : 0f;
 
         int a = 0;
 
@@ -3783,7 +3783,8 @@ public class Player {
         for (int playerId = 0; playerId <= Game.instance.g_PlayerData_NextPlayerID; playerId++)
         {
             // we only want to update values that have not been retired yet
-            if (Game.instance.g_PlayerData[playerId].Status == 2 && // StatusActive
+            if (Game.instance.g_PlayerData.ContainsKey(playerId) &&
+                Game.instance.g_PlayerData[playerId].Status == 2 && // StatusActive
                 Player.GetClubID(playerId, DateTime.MinValue) != 0
             ) {
                 Game.instance.g_PlayerData[playerId].Status = 0; // idle (unhired mode)
@@ -3821,7 +3822,7 @@ public class Player {
 
             if (newRating < ratingPathOptions[(age + ageOffset)])
             {
-                while (newRating < ratingPathOptions[(age + ageOffset)])
+                while (age + ageOffset > 0 && newRating < ratingPathOptions[(age + ageOffset)])
                 {
                     ageOffset--;
                 }
@@ -4865,19 +4866,19 @@ public class Player {
 
         for (int i = 0; i < 3; i++) {
             // try a random day in a month, and the current month
-            potentialRatingChangeDate = potentialRatingChangeDate.FromEpochSeconds(
+            potentialRatingChangeDate = new DateTime(currYear, ratingChangeMonth + 1,
                 Game.instance.Random.GetRand() % DateTime.DaysInMonth(currYear, ratingChangeMonth + 1) + 1);
 
             // if for example we don't have a rating change this quarter we'll try again on the next quarter
-            if (currMonth > ratingChangeMonth) {
+            if (currMonth > ratingChangeMonth + 1) {
                 ratingChangeMonth += 4;
             } else {
                 break;
             }
         }
 
-        if (currDate == potentialRatingChangeDate &&
-            currMonth == ratingChangeMonth) {
+        if (currDate.Date == potentialRatingChangeDate &&
+            currMonth == ratingChangeMonth + 1) {
             isPlayerReviewDate = true;
         }
 
