@@ -62,8 +62,11 @@ public class PlayerCard : MonoBehaviour
 
 		transform.Find("PlayerName").GetComponent<Text>().text = Player.GetName(playerID);
 
-		// A new listener is added on every call and none are removed, so repeated fills of the
-		// same card stack up handlers. The clubID captured at the time is the one the click opens.
+		// Earlier runtime listeners are removed on every call, so only the latest fill's handler
+		// remains. The clubID captured at the time is the one the click opens.
+		if (transform.Find("TeamName").GetComponent<Button>() != null) {
+			transform.Find("TeamName").GetComponent<Button>().onClick.RemoveAllListeners();
+		}
 		if (transform.Find("TeamName").GetComponent<Button>() != null && (int)clubID > 0) {
 			transform.Find("TeamName").GetComponent<Button>().onClick.AddListener(
 				delegate {
