@@ -60,16 +60,19 @@ public class PlayerCompareScreen : MonoBehaviour
 		// index under player1's labels.
 		SetupStatTitles(player1.isKeeper);
 		// Stat6 and Stat7 exist only for outfield players, so they are hidden when either player
-		// is a keeper. They are never switched back on here, so an earlier hide stays in place.
+		// is a keeper, and switched back on otherwise.
 		if (player1.isKeeper || player2.isKeeper) {
 			playerCompareCanvas.transform.Find("ComparisonContent/Stat" + 6).gameObject.SetActive(false);
 			playerCompareCanvas.transform.Find("ComparisonContent/Stat" + 7).gameObject.SetActive(false);
+		} else {
+			playerCompareCanvas.transform.Find("ComparisonContent/Stat" + 6).gameObject.SetActive(true);
+			playerCompareCanvas.transform.Find("ComparisonContent/Stat" + 7).gameObject.SetActive(true);
 		}
 
 		// The loop length comes from player1, so player2.groupedAttrs must be at least as long.
 		for (int i = 0; i < player1.groupedAttrs.Length; i++) {
 			// A value of -1 means the rating is hidden for that player. The row is then hidden for
-			// both players, and it is not re-enabled on later draws.
+			// both players; otherwise it is shown again below.
 			if (player1.groupedAttrs[i] == -1 || player2.groupedAttrs[i] == -1) {
 				playerCompareCanvas.transform.Find("ComparisonContent/Stat" + i).gameObject.SetActive(false);
 				continue;
@@ -77,6 +80,9 @@ public class PlayerCompareScreen : MonoBehaviour
 
 			// Rows with no StatBars child are skipped without updating their values.
 			if (playerCompareCanvas.transform.Find("ComparisonContent/Stat" + i + "/StatBars") != null) {
+				if (i < 6 || !(player1.isKeeper || player2.isKeeper)) {
+					playerCompareCanvas.transform.Find("ComparisonContent/Stat" + i).gameObject.SetActive(true);
+				}
 				updateStatsBarWidth(playerCompareCanvas.transform.Find("ComparisonContent/Stat" + i + "/StatBars").gameObject,
 					player1.groupedAttrs[i],
 					player2.groupedAttrs[i]);
