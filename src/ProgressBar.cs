@@ -36,6 +36,7 @@ public class ProgressBar : MonoBehaviour {
 	}
 
     void OnEnable() {
+        progBarFilling = false;
     }
 
     public IEnumerator StartProgressBarFill()
