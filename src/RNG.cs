@@ -5,12 +5,13 @@ public class RNG {
 	private int m_seed;
 
 	public RNG() {
-		rng = new Random();
+		m_seed = Environment.TickCount;
+		rng = new Random(m_seed);
 	}
 
 	/// <summary>
-	/// With a seed, the whole sequence is reproducible. The parameterless constructor leaves m_seed
-	/// at 0 even though rng is time-seeded.
+	/// With a seed, the whole sequence is reproducible. The parameterless constructor takes m_seed
+	/// from the system tick count.
 	/// </summary>
 	public RNG(int seed) {
 		m_seed = seed;
