@@ -179,7 +179,7 @@ public class ScheduleScreen : MonoBehaviour
         headerPanel.transform.Find("HeaderText").GetComponent<Text>().text = Translation.GetText("schedule");
 
         // So scrolling works properly, we need to extend the panel that contains the list
-        schedulePanel.GetComponent<RectTransform>().offsetMax = new Vector2(0, totalgames * 90);
+        schedulePanel.GetComponent<RectTransform>().offsetMax = new Vector2(0, counter * 90);
     }
 
     // Add click handlers for switching month
