@@ -21,6 +21,10 @@ public class SearchClubScreen : MonoBehaviour {
     private Dictionary<int, Club> results = new Dictionary<int, Club>();
     public static bool searched = false, searching = false, searchChanged = false;
 
+	void OnDisable(){
+		searching = false;
+	}
+
 	void Update(){
 		var game = Game.instance;
 		GameObject searchPlayerCanvas = UI.screens[50];
@@ -121,6 +125,7 @@ public class SearchClubScreen : MonoBehaviour {
         searchScreen.transform.Find("SearchBtn/Image").gameObject.SetActive(false);
         searchScreen.transform.Find("SearchBtn/LoadSpin").gameObject.SetActive(true);
 
+        searching = true;
         results.Clear();
         Task task;
 
@@ -129,6 +134,7 @@ public class SearchClubScreen : MonoBehaviour {
 
         //Wait for it to finish before continuing
         yield return task.Wait();
+        searching = false;
         drawSearchResults(results);           
         searchScreen.transform.Find("SearchBtn/LoadSpin").gameObject.SetActive(false);
         searchScreen.transform.Find("SearchBtn/Image").gameObject.SetActive(true);
