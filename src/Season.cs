@@ -664,6 +664,7 @@ public class Season
                             else if (currSeason.Schedule.schedule[i].Date < fixtureTime)
                             {
                                 // If fixture is earlier, bring the conflicting fixture forward by 1 day.
+                                FixtureSet currSet = currSeason.Schedule.schedule[i];
                                 currSeason.Schedule.schedule[i].Fixtures.RemoveAt(j);
                                 newDate = currSeason.Schedule.schedule[i].Date.AddDays(-1);
                                 fixture.dateoffset = fixture.dateoffset - 1; // to select hour offset
@@ -679,6 +680,10 @@ public class Season
                                 newDate = Helpers.TruncateDate(newDate).AddHours(AddHoursToConflictFixtures(CountryData.GetCode(Club.GetAssociationID(clubid1)), fixture.dateoffset));
                                 fs = Season.CreateFixtureSetForDate(currSeason.Schedule.schedule, newDate);
                                 fs.Fixtures.Add(fixture);
+                                if (currSeason.Schedule.schedule[i] != currSet)
+                                {
+                                    i++;
+                                }
                                 j--;
                             }
                         }
