@@ -50,10 +50,10 @@ public class ShopScreen : MonoBehaviour
             // -1. For example, at 14:45:30 UTC the elapsed time is 2730 and diff is -870, leaving
             // 870 seconds until the hour.
             int diff = (int)(currentDateTime - TimerEnd).TotalSeconds-3600;
-            // The spotlight is redrawn only within the last two seconds before the hour, and only
+            // The spotlight is redrawn only within the first two seconds after the hour, and only
             // while the spotlight tab is open. Because of the half-second interval, this can fire
             // more than once in that window.
-            if(diff>=-2 && diff <=2 && playercardscontainer.gameObject.activeSelf == true)
+            if(diff + 3600 <= 2 && playercardscontainer.gameObject.activeSelf == true)
             {
                 ShowSpotlight();
             }
