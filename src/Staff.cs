@@ -160,7 +160,7 @@ public class Staff {
 				}
 			} else if( bid.processed == k_processed_player_confirmed ){
 				CompleteTransferToClub( bid.playerid, bid.clubidfrom );
-				if( clubid == bid.clubidfrom ){
+				if( clubid == bid.clubidfrom && bid.processed == k_processed_finished && bid.clubidto > 0 ){
 					// When the managed club signs someone, the selling club gets a fresh batch of
 					// staff and bids for the last id generated, which replaces the person it lost.
 					GenerateStaffForClub(bid.clubidto);
