@@ -215,11 +215,11 @@ public class TacticsScreen : MonoBehaviour
             int playerOffPitch = PlayerOffPitch(dragIx, hitIx);
             if (playerOffPitch == dragIx)
             {
-                PlayerInstructionSwap(dragPlayerId, hitPlayerId, hitIx);
+                PlayerInstructionSwap(dragPlayerId, hitPlayerId, dragIx);
             }
             else if (playerOffPitch == hitIx)
             {
-                PlayerInstructionSwap(hitPlayerId, dragPlayerId, dragIx);
+                PlayerInstructionSwap(hitPlayerId, dragPlayerId, hitIx);
             }
             else if (shouldSwapDragPlayerInstr)
             {
@@ -335,11 +335,11 @@ public class TacticsScreen : MonoBehaviour
 
     /// <summary>
     /// Returns the on-pitch index when exactly one of the two indices is a bench slot (above 10).
-    /// When both are on the pitch, or both are on the bench, it returns 0.
+    /// When both are on the pitch, or both are on the bench, it returns -1.
     /// </summary>
     int PlayerOffPitch(int lineupIxPlayer1, int lineupPlayerIx2)
     {
-        int playerIx = 0;
+        int playerIx = -1;
         if (lineupIxPlayer1 > 10 && lineupPlayerIx2 <= 10)
         {
             playerIx = lineupPlayerIx2;
