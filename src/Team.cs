@@ -289,6 +289,8 @@ public class Team
                         && !tm.lineup.Contains(plys[p]))
                     {
                         tm.lineup[piy] = plys[p];
+                        tm.plyrating[piy] = ratings[p];
+                        break;
                     }
                 }
             }
@@ -507,7 +509,9 @@ public class Team
             {
                 for (p = 0; p < numplys; p++)
                 {
-                    if ((Game.instance.g_PlayerData[plys[p]].Position & 1) == 0)
+                    if ((Game.instance.g_PlayerData[plys[p]].Position & 1) == 0
+                        && !Player.IsInjured(plys[p], thedate)
+                        && !Player.IsSuspended(plys[p], association, compType, compID))
                     {
                         bool usable = false;
                         for (int ix = 0; ix < tm.lineup.Length; ix++)
@@ -534,7 +538,9 @@ public class Team
         {
             for (p = 0; p < numplys; p++)
             {
-                if ((Game.instance.g_PlayerData[plys[p]].Position & 1) != 0)
+                if ((Game.instance.g_PlayerData[plys[p]].Position & 1) != 0
+                    && !Player.IsInjured(plys[p], thedate)
+                    && !Player.IsSuspended(plys[p], association, compType, compID))
                 {
                     j = -1;
                     for (int ix = 0; ix < tm.lineup.Length; ix++)
@@ -986,7 +992,7 @@ public class Team
                     if (bestsub > 0)
                     {
                         temp = ta.plyix[redpos];
-                        ta.plyix[redpos] = bestsub;
+                        ta.plyix[redpos] = ta.plyix[bestsub];
                         ta.plyix[bestsub] = temp;
                         changed |= Constants.TacticChange.SUB;
                     }
