@@ -29,9 +29,9 @@ public class TextLinkHandler : MonoBehaviour, IPointerDownHandler
             {
                 TMP_LinkInfo linkInfo = tmp.textInfo.linkInfo[linkIndex];
                 var id = linkInfo.GetLinkID();
-                // Splitting on every '-' means a value holding '-' is cut at its first dash, and
+                // Splitting at the first '-' only keeps any later dashes in the value, and
                 // an ID with no dash has no split[1].
-                var split = id.Split('-');
+                var split = id.Split(new[] { '-' }, 2);
                 var param = split[1];
                 int intParam;
                 // A non-numeric value leaves intParam at 0; only "web" and "scoutreport" use the
