@@ -182,7 +182,7 @@ public class Toast : MonoBehaviour
 
             // Clamping to exactly 0 makes this fire once, since the outer check then stays false.
             if (autoHideTimer == 0)
-                ShowSaveToastFailed();
+                StartCoroutine(TransitionSaveIcons(false));
         }
 	}
 }
