@@ -204,7 +204,7 @@ public class Translation : MonoBehaviour
             case "中文 (繁體)": return "zh-TW";
             case "Zulu": return "zu-ZA";
             case "Polski": return "pl-PL";
-            case "Indonesian": return "id_ID";
+            case "Indonesian": return "id-ID";
         }
     }
 
@@ -224,7 +224,7 @@ public class Translation : MonoBehaviour
             case "French": return "fr_FR";
             case "German": return "de_DE";
             case "Italian": return "it_IT";
-            case "Dutch": return "de_DE";
+            case "Dutch": return "nl_NL";
             case "Portuguese": return "pt_PT";
             case "Turkish": return "tr_TR";
             case "Chinese":
