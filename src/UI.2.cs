@@ -430,7 +430,7 @@ public partial class UI : MonoBehaviour {
             }
             else
             {
-                continuePanel.transform.Find("ClubBadge").GetComponent<Image>().sprite = Resources.Load<Sprite>("noimagefoundclub");
+                continuePanel.transform.Find("Image").GetComponent<Image>().sprite = Resources.Load<Sprite>("noimagefoundclub");
             }
 
             screens[0].transform.Find("BackPanel/ContinuePanel").gameObject.SetActive(true);
