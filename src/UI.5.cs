@@ -187,10 +187,16 @@ public partial class UI : MonoBehaviour
             }
 
 
-            // Here only the first tab is hidden when the list is empty.
+            // Here the first tab is hidden when the list is empty.
             if (Game.instance.g_continentalCompetitions.Count == 0)
             {
                 sideBar.transform.Find("CompetitionTabs/ContinentalCup" + 0).gameObject.SetActive(false);
+            }
+
+            // With one competition, tab 1 is hidden as on desktop.
+            if (Game.instance.g_continentalCompetitions.Count == 1)
+            {
+                sideBar.transform.Find("CompetitionTabs/ContinentalCup" + 1).gameObject.SetActive(false);
             }
         }
     }
