@@ -37,7 +37,7 @@ public class YouthAcademy {
 
     // probability at level 0, level 1, level 2....
     public Dictionary<int, double[]> ACADEMY_PLAYER_QUALITY_CHANCE = new Dictionary<int, double[]> () {
-		{0, new double[] {0.003125, 0.000625, 0.00125, 0.0025, 0.005, 0.01 }},
+		{0, new double[] {0.0003125, 0.000625, 0.00125, 0.0025, 0.005, 0.01 }},
 		{1, new double[] {0.0009375, 0.001875, 0.00375, 0.0075, 0.015, 0.03 }},
 		{2, new double[] {0.0025, 0.005, 0.01, 0.02, 0.04, 0.08 }},
 		{3, new double[] {0.00375, 0.0075, 0.015, 0.03, 0.06, 0.12 }}
