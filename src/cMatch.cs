@@ -1520,7 +1520,7 @@ public partial class cMatch
 							assistTeam = string.Empty;
 						}
 					}
-					matchStats.registerGoal(homeAway, scorerTeam, scorerNum, goalType, Mathf.Floor(time), assistTeam, assistNum, statePrevAction);
+					matchStats.registerGoal(homeAway, scorerTeam, scorerNum, goalType, Mathf.Floor(stateTime), assistTeam, assistNum, statePrevAction);
 					// The corrected scorer and assist are written back into the state so later
 					// readers see the credited players.
 					players[0].playerNum = scorerNum;
@@ -1591,7 +1591,7 @@ public partial class cMatch
 					if (soccerEngine.injuries.isInjuryRecordState(engineState))
 					{
 						cSquad injuredSquad = squads[(string)info["team"]];
-						matchStats.registerInjury((string)info["team"], (int)info["playerNum"], (int)info["injID"], (int)info["injLen"], Mathf.Floor(time));
+						matchStats.registerInjury((string)info["team"], (int)info["playerNum"], (int)info["injID"], (int)info["injLen"], Mathf.Floor(stateTime));
 						injuredSquad.clearPendingChanges();
 						if (!injuredSquad.isAI)
 						{
@@ -1615,15 +1615,15 @@ public partial class cMatch
 					}
 					if (engineState == 301)
 					{
-						matchStats.registerCard((string)info["team"], (int)info["playerNum"], "yc", Mathf.Floor(time));
+						matchStats.registerCard((string)info["team"], (int)info["playerNum"], "yc", Mathf.Floor(stateTime));
 					}
 					else if (engineState == 307)
 					{
-						matchStats.registerCard((string)info["team"], (int)info["playerNum"], "yc", Mathf.Floor(time));
+						matchStats.registerCard((string)info["team"], (int)info["playerNum"], "yc", Mathf.Floor(stateTime));
 					}
 					else if (engineState == 302)
 					{
-						matchStats.registerCard((string)info["team"], (int)info["playerNum"], "rc", Mathf.Floor(time));
+						matchStats.registerCard((string)info["team"], (int)info["playerNum"], "rc", Mathf.Floor(stateTime));
 					}
 					if (engineState == 303)
 					{
@@ -1641,7 +1641,7 @@ public partial class cMatch
 						int i = 0;
 						for (int count = playersOn.Count; i < count; i++)
 						{
-							matchStats.registerSub((string)info["team"], playersOn[i], playersOff[i], Mathf.Floor(time));
+							matchStats.registerSub((string)info["team"], playersOn[i], playersOff[i], Mathf.Floor(stateTime));
 						}
 					}
 					if (eventName != string.Empty)
