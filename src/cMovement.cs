@@ -121,9 +121,9 @@ public class cMovement {
 		// acc: acceleration along run
 
 		var vector = v3d.sub(vTo, vFrom, true);
-		// A near-zero velocity takes the direction of travel, so initSpeed is 0 and not NaN.
+		// A missing or near-zero velocity becomes a zero vector, so initSpeed is 0 and not NaN.
 		if (vel == null || v3d.length(vel) < 0.0000001f) {
-			vel = v3d.normalize(vector, true);
+			vel = new v3d(0, 0, 0);
 		}
 
 		var dist = v3d.length(vector);
