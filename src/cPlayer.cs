@@ -2896,9 +2896,10 @@ public class cPlayer
         {
             return;
         }
-        v3d ahead = v3d.sub(goalPos, myPos, true);
+        v3d worldPos = this.getPosition(0f);
+        v3d ahead = v3d.sub(goalPos, worldPos, true);
         v3d.setLengthXY(ahead, 4.5f, false);
-        v3d.add(ahead, myPos, false);
+        v3d.add(ahead, worldPos, false);
         defenders = defendingTeam.GetPlayersInCircle(ahead, 4.5f);
         if (defenders.Count == 0)
         {
@@ -5407,7 +5408,7 @@ public class cPlayer
         float aimZ = heightStep * heightLevel + this.soccerEngine.rand.minMax(0f, heightStep);
         v3d shotPos = new v3d(goal.vx, aimY, aimZ);
         v3d aimPos = v3d.sub(shotPos, ballPos, true);
-        if ((float)this.soccerEngine.rand.Int(9999999) > 0.5f)
+        if (this.soccerEngine.rand.Float() > 0.5f)
         {
             errH = -errH;
         }
