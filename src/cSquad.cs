@@ -204,7 +204,7 @@ public class cSquad {
     }
     /// <summary>
     /// Removes every entry from the first one at or after t to the end, which assumes the timeline
-    /// is sorted by time. When t is 0, entries at time 0 and later are kept, so the time-0 base
+    /// is sorted by time. When t is 0, the entry at time 0 is kept, so the time-0 base
     /// entry is never removed.
     /// </summary>
     public void clearFutureTimeline(float t) {
@@ -212,7 +212,7 @@ public class cSquad {
         for (int i = 0; i < this.timeline.Count; i++) {
             d = this.timeline[i];
             if (d.time >= t) {
-                if (t == 0) {
+                if (t == 0 && d.time == 0) {
                     continue;
                 }
 
@@ -398,6 +398,7 @@ public class cSquad {
             }
             if (player.subbedOnTime >= t) {
                 player.subbedOnTime = -1;
+                --this.numSubsMade;
             }
             if (player.subbedOffTime >= t) {
                 player.subbedOffTime = -1;
@@ -675,9 +676,8 @@ public class cSquad {
             newPositionNum = swapData[circleId];
             if (oldPositionNum!=newPositionNum && oldPositionNum<ns && newPositionNum<ns) {
                 swapCircles.Add(circleId);
-                // currentLineUp is indexed by a position number here. This matches the slot
-                // holding that position only while the line-up is the identity mapping.
-                swapPositionNums.Add(currentLineUp[newPositionNum]);
+                // The slot currently holding the new position is found by searching the line-up.
+                swapPositionNums.Add(System.Array.IndexOf(currentLineUp, newPositionNum));
             }
         }
 
