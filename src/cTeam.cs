@@ -404,6 +404,7 @@ public class cTeam
             }
             else
             {
+                inst.plyrinst = new int[starting + 1];
                 for (int i = 0; i < starting; i++)
                 {
                     inst.plyrinst[i + 1] = tacticinfo.plyrinst[i];
@@ -1472,9 +1473,9 @@ public class cTeam
             urgency += 0.25f;
         }
 
-        // Evaluated left to right as (time / 80) * 60, so the factor grows with match time. For
-        // example, at match.time 600 it is 450; it is never below 1.
-        float timeDivisor = Mathf.Max(1f, match.time / 80 * 60);
+        // Match time in seconds divided by 80 minutes (80 * 60 s), so the factor only grows past
+        // that point; it is never below 1.
+        float timeDivisor = Mathf.Max(1f, match.time / (80 * 60));
 
         int scoreDif = match.homeScore - match.awayScore;
 
@@ -3011,16 +3012,25 @@ public class cTeam
                 else if (match.engineState == 112)
                 {
                     cDeadballPlayerNum res = deadballReturn(kickPos, kickPos);
-                    if (res.state == 0)
+                    if (res == null)
                     {
-                        nextState = 112;
+                        nextState = 106;
+                        t = 0.1f;
+                        temp = 1;
                     }
                     else
                     {
-                        nextState = 63;
+                        if (res.state == 0)
+                        {
+                            nextState = 112;
+                        }
+                        else
+                        {
+                            nextState = 63;
+                        }
+                        t = res.time;
+                        temp = res.playerNum;
                     }
-                    t = res.time;
-                    temp = res.playerNum;
                     esi = pi;
                 }
                 else if (match.engineState == 63)
@@ -5057,7 +5067,7 @@ public class cTeam
                 match.nextPlayerOnBall = result.playerOnBall;
             }
 
-            match.teams["home"].formationsToBallPos(t, targetPos, false, 0f, 0f);
+            formationsToBallPos(t, targetPos, false, 0f, 0f);
         }
     }
 
