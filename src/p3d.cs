@@ -58,6 +58,7 @@ public class p3d {
 		this.curveSections = new List<cCurveSection>();
 		this.numSections = 0;
 		this.stop = 0.0f;
+		this.createGlobals();
 		
 		// A ball starting on or below the ground while moving down is bounced at once. Vertical
 		// speed is cut by bounceRatios[0] and horizontal speed by bounceRatios[1]. For example, vz
@@ -182,7 +183,7 @@ public class p3d {
 			// position with zero velocity.
 			if (this.stop > 0 && currentTime < this.stop){
 				if (timeToHit <= 0 || currentTime + timeToHit > this.stop){
-					checkPos = projectileCheck.position(this.stop);
+					checkPos = projectileCheck.position(this.stop - currentTime);
 					contactNormal = new v3d(0, 0, 0);
 					currentTime = this.stop;
 					normal = new v3d(0, 0, 0);
@@ -381,7 +382,7 @@ public class p3d {
 			data = new p3dState();
 			data.curveSections = new List<cCurveSection>();
 		}else{
-			ioldData = oldData.numSections;
+			ioldData = oldData.curveSections.Count;
 		}
 		
 		data.vInitPosition = v3d.clone( projectile.vInitPosition );
@@ -621,8 +622,9 @@ public class p3d {
 			dz = 0;
 		} else {
 			float g = Mathf.Pow(Mathf.Exp(1),-(this.airFriction/this.mass)*t);
-			dx = section.vel.vx * g + section.force.vx * g;
-			dy = section.vel.vy * g + section.force.vy * g;
+			float tf = this.mass / this.airFriction * (1 - g);
+			dx = section.vel.vx * g + section.force.vx * tf * g;
+			dy = section.vel.vy * g + section.force.vy * tf * g;
 			dz = section.vel.vz + section.force.vz * t;
 		}
 		
@@ -844,7 +846,7 @@ public class p3d {
 					collisionInfo.postIndex = collide.postIndex;
 					collisionInfo.hitBoundary = false;
 				} else {
-					v3d point = v3d.@add ( p0, v3d.scale (  v3d.sub(p1, p0, true), collide.ratio, false), false );
+					v3d point = v3d.@add ( p0, v3d.scale (  v3d.sub(p1, p0, true), collide.ratio, false), true );
 
 					// A line crossing inside the goal mouth below bar height is marked with
 					// boundaryInfo[0] = 2.
