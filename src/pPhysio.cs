@@ -248,12 +248,16 @@ public class cPhysio {
 		var currPos = this.getPosition(0);
 
 		var vVector = v3d.sub(vPoint, currPos, true);
+		var length = v3d.length(vVector);
 
 		v3d.normalize(vVector, false);
 
 		var vel = v3d.scale(vVector, speed, true);
 
 		this.movement = new cRun(currPos, vel, 0f, null);
+
+		// section not applying slope. lazy: use it as ad-hoc stop command
+		cRun.addSection(this.movement, length / speed, vPoint, new v3d(0, 0, 0), null);
 	}
 
 	public void setRun(cRun run) {
