@@ -1008,7 +1008,7 @@ public class Game : MonoBehaviour
     {
         ((Text)RowClone.transform.Find("Text").GetComponent<Text>()).text = dataPackName;
 
-        double rating = double.Parse(dataPackRating) * 2;
+        double rating = double.Parse(dataPackRating, System.Globalization.CultureInfo.InvariantCulture) * 2;
         double numStars = Math.Round(rating) / 2;
 
         for (int i = 1; i < 6; i++)
