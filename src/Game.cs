@@ -4608,7 +4608,7 @@ public class Game : MonoBehaviour
 
                 if (managerhome_away != -1 && replay == false && currentPlayers.Contains(injuryPlayerDataID))
                 {
-                    if ((instance.CurrentDate - fixturetime).Minutes < 180) // probably added this in to stop pre-season friendly injury/red card/ban messages? // AH yes because the managed fixtures aren't deleted fast enough
+                    if ((instance.CurrentDate - fixturetime).TotalMinutes < 180) // probably added this in to stop pre-season friendly injury/red card/ban messages? // AH yes because the managed fixtures aren't deleted fast enough
                     {
                         Messages.Add(105, (object)injuryPlayerDataID, fixture.clubid[managerhome_away2], fixture.injury[i].length, injuryEnd, injuryType);
                         // add an additional message to say the Team Doctor believes the player should rest for 2-4 weeks and then starts back in training instead of in team.
@@ -4688,7 +4688,7 @@ public class Game : MonoBehaviour
 
                 if (managerhome_away != -1 && replay == false && currentPlayers.IndexOf(redpid) != -1)
                 {
-                    if ((instance.CurrentDate - fixturetime).Minutes < 180)
+                    if ((instance.CurrentDate - fixturetime).TotalMinutes < 180)
                     {
                         Messages.Add(106, (object)redpid, fixture.clubid[managerhome_away2], suspensionLength, fixture.competitiontype);
                     }
@@ -4699,7 +4699,7 @@ public class Game : MonoBehaviour
 
         #region Cleanup
 
-        if (managerhome_away != -1 && replay == false && (instance.CurrentDate - fixturetime).Minutes < 180)
+        if (managerhome_away != -1 && replay == false && (instance.CurrentDate - fixturetime).TotalMinutes < 180)
             //it's to stop prematch save presenting attendance/maint costs a second time
             //add on one day match income
         {
