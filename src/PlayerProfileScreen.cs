@@ -1743,6 +1743,7 @@ public class PlayerProfileScreen : MonoBehaviour
 			}
 			else
 			{
+				panel.transform.Find("ComparisonContent/Stat" + i).gameObject.SetActive(true);
 				if (panel.transform.Find("ComparisonContent/Stat" + i + "/StatBars") != null)
 				{
 					GameObject statBar = panel.transform.Find("ComparisonContent/Stat" + i + "/StatBars").gameObject;
