@@ -545,12 +545,12 @@ public class TacticsMatchScreen : MonoBehaviour
 
   /// <summary>
   /// Returns the lineup index of the on-pitch player when exactly one of the two is on the bench
-  /// (index above 10). In every other case it returns 0. For example, (14, 3) and (3, 14) both give
-  /// 3, while (2, 5) and (12, 15) both give 0.
+  /// (index above 10). In every other case it returns -1. For example, (14, 3) and (3, 14) both give
+  /// 3, while (2, 5) and (12, 15) both give -1.
   /// </summary>
   private int PlayerOffPitch(int lineupIxPlayer1, int lineupPlayerIx2)
   {
-    int lineupIx = 0;
+    int lineupIx = -1;
     if (lineupIxPlayer1 > 10 && lineupPlayerIx2 <= 10)
     {
       lineupIx = lineupPlayerIx2;
