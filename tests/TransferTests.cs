@@ -88,7 +88,9 @@ public class TransferTests
         CoreTests.PlayOn(() => Mine.messages.Any(m => m.Type == Constants.CONST_MESSAGE_TYPE_TRANSFER_CONTRACT_NEGOTIATIONS && (int)m.Params[0] == player));
         OpenMessage(Constants.CONST_MESSAGE_TYPE_TRANSFER_CONTRACT_NEGOTIATIONS, 0, player);
         Career.Do("click " + Message + "SinglePanel/SingleButton/actionButton");
-        int wage = (int)Math.Ceiling(Transfers.getPlayerWageDemands(player, Mine.ClubID));
+        // The player answers on a later day, when his demand may have moved with that day's wage
+        // (CalcWages draws from the date), so the offer has a tenth on top.
+        int wage = (int)Math.Ceiling(Transfers.getPlayerWageDemands(player, Mine.ClubID) * 1.1);
         Type(Profile + "ContractContent/", wage);
         Career.Do("click " + Profile + "ContractContent/NegotiateContract/TransferOptions/ConfirmBtn");
 
