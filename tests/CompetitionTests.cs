@@ -115,6 +115,9 @@ public class CompetitionTests
         }
         Career.Do("click GameCanvas/cupScreen/Container/Title/PrevBtn");
         Assert.Equal(cup.Turn[round].Fixture.Select(f => f.score[0] + ""), Column(rows, "Score/HomeScore"));
+        // Rounds are named from the end of the cup: the last is the final, the one before it the semi-final.
+        Assert.Equal(Translation.GetText("string-cup-final"), Cup.GetRoundName(cup.NumRounds - 1, cup.NumRounds));
+        Assert.Equal(Translation.GetText("string-cup-semi-final"), Cup.GetRoundName(cup.NumRounds - 2, cup.NumRounds));
     }
 
     [Fact]
