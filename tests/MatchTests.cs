@@ -228,4 +228,21 @@ public class MatchTests
             return 0;
         });
     }
+
+    // Urgency is the tempo's 0.25 to 0.75, up a quarter when behind and down 0.15 when ahead; the
+    // step only grows past 80 minutes, so half an hour in with one side leading both stay within 0 to 1.
+    [Fact]
+    public void UrgencyOfALeadingAndATrailingSideStaysWithinItsRange()
+    {
+        Aside(7, (pitch, fixture) =>
+        {
+            pitch.SetActive(false);
+            cMatch match = new cSoccerEngine(7, pitch.AddComponent<SeController>()).match;
+            match.time = 1800f;
+            match.homeScore = 1;
+            Assert.InRange(match.teams["home"].getUrgency(), 0f, 1f);
+            Assert.InRange(match.teams["away"].getUrgency(), 0f, 1f);
+            return 0;
+        });
+    }
 }

@@ -173,10 +173,15 @@ public class SquadTests
         Transform bench = Host.Resolve(Tactics_ + "SquadContainer/SubBench").transform;
         int slot = 5, sub = Enumerable.Range(12, 6).First(k => (Player.GetPosition(lineup[k]) & 1) == 0);
         int starter = lineup[slot], substitute = lineup[sub];
+        Mine.Captain = slot;
+        Mine.CaptainID = starter;
 
         Drag(pitch.GetChild(slot).Find("PlayerShirt").gameObject, bench.GetChild(sub - 11).Find("PlayerShirt").gameObject);
         Assert.Equal(substitute, lineup[slot]);
         Assert.Equal(starter, lineup[sub]);
+        // The captaincy stays with the pitch slot and passes to the player coming on there.
+        Assert.Equal(slot, Mine.Captain);
+        Assert.Equal(substitute, Mine.CaptainID);
         Assert.Equal(Player.GetShortName(substitute), TextAt(pitch.GetChild(slot), "PlayerShirt/PlayerNameBox/Text"));
         Assert.Equal(Player.GetShortName(starter), TextAt(bench.GetChild(sub - 11), "PlayerShirt/PlayerNameBox/Text"));
 
@@ -211,6 +216,35 @@ public class SquadTests
         Team.PickTeam(healed, Mine.FormationID, G.CurrentDate.AddDays(11), 0, -1, -1, true);
         Assert.Contains(p, healed.lineup);
         G.g_injuredPlayers.InjuryEnd[p].List[G.g_injuredPlayers.InjuryEnd[p].Count() - 1] = G.CurrentDate;
+
+        // No injured player is picked, nor a place left without its rating, when every keeper is
+        // injured (an outfielder keeps goal) or only nine outfielders are fit (a keeper plays outfield).
+        int[] squad = ClubPlayer.GetPlayers(Mine.ClubID).ToArray(), keepers = squad.Where(PlayerData.IsGoalKeeper).ToArray();
+        PickWithInjured(keepers);
+        int[] fit = squad.Except(keepers).Take(9).ToArray(), asKeepers = squad.Except(fit).OrderBy(q => !keepers.Contains(q)).Take(9).ToArray();
+        var positions = asKeepers.ToDictionary(q => q, q => G.g_PlayerData[q].Position);
+        try
+        {
+            foreach (int q in asKeepers) G.g_PlayerData[q].Position = 1;
+            PickWithInjured(squad.Except(fit).Except(asKeepers).ToArray());
+        }
+        finally { foreach (var kv in positions) G.g_PlayerData[kv.Key].Position = kv.Value; }
+    }
+
+    /// <summary>Picks the club's team for a friendly with only these players injured: none of them plays and every place has a rating.</summary>
+    static void PickWithInjured(int[] injured)
+    {
+        InjuredPlayers kept = G.g_injuredPlayers;
+        var tm = new Team { clubid = Mine.ClubID };
+        try
+        {
+            G.g_injuredPlayers = new InjuredPlayers();
+            foreach (int q in injured) Injure(q, G.CurrentDate.AddDays(-1), G.CurrentDate.AddDays(1));
+            Team.PickTeam(tm, Mine.FormationID, G.CurrentDate, 0, 5, -1, false);
+        }
+        finally { G.g_injuredPlayers = kept; }
+        Assert.All(tm.lineup, q => Assert.DoesNotContain(q, injured));
+        Assert.All(tm.plyrating, r => Assert.NotEqual(0, r));
     }
 
     static void Injure(int p, DateTime from, DateTime to)
