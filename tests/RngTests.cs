@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Xunit;
 
 // The game's own random source (RNG.cs): saved seeds must replay the same career.
@@ -18,5 +20,24 @@ public class RngTests
         }
         Assert.True(sawMax);
         Assert.Equal(1234 + 200, a.GetSeed());
+    }
+
+    [Fact]
+    public void ShuffleCanLeaveAPairInItsOrder()
+    {
+        // The list shuffle draws from the game's random source; any order can come out, the one it had included.
+        Career.Start();
+        RNG random = Game.instance.Random;
+        int seed = random.GetSeed();
+        var orders = new HashSet<string>();
+        for (int s = 0; s < 20; s++)
+        {
+            random.SetSeed(s);
+            var pair = new List<int> { 1, 2 };
+            pair.Shuffle();
+            orders.Add(string.Join(",", pair));
+        }
+        random.SetSeed(seed);
+        Assert.Equal(new[] { "1,2", "2,1" }, orders.OrderBy(o => o));
     }
 }

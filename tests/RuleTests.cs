@@ -137,4 +137,17 @@ public class RuleTests
                 Assert.True(rank(league.ClubIX[p - 1]).CompareTo(rank(league.ClubIX[p])) >= 0, "table position " + p);
         }
     }
+
+    [Fact]
+    public void PlayerRatingMovesMonthByMonthTowardsTheYearEndRating()
+    {
+        // In the first year a player's rating moves from his data rating towards his year-end rating a step
+        // each month: halfway through the rest of the year it lies strictly between the two.
+        DateTime start = G.StartDate, mid = new DateTime(start.Year, start.Month + (12 - start.Month) / 2, 15);
+        Assert.True(mid.Month > start.Month, "start " + start);
+        int p = G.g_PlayerData.Keys.Where(id => PlayerData.GetPlayerRespawnDate(id) == DateTime.MinValue)
+            .First(id => Math.Abs(Player.GetRating(id, new DateTime(start.Year, 12, 31)) - Player.GetRating(id, start)) >= 3);
+        int from = Player.GetRating(p, start), to = Player.GetRating(p, new DateTime(start.Year, 12, 31));
+        Assert.InRange(Player.GetRating(p, mid), Math.Min(from, to) + 1, Math.Max(from, to) - 1);
+    }
 }

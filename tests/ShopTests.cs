@@ -176,6 +176,13 @@ public class ShopTests : System.IDisposable
         }
     }
 
+    [Fact]
+    public void NewPlayerOnADutchDeviceGetsTheDutchTranslation()
+    {
+        // Without a saved language, the device language's name (as Application.systemLanguage gives it) picks the translation file.
+        Assert.Equal("nl_NL", Translation.GetJsonLanguageCodeFromSystemLanguage("Dutch"));
+    }
+
     /// <summary>From the start screen's settings, picks a data pack, then starts a new career.</summary>
     static void NewCareerWithDataPack(string button)
     {
