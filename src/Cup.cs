@@ -115,7 +115,7 @@ public class Cup {
 							
 						cup.Turn [ix].Fixture.Add (new Fixture ());
 						cup.Turn [ix].Fixture [i].countryid = associd;
-						cup.Turn [ix].Fixture [i].competitiontype = (int)Constants.CONST_COMPETITION_TYPE_CUP; 
+						cup.Turn [ix].Fixture [i].competitiontype = Constants.CONST_COMPETITION_TYPE_CUP; 
 						cup.Turn [ix].Fixture [i].competitionid = cup.CompetitionID; 
 						cup.Turn [ix].Fixture [i].stadiumid = Club.GetStadiumDataID(N[num [p]]);
 						// Later rounds have no clubs yet; DrawNextRound fills them in and
@@ -148,7 +148,7 @@ public class Cup {
 						for (int i = 0; i < tie; i++) {
 							cup.Turn [ix].Fixture.Add (new Fixture ());
 							cup.Turn[ix].Fixture [i].countryid = associd;
-							cup.Turn [ix].Fixture [i].competitiontype = (int)Constants.CONST_COMPETITION_TYPE_CUP;					
+							cup.Turn [ix].Fixture [i].competitiontype = Constants.CONST_COMPETITION_TYPE_CUP;					
 							cup.Turn [ix].Fixture [i].competitionid = cup.CompetitionID;							                        
                             // Only the final has a fixed stadium here. Other rounds are given the
                             // first-drawn club's ground when drawn.
@@ -225,7 +225,7 @@ public class Cup {
 				for (int i = 0; i < tie; i++) {							
 					cup.Turn [ix].Fixture.Add (new Fixture ());
 					cup.Turn [ix].Fixture[i].countryid = associd;
-					cup.Turn [ix].Fixture [i].competitiontype = (int)Constants.CONST_COMPETITION_TYPE_CUP;					
+					cup.Turn [ix].Fixture [i].competitiontype = Constants.CONST_COMPETITION_TYPE_CUP;					
 					cup.Turn[ix].Fixture [i].competitionid = cup.CompetitionID;					
 					cup.Turn [ix].Fixture [i].stadiumid = Club.GetStadiumDataID(N[num [p]]);
 					cup.Turn [ix].Fixture [i].clubid [0] = N [num [p++]]; 
@@ -248,7 +248,7 @@ public class Cup {
 					for (int i = 0; i < tie; i++) {
 						cup.Turn [ix].Fixture.Add (new Fixture ());
 						cup.Turn[ix].Fixture [i].countryid = associd;
-						cup.Turn [ix].Fixture [i].competitiontype = (int)Constants.CONST_COMPETITION_TYPE_CUP;	
+						cup.Turn [ix].Fixture [i].competitiontype = Constants.CONST_COMPETITION_TYPE_CUP;	
 						cup.Turn [ix].Fixture [i].competitionid = cup.CompetitionID;						    
                     
 						if (tie == 1) {
@@ -337,7 +337,7 @@ public class Cup {
 			for (int i = 0; i < tie; i++) {
 				cup.Turn [ix].Fixture.Add (new Fixture ());
 				cup.Turn [ix].Fixture [i].countryid = associd;
-				cup.Turn [ix].Fixture [i].competitiontype = (int)Constants.CONST_COMPETITION_TYPE_CUP; 
+				cup.Turn [ix].Fixture [i].competitiontype = Constants.CONST_COMPETITION_TYPE_CUP; 
 				cup.Turn [ix].Fixture [i].competitionid = cup.CompetitionID; 
 				cup.Turn [ix].Fixture [i].stadiumid = Club.GetStadiumDataID (C [nums [z]]); 
 				cup.Turn [ix].Fixture [i].dateoffset = 0; 
@@ -429,7 +429,7 @@ public class Cup {
     public static void PostFixture(Fixture fix, DateTime fixturetime, bool replay) {
 		// 2 means level on both score and penalties.
 		int winner = 0; // 0 for clubid[0] and 1 for clubid[1]
-		if (fix.competitiontype == (int)Constants.CONST_COMPETITION_TYPE_CUP) {//cup game
+		if (fix.competitiontype == Constants.CONST_COMPETITION_TYPE_CUP) {//cup game
 			if (fix.score [0] > fix.score [1])
 				winner = 0;
 			else if (fix.score [1] > fix.score [0])

@@ -60,7 +60,7 @@ public class FinanceScreen : MonoBehaviour {
         // add another ShopScreen change per click.
         btnBuyNow.onClick.RemoveAllListeners();
         btnBuyNow.onClick.AddListener(() => {
-            UI.GetInstance().ChangeScreen((int)Constants.SHOP_SCREEN, ShopScreen.ScreenTypes.Cash);
+            UI.GetInstance().ChangeScreen(Constants.SHOP_SCREEN, ShopScreen.ScreenTypes.Cash);
         });
         // Each draw resets the tab state to Summary; panel visibility is changed only by
         // SwitchTab.

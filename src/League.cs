@@ -210,7 +210,7 @@ public class League
                 newFix.possession[1] = 0;
                 // dateoffset is the week index plus one.
                 newFix.dateoffset = nWeek + 1;
-                newFix.competitiontype = (int)Constants.CONST_COMPETITION_TYPE_LEAGUE;
+                newFix.competitiontype = Constants.CONST_COMPETITION_TYPE_LEAGUE;
                 newFix.competitionid = leagueIndex;
                 newFix.clubid[0] = ClubID[fixtures[nWeek - 3][nMatch][0]];
                 newFix.clubid[1] = ClubID[fixtures[nWeek - 3][nMatch][1]];

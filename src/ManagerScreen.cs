@@ -21,7 +21,7 @@ public class ManagerScreen : MonoBehaviour {
 		// ImageController.trophyImgs by trophyID.
 		ImageController.LoadTrophyImages();
 
-		GameObject screen = UI.screens[(int)Constants.MANAGER_SCREEN];
+		GameObject screen = UI.screens[Constants.MANAGER_SCREEN];
 		screen.transform.Find("Container/ManagerTabs/ProfileTab").GetComponent<Button>().onClick.AddListener(delegate
 		{
 			ShowProfile();

@@ -40,7 +40,7 @@ public class MatchPreviewScreen : MonoBehaviour
         // button and sets its label.
         if (!Game.isDesktop)
         {
-            GameObject screen = UI.screens[(int) Constants.MATCH_PREVIEW_SCREEEN];
+            GameObject screen = UI.screens[Constants.MATCH_PREVIEW_SCREEEN];
 
             Button playMatchBtn = screen.transform.Find("TopPanel/PlayMatch").GetComponent<Button>();
 
@@ -110,7 +110,7 @@ public class MatchPreviewScreen : MonoBehaviour
         }
         else
         {
-            GameObject screen = UI.screens[(int)Constants.MATCH_PREVIEW_SCREEEN];
+            GameObject screen = UI.screens[Constants.MATCH_PREVIEW_SCREEEN];
 
             string currentLang = PlayerPrefs.GetString("PrefLang").Replace("_", "-");
             if (currentLang == "en-EN")
@@ -168,7 +168,7 @@ public class MatchPreviewScreen : MonoBehaviour
     /// </summary>
     void DrawCompImage(int compType)
     {
-        GameObject screen = UI.screens[(int) Constants.MATCH_PREVIEW_SCREEEN];
+        GameObject screen = UI.screens[Constants.MATCH_PREVIEW_SCREEEN];
 
         string logoFile = string.Empty;
 
@@ -263,7 +263,7 @@ public class MatchPreviewScreen : MonoBehaviour
             shirtColour = fixtureKitHelper.awayColour2;
         }
 
-        GameObject screen = UI.screens[(int)Constants.MATCH_PREVIEW_SCREEEN];
+        GameObject screen = UI.screens[Constants.MATCH_PREVIEW_SCREEEN];
 
         GameObject formation = screen.transform.Find(tactics + "/TacticPitch/Formation").gameObject;
         GameObject subBench = screen.transform.Find(tactics + "/SubBench").gameObject;

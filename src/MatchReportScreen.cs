@@ -373,7 +373,7 @@ public class MatchReportScreen : MonoBehaviour
         competition.transform.Find("Date").GetComponent<Text>().text = fixture.Time.ToString("ddd dd MMM yyyy", CultureInfo.CreateSpecificCulture(lang));
         competition.transform.Find("Stadium").GetComponent<Text>().text = StadiumData.GetName(fixture.stadiumid);
 
-        if (fixture.competitiontype == (int)Constants.CONST_COMPETITION_TYPE_CONTINENTAL)
+        if (fixture.competitiontype == Constants.CONST_COMPETITION_TYPE_CONTINENTAL)
         {
             EngineQuick.ContinentalSecondLegDetails scheduleInfo = EngineQuick.IsContinentalSecondLeg(fixture);
 
@@ -683,7 +683,7 @@ public class MatchReportScreen : MonoBehaviour
         float matchLength = 90;
         // Extra time only counts for continental and world cup fixtures, and only when some event
         // is later than minute 90. Then the timeline spans 120 minutes instead of 90.
-        if (fixture.competitiontype == (int)Constants.CONST_COMPETITION_TYPE_CONTINENTAL || fixture.competitiontype == (int)Constants.CONST_COMPETITION_TYPE_INTERNATIONAL) {
+        if (fixture.competitiontype == Constants.CONST_COMPETITION_TYPE_CONTINENTAL || fixture.competitiontype == Constants.CONST_COMPETITION_TYPE_INTERNATIONAL) {
             for (int i = 0; i < matchEvents.Count; i++) {
                 int eventTime = matchEvents[i][0];
                 if (eventTime > 90) {

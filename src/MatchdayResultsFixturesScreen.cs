@@ -45,7 +45,7 @@ public class MatchdayResultsFixturesScreen : MonoBehaviour
 		// test is repeated in the drawing loop.
 		for (var i = startI; i < fixtures.Count; i++)
 		{
-			if (fixtures[i].countryid == game.ManagedCountry || fixtures[i].competitiontype == (int) Constants.CONST_COMPETITION_TYPE_CONTINENTAL)
+			if (fixtures[i].countryid == game.ManagedCountry || fixtures[i].competitiontype == Constants.CONST_COMPETITION_TYPE_CONTINENTAL)
 			{
 				startI = i;
 				lastCompType = fixtures[i].competitiontype;
@@ -86,7 +86,7 @@ public class MatchdayResultsFixturesScreen : MonoBehaviour
 
 		LeagueClone.transform.Find("Header/LeagueName").GetComponent<Text>().text = Helpers.getCompetitionName(lastCompType, lastCompID, lastCountryID);
 
-		if (lastCompType == (int) Constants.CONST_COMPETITION_TYPE_LEAGUE)
+		if (lastCompType == Constants.CONST_COMPETITION_TYPE_LEAGUE)
 		{
 			// Copied into locals so the click handler keeps the first competition's ids even after
 			// the loop changes lastCompID.
@@ -124,7 +124,7 @@ public class MatchdayResultsFixturesScreen : MonoBehaviour
 		{
 			Fixture fixture = fixtures[i];
 
-			if (fixture.countryid == game.ManagedCountry || fixture.competitiontype == (int) Constants.CONST_COMPETITION_TYPE_CONTINENTAL) {
+			if (fixture.countryid == game.ManagedCountry || fixture.competitiontype == Constants.CONST_COMPETITION_TYPE_CONTINENTAL) {
 				// A change of type or id starts a new container. The fixtures are sorted by
 				// competition id only, so the same id reappearing later after another competition
 				// gets a second container.
@@ -153,7 +153,7 @@ public class MatchdayResultsFixturesScreen : MonoBehaviour
 					lastCompType = fixture.competitiontype;
 					LoadHeaderImage(LeagueClone, fixture.competitiontype, fixture.competitionid, fixture.countryid);
 
-					if (fixture.competitiontype == (int)Constants.CONST_COMPETITION_TYPE_LEAGUE) {
+					if (fixture.competitiontype == Constants.CONST_COMPETITION_TYPE_LEAGUE) {
 						// fixture is declared inside the loop, so each handler keeps its own
 						// fixture.
 						LeagueClone.transform.Find("Header/LeagueName").GetComponent<Button>().onClick.AddListener(delegate {
@@ -216,7 +216,7 @@ public class MatchdayResultsFixturesScreen : MonoBehaviour
 					fixturePanel[0].transform.Find("Panel/Time").GetComponent<Text>().text = fixture.Time.ToString("HH:mm", CultureInfo.CreateSpecificCulture(language));
 
 
-					if (fixture.competitiontype == (int)Constants.CONST_COMPETITION_TYPE_CONTINENTAL)
+					if (fixture.competitiontype == Constants.CONST_COMPETITION_TYPE_CONTINENTAL)
 					{
 						EngineQuick.ContinentalSecondLegDetails secondLegDetails = EngineQuick.IsContinentalSecondLeg(fixture);
 
@@ -270,7 +270,7 @@ public class MatchdayResultsFixturesScreen : MonoBehaviour
 					// Defaults to not a second leg so non-continental matches skip the aggregate.
 					EngineQuick.ContinentalSecondLegDetails secondLeg = new EngineQuick.ContinentalSecondLegDetails() { isSecondLeg = false };
 
-					if (fixture.competitiontype == (int)Constants.CONST_COMPETITION_TYPE_CONTINENTAL)
+					if (fixture.competitiontype == Constants.CONST_COMPETITION_TYPE_CONTINENTAL)
 					{
 						secondLeg = EngineQuick.IsContinentalSecondLeg(fixture);
 					}
@@ -339,7 +339,7 @@ public class MatchdayResultsFixturesScreen : MonoBehaviour
 
 		switch (lastCompType)
 		{
-			case (int)Constants.CONST_COMPETITION_TYPE_LEAGUE:
+			case Constants.CONST_COMPETITION_TYPE_LEAGUE:
 
 				// load the league image to the header
 				if (Game.instance.g_LeagueData.ContainsKey(lastCompID) && Game.instance.g_LeagueData[lastCompID].PhotoFilename != null)
@@ -350,7 +350,7 @@ public class MatchdayResultsFixturesScreen : MonoBehaviour
 				}
 
 				break;
-			case (int)Constants.CONST_COMPETITION_TYPE_CONTINENTAL:
+			case Constants.CONST_COMPETITION_TYPE_CONTINENTAL:
 
 				// load the bg image to the header
 				if (Game.instance.g_continentalCompetitions.ContainsKey(lastCompID) && Game.instance.g_continentalCompetitions[lastCompID].LogoFilename != null)
@@ -361,7 +361,7 @@ public class MatchdayResultsFixturesScreen : MonoBehaviour
 				}
 
 				break;
-			case (int)Constants.CONST_COMPETITION_TYPE_CUP:
+			case Constants.CONST_COMPETITION_TYPE_CUP:
 
 				Cup cup = Game.instance.g_season.GetCup(lastCountryID, lastCompID);
 

@@ -69,13 +69,13 @@ public class OverviewScreen : MonoBehaviour
 		if (!Game.isDesktop)
 		{//mobile stuff
 			// This finds the Facilities button on the mobile screen.
-			GameObject screen = UI.screens[(int)Constants.CLUB_OVERVIEW_SCREEN];
+			GameObject screen = UI.screens[Constants.CLUB_OVERVIEW_SCREEN];
 			Button overviewFacilitiesContainer1Button = screen.transform.Find("OverviewContainer3" + "/Facilities").GetComponent<Button>();
 			TranslateOverviewScreen(screen);
 		}
 		else
 		{//desktop stuff
-			GameObject screen = UI.screens[(int)Constants.CLUB_OVERVIEW_SCREEN];
+			GameObject screen = UI.screens[Constants.CLUB_OVERVIEW_SCREEN];
 			TranslateOverviewScreen(screen);
 		}
 	}
@@ -148,7 +148,7 @@ public class OverviewScreen : MonoBehaviour
 			spotlight.onClick.RemoveAllListeners();
 			spotlight.onClick.AddListener(
 				() =>
-					UI.GetInstance().ChangeScreen((int)Constants.SHOP_SCREEN, ShopScreen.ScreenTypes.Spotlight)
+					UI.GetInstance().ChangeScreen(Constants.SHOP_SCREEN, ShopScreen.ScreenTypes.Spotlight)
 			);
 
 			DrawFreeBonus(overviewScreen);
@@ -223,7 +223,7 @@ public class OverviewScreen : MonoBehaviour
 				spotlight.onClick.RemoveAllListeners();
 				spotlight.onClick.AddListener(
 					() =>
-						UI.GetInstance().ChangeScreen((int)Constants.SHOP_SCREEN, ShopScreen.ScreenTypes.Spotlight)
+						UI.GetInstance().ChangeScreen(Constants.SHOP_SCREEN, ShopScreen.ScreenTypes.Spotlight)
 				);
 				overviewScreen.transform.Find("OverviewContainer2" + "/Slots/Slot1 (2)/card").gameObject.SetActive(true);
 				overviewScreen.transform.Find("OverviewContainer2" + "/Slots/Slot1 (2)/card (2)").gameObject.SetActive(true);
@@ -494,13 +494,13 @@ public class OverviewScreen : MonoBehaviour
 											"FacilitiesContainer").gameObject;
 
 			PopulateIndividualFacility(facilityContainer.transform.Find("TrainingContainer").gameObject, (int)
-										(Facilities.Ids.TRAINING), (int)Constants.TRAINING_SCREEN);
+										(Facilities.Ids.TRAINING), Constants.TRAINING_SCREEN);
 			PopulateIndividualFacility(facilityContainer.transform.Find("ScoutContainer").gameObject,
-									(int)(Facilities.Ids.SCOUTING), (int)Constants.SCOUT_SCREEN);
+									(int)(Facilities.Ids.SCOUTING), Constants.SCOUT_SCREEN);
 			PopulateIndividualFacility(facilityContainer.transform.Find("StadiumContainer").gameObject,
-									(int)(Facilities.Ids.STADIUM), (int)Constants.STADIUM_SCREEN);
+									(int)(Facilities.Ids.STADIUM), Constants.STADIUM_SCREEN);
 			PopulateIndividualFacility(facilityContainer.transform.Find("YouthContainer").gameObject,
-									(int)(Facilities.Ids.YOUTH), (int)Constants.YOUTH_SCREEN);
+									(int)(Facilities.Ids.YOUTH), Constants.YOUTH_SCREEN);
 			UpdateFacilitiesBlobs();
 		}
 		else
@@ -510,13 +510,13 @@ public class OverviewScreen : MonoBehaviour
 											"FacilitiesContainer").gameObject;
 
 			PopulateIndividualFacility(facilityContainer.transform.Find("TrainingContainer").gameObject, (int)
-										(Facilities.Ids.TRAINING), (int)Constants.TRAINING_SCREEN);
+										(Facilities.Ids.TRAINING), Constants.TRAINING_SCREEN);
 			PopulateIndividualFacility(facilityContainer.transform.Find("ScoutContainer").gameObject,
-									(int)(Facilities.Ids.SCOUTING), (int)Constants.SCOUT_SCREEN);
+									(int)(Facilities.Ids.SCOUTING), Constants.SCOUT_SCREEN);
 			PopulateIndividualFacility(facilityContainer.transform.Find("StadiumContainer").gameObject,
-									(int)(Facilities.Ids.STADIUM), (int)Constants.STADIUM_SCREEN);
+									(int)(Facilities.Ids.STADIUM), Constants.STADIUM_SCREEN);
 			PopulateIndividualFacility(facilityContainer.transform.Find("YouthContainer").gameObject,
-									(int)(Facilities.Ids.YOUTH), (int)Constants.YOUTH_SCREEN);
+									(int)(Facilities.Ids.YOUTH), Constants.YOUTH_SCREEN);
 
 
 			// Mobile only: the Facilities tab badge shows the club's points.
@@ -720,7 +720,7 @@ public class OverviewScreen : MonoBehaviour
 				{
 					competionBtn.onClick.AddListener(() =>
 					{
-						UI.GetInstance().ChangeScreen((int)Constants.LEAGUE_TABLES_SCREEN, nextFix.fixture.competitionid);
+						UI.GetInstance().ChangeScreen(Constants.LEAGUE_TABLES_SCREEN, nextFix.fixture.competitionid);
 					}
 					);
 				}
@@ -728,7 +728,7 @@ public class OverviewScreen : MonoBehaviour
 				{
 					competionBtn.onClick.AddListener(() =>
 					{
-						UI.GetInstance().ChangeScreen((int)Constants.CONTINENTAL_COMP_SCREEN, new ContinentalCompScreenStackOpts { CompID = nextFix.fixture.competitionid });
+						UI.GetInstance().ChangeScreen(Constants.CONTINENTAL_COMP_SCREEN, new ContinentalCompScreenStackOpts { CompID = nextFix.fixture.competitionid });
 					}
 					);
 				}
@@ -736,7 +736,7 @@ public class OverviewScreen : MonoBehaviour
 				{
 					competionBtn.onClick.AddListener(() =>
 					{
-						UI.GetInstance().ChangeScreen((int)Constants.CUP_SCREEN, nextFix.fixture.competitionid);
+						UI.GetInstance().ChangeScreen(Constants.CUP_SCREEN, nextFix.fixture.competitionid);
 					}
 					);
 				}
@@ -824,7 +824,7 @@ public class OverviewScreen : MonoBehaviour
 				{
 					competionBtn.onClick.AddListener(() =>
 					{
-						UI.GetInstance().ChangeScreen((int)Constants.LEAGUE_TABLES_SCREEN, nextFix.fixture.competitionid);
+						UI.GetInstance().ChangeScreen(Constants.LEAGUE_TABLES_SCREEN, nextFix.fixture.competitionid);
 					}
 					);
 				}
@@ -832,7 +832,7 @@ public class OverviewScreen : MonoBehaviour
 				{
 					competionBtn.onClick.AddListener(() =>
 					{
-						UI.GetInstance().ChangeScreen((int)Constants.CONTINENTAL_COMP_SCREEN, new ContinentalCompScreenStackOpts { CompID = nextFix.fixture.competitionid });
+						UI.GetInstance().ChangeScreen(Constants.CONTINENTAL_COMP_SCREEN, new ContinentalCompScreenStackOpts { CompID = nextFix.fixture.competitionid });
 					}
 					);
 				}
@@ -840,7 +840,7 @@ public class OverviewScreen : MonoBehaviour
 				{
 					competionBtn.onClick.AddListener(() =>
 					{
-						UI.GetInstance().ChangeScreen((int)Constants.CUP_SCREEN, nextFix.fixture.competitionid);
+						UI.GetInstance().ChangeScreen(Constants.CUP_SCREEN, nextFix.fixture.competitionid);
 					}
 					);
 				}
@@ -875,7 +875,7 @@ public class OverviewScreen : MonoBehaviour
 			leagueTableObj.GetComponent<Button>().onClick.RemoveAllListeners();
 			leagueTableObj.GetComponent<Button>().onClick.AddListener(() =>
 			{
-				UI.GetInstance().ChangeScreen((int)Constants.LEAGUE_TABLES_SCREEN);
+				UI.GetInstance().ChangeScreen(Constants.LEAGUE_TABLES_SCREEN);
 			}
 						);
 
@@ -981,7 +981,7 @@ public class OverviewScreen : MonoBehaviour
 			leagueTableObj.GetComponent<Button>().onClick.RemoveAllListeners();
 			leagueTableObj.GetComponent<Button>().onClick.AddListener(() =>
 			{
-				UI.GetInstance().ChangeScreen((int)Constants.LEAGUE_TABLES_SCREEN);
+				UI.GetInstance().ChangeScreen(Constants.LEAGUE_TABLES_SCREEN);
 			}
 						 );
 

@@ -719,7 +719,7 @@ public class PlayerProfileContractScreen : MonoBehaviour {
         }
 
         // reload the screen
-        if (UI.GetInstance().g_currentscreen == (int)Constants.CLUB_OVERVIEW_SCREEN)
+        if (UI.GetInstance().g_currentscreen == Constants.CLUB_OVERVIEW_SCREEN)
         {
             UI.GetInstance().overviewScreen.DrawOverviewScreen(0);
         }
@@ -968,7 +968,7 @@ public class PlayerProfileContractScreen : MonoBehaviour {
                 ModalController.Instance().playerProfileScreen.ShowOtherPlayerActionTabs();
 
                 // reload the screen
-                if (UI.GetInstance().g_currentscreen == (int)Constants.CLUB_OVERVIEW_SCREEN)
+                if (UI.GetInstance().g_currentscreen == Constants.CLUB_OVERVIEW_SCREEN)
                 {
                     UI.GetInstance().overviewScreen.DrawOverviewScreen(0);
                 }   
@@ -1012,7 +1012,7 @@ public class PlayerProfileContractScreen : MonoBehaviour {
             ModalController.Instance().playerProfileScreen.RefreshActionTabButtons();
 
             // reload the screen
-            if (UI.GetInstance().g_currentscreen == (int)Constants.CLUB_OVERVIEW_SCREEN)
+            if (UI.GetInstance().g_currentscreen == Constants.CLUB_OVERVIEW_SCREEN)
             {
                 UI.GetInstance().overviewScreen.DrawOverviewScreen(0);
             }
@@ -1043,7 +1043,7 @@ public class PlayerProfileContractScreen : MonoBehaviour {
         ModalController.Instance().playerProfileScreen.HideOfferContractBtn();
 
         // reload the screen
-        if (UI.GetInstance().g_currentscreen == (int)Constants.CLUB_OVERVIEW_SCREEN)
+        if (UI.GetInstance().g_currentscreen == Constants.CLUB_OVERVIEW_SCREEN)
         {
             UI.GetInstance().overviewScreen.DrawOverviewScreen(0);
             
@@ -1065,7 +1065,7 @@ public class PlayerProfileContractScreen : MonoBehaviour {
         ModalController.Instance().playerProfileScreen.RefreshActionTabButtons();
 
         // reload the screen
-        if (UI.GetInstance().g_currentscreen == (int)Constants.CLUB_OVERVIEW_SCREEN)
+        if (UI.GetInstance().g_currentscreen == Constants.CLUB_OVERVIEW_SCREEN)
         {
             UI.GetInstance().overviewScreen.DrawOverviewScreen(0);
         }

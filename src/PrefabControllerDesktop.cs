@@ -103,9 +103,9 @@ public class PrefabControllerDesktop : MonoBehaviour {
 
 		// The canvas entries must be in sceneDictionary before any AddToCanvas call, because each
 		// call looks up its parent by name.
-		AddToCanvas("gameCanvas", Resources.Load<GameObject>("SplashLoadingScreen_Desktop"), "SplashLoadingScreen", (int)Constants.SPLASH_SCREEN);
+		AddToCanvas("gameCanvas", Resources.Load<GameObject>("SplashLoadingScreen_Desktop"), "SplashLoadingScreen", Constants.SPLASH_SCREEN);
 		Translation.TranslateSplashLoadingScreen(sceneDictionary["SplashLoadingScreen"]);
-		AddToCanvas("gameCanvas", debugTools, "debugTools", (int)Constants.DEBUG_TOOLS_PANEL);
+		AddToCanvas("gameCanvas", debugTools, "debugTools", Constants.DEBUG_TOOLS_PANEL);
 
 		AddToCanvas("overlayCanvas", sceneBackground, "SceneBackground");
         AddToCanvas("overlayCanvas", tutorial, "Tutorial");

@@ -154,12 +154,12 @@ public class PrefabControllerMobile : MonoBehaviour {
 		// This application identifier uses a different splash prefab and tutorial. Both are stored
 		// under the same dictionary keys, so later code does not branch.
 		if( Application.identifier=="com.jallevik.sm2018" ) {
-			AddToCanvas("gameCanvas", Resources.Load<GameObject>("Screens/SplashLoadingScreenMobile_China"), "SplashLoadingScreen", (int)Constants.SPLASH_SCREEN);
+			AddToCanvas("gameCanvas", Resources.Load<GameObject>("Screens/SplashLoadingScreenMobile_China"), "SplashLoadingScreen", Constants.SPLASH_SCREEN);
 		} else {
-			AddToCanvas("gameCanvas", Resources.Load<GameObject>("Screens/SplashLoadingScreenMobile"), "SplashLoadingScreen", (int)Constants.SPLASH_SCREEN);
+			AddToCanvas("gameCanvas", Resources.Load<GameObject>("Screens/SplashLoadingScreenMobile"), "SplashLoadingScreen", Constants.SPLASH_SCREEN);
 		}
 		Translation.TranslateSplashLoadingScreen(sceneDictionary["SplashLoadingScreen"]);
-		AddToCanvas("gameCanvas", debugTools, "debugTools", (int)Constants.DEBUG_TOOLS_PANEL);
+		AddToCanvas("gameCanvas", debugTools, "debugTools", Constants.DEBUG_TOOLS_PANEL);
 
 		AddToCanvas("overlayCanvas", sceneBackground, "SceneBackground");
         if (Application.identifier == "com.jallevik.sm2018")

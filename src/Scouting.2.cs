@@ -287,12 +287,12 @@ public class Scouting {
     private static void ShowNotEnoughCredits() {
         if (Game.instance.IsChinaBuild) {
             ModalController.Instance().ShowConfirmModal(Translation.GetText("not-enough-credits"), Translation.GetText("not-enough-credits"), () => {
-                UI.GetInstance().ChangeScreen((int)Constants.SHOP_SCREEN, ShopScreen.ScreenTypes.Credits);
+                UI.GetInstance().ChangeScreen(Constants.SHOP_SCREEN, ShopScreen.ScreenTypes.Credits);
                 ModalController.Instance().CloseAllModals();
             }, Translation.GetText("go-to-shop"));
         } else {
             ModalController.Instance().ShowConfirmModal(Translation.GetText("not-enough-credits"), Translation.GetText("not-enough-credits"), () => {
-                UI.GetInstance().ChangeScreen((int)Constants.SHOP_SCREEN, ShopScreen.ScreenTypes.Credits);
+                UI.GetInstance().ChangeScreen(Constants.SHOP_SCREEN, ShopScreen.ScreenTypes.Credits);
                 ModalController.Instance().CloseAllModals();
             }, Translation.GetText("go-to-shop"));
         }

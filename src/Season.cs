@@ -154,11 +154,11 @@ public class Season
                 Params.Add("Date", firstFixtureDetails.Date.ToString("dd/MM/yyyy"));
                 string subject = Translation.TemplateReplace(Translation.GetText("msg-newseason-soon-fixture"), Params);
 
-                Game.instance.ScheduleMessage(new object[] { (int)Constants.CONST_MESSAGE_TYPE_SEASON_STARTING_SOON, subject, firstFixtureDetails.Opponent }, firstFixtureDetails.Date.AddDays(-7));
+                Game.instance.ScheduleMessage(new object[] { Constants.CONST_MESSAGE_TYPE_SEASON_STARTING_SOON, subject, firstFixtureDetails.Opponent }, firstFixtureDetails.Date.AddDays(-7));
 
                 // Send a message when the first fixture is known
                 List<FirstFixtureDetails> importantFixtures = Game.instance.GetImportantFixtures(clubId);
-                Messages.Add((int)Constants.CONST_MESSAGE_TYPE_FIXTURE_LIST_PUBLISHED,
+                Messages.Add(Constants.CONST_MESSAGE_TYPE_FIXTURE_LIST_PUBLISHED,
                                     new object[] { seasonID,
                                                     clubId,
                                                     GetFirstFixtureMessageDetails(firstFixtureDetails),
@@ -181,14 +181,14 @@ public class Season
 
             if (tvMoney != 0)
             {
-                Messages.Add((int)Constants.CONST_MESSAGE_TYPE_TV_MONEY_ANNOUNCED, new object[] { seasonID, tvMoney });
+                Messages.Add(Constants.CONST_MESSAGE_TYPE_TV_MONEY_ANNOUNCED, new object[] { seasonID, tvMoney });
             }
 
             // notify manager if good players have returned from loan
             ListString retPlayers = Transfers.GetLoanedOutPlayerList(clubId, DateTime.MinValue);
             if (retPlayers.Count() > 0 && !Game.instance.IsChinaBuild)
             {
-                Messages.Add((int)Constants.CONST_MESSAGE_TYPE_LOANED_OUT_PLAYERS, new object[] { clubId, retPlayers });
+                Messages.Add(Constants.CONST_MESSAGE_TYPE_LOANED_OUT_PLAYERS, new object[] { clubId, retPlayers });
             }
         }
     }
@@ -1086,7 +1086,7 @@ public class Season
 
             int leagueDataId = Club.GetLeagueDataId(usersClub.ClubID);
             int winnerClubId = League.GetCurrentTopClub(leagueDataId);
-            Messages.Add((int)Constants.CONST_MESSAGE_TYPE_COMPS_WON_LEAGUE, new object[] {
+            Messages.Add(Constants.CONST_MESSAGE_TYPE_COMPS_WON_LEAGUE, new object[] {
                 winnerClubId,
                 leagueDataId
             });
@@ -1117,7 +1117,7 @@ public class Season
                 }
             }
             Helpers.NotFullyPorted();
-            Messages.Add((int)Constants.CONST_MESSAGE_TYPE_SEASON_FINISHED,
+            Messages.Add(Constants.CONST_MESSAGE_TYPE_SEASON_FINISHED,
                                 new object[] {
                                         seasonid,
                                         usersClub.ClubID,

@@ -61,7 +61,7 @@ public class Settings : MonoBehaviour
 
     public static void ToggleUnlimitedTraining(Text trainingDebugText)
     {
-        UI.GetInstance().CheckForAndCreateScreenIfNeeded((int)Constants.TRAINING_SCREEN);
+        UI.GetInstance().CheckForAndCreateScreenIfNeeded(Constants.TRAINING_SCREEN);
         if (Game.instance.debugUnlimitedTraining)
         {
             UI.GetInstance().trainingScreen.DisableUnlimitedTraining();

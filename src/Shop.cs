@@ -329,7 +329,7 @@ public class Shop : MonoBehaviour
         {
             ModalController.Instance().ShowConfirmModal(Translation.GetText("not-enough-credits"), Translation.GetText("not-enough-credits"), delegate ()
                    {
-                       UI.GetInstance().ChangeScreen((int)Constants.SHOP_SCREEN, ShopScreen.ScreenTypes.Credits);
+                       UI.GetInstance().ChangeScreen(Constants.SHOP_SCREEN, ShopScreen.ScreenTypes.Credits);
                        ModalController.Instance().CloseAllModals();
                    }, Translation.GetText("go-to-shop"));
         }
@@ -337,7 +337,7 @@ public class Shop : MonoBehaviour
         {
             ModalController.Instance().ShowConfirmModal(Translation.GetText("not-enough-credits"), Translation.GetText("not-enough-credits"), delegate ()
                    {
-                       UI.GetInstance().ChangeScreen((int)Constants.SHOP_SCREEN, ShopScreen.ScreenTypes.Credits);
+                       UI.GetInstance().ChangeScreen(Constants.SHOP_SCREEN, ShopScreen.ScreenTypes.Credits);
                        ModalController.Instance().CloseAllModals();
                    }, Translation.GetText("go-to-shop"));
         }
@@ -537,7 +537,7 @@ public class Shop : MonoBehaviour
             Scouting.ResetScouts(false);
             Training.ResetTraining();
             ModalController.Instance().CloseAllModals();
-            UI.GetInstance().CheckForAndCreateScreenIfNeeded((int)Constants.FACILITIES_OVERVIEW_SCREEN);
+            UI.GetInstance().CheckForAndCreateScreenIfNeeded(Constants.FACILITIES_OVERVIEW_SCREEN);
             UI.GetInstance().faciltiiesOverviewScreen.DrawFacilitiesOverviewScreen();
             UI.GetInstance().UpdateTopBar();
             Save.SaveData(Save.currentSlot, true);

@@ -566,7 +566,7 @@ public class TacticsScreen : MonoBehaviour
     public void InitTacticsScreen()
     {
         lineup = Game.instance.ManagedClub[Game.instance.g_currUser].Lineup;
-        tacticsScreen = UI.screens[(int)Constants.TACTICS_SCREEN];
+        tacticsScreen = UI.screens[Constants.TACTICS_SCREEN];
     }
 
     public void DrawTacticsScreen()

@@ -70,7 +70,7 @@ public partial class UI : MonoBehaviour
 
         // The badge lives under overviewScreen, so it is only updated while the overview is the
         // current screen.
-        if(g_currentscreen == (int)Constants.CLUB_OVERVIEW_SCREEN)
+        if(g_currentscreen == Constants.CLUB_OVERVIEW_SCREEN)
         {
             // Club id blob
             GameObject messageBlob = overviewScreen.transform.Find("Headers/FacilitiesTab/ClubPointsBlob").gameObject;
@@ -82,22 +82,22 @@ public partial class UI : MonoBehaviour
     {
         // Only the overview and the three facility screens have badges to refresh. On any other
         // screen this does nothing.
-        if (g_currentscreen == (int)Constants.CLUB_OVERVIEW_SCREEN)
+        if (g_currentscreen == Constants.CLUB_OVERVIEW_SCREEN)
         {
             overviewScreen.UpdateFacilitiesBlobs();
            
         }
-        else if(g_currentscreen == (int)Constants.YOUTH_SCREEN)
+        else if(g_currentscreen == Constants.YOUTH_SCREEN)
         {
             UpdateFacilitiesSideBarBlobs();
         }
-        else if(g_currentscreen == (int)Constants.SCOUT_SCREEN)
+        else if(g_currentscreen == Constants.SCOUT_SCREEN)
         {
             UpdateFacilitiesSideBarBlobs();
             // The scouting screen also refreshes its own badges on top of the sidebar ones.
             scoutScreen.UpdateScoutBlobs();
         }
-        else if (g_currentscreen == (int)Constants.TRAINING_SCREEN)
+        else if (g_currentscreen == Constants.TRAINING_SCREEN)
         {
             UpdateFacilitiesSideBarBlobs();
         }
@@ -235,7 +235,7 @@ public partial class UI : MonoBehaviour
             clickable.onClick.RemoveAllListeners();
             clickable.onClick.AddListener(delegate
             {
-                ChangeScreen((int)Constants.CLUB_OVERVIEW_SCREEN, false);
+                ChangeScreen(Constants.CLUB_OVERVIEW_SCREEN, false);
             });
             // Listeners run in the order they were added, so Home changes to the overview before
             // the selected submenu is hidden.
@@ -248,7 +248,7 @@ public partial class UI : MonoBehaviour
             clickable.onClick.RemoveAllListeners();
             clickable.onClick.AddListener(delegate
             {
-                ChangeScreen((int)Constants.SQUAD_SCREEN, false);
+                ChangeScreen(Constants.SQUAD_SCREEN, false);
             });
 
             // Facilities
@@ -258,7 +258,7 @@ public partial class UI : MonoBehaviour
             {
                 // The Facilities menu entry and the Overview facilities tab both open
                 // UI_Facilities with no options.
-                ChangeScreen((int)Constants.FACILITIES_OVERVIEW_SCREEN);
+                ChangeScreen(Constants.FACILITIES_OVERVIEW_SCREEN);
             });
 
 
@@ -267,7 +267,7 @@ public partial class UI : MonoBehaviour
             clickable.onClick.RemoveAllListeners();
             clickable.onClick.AddListener(delegate
             {
-                ChangeScreen((int)Constants.LEAGUE_TABLES_SCREEN);
+                ChangeScreen(Constants.LEAGUE_TABLES_SCREEN);
                 // The competition menu is pointed at the user's club country and league after the
                 // screen change. It uses the country data ID, while DrawCompTabs below uses the
                 // association ID.
@@ -281,7 +281,7 @@ public partial class UI : MonoBehaviour
             {
                 // The Transfers menu entry opens on the transfer list, the same as the
                 // TransferList tab.
-                ChangeScreen((int)Constants.TRANSFER_SCREEN, TransferScreen.ScreenTypes.TransferList);
+                ChangeScreen(Constants.TRANSFER_SCREEN, TransferScreen.ScreenTypes.TransferList);
             });
 
             // Shop
@@ -290,7 +290,7 @@ public partial class UI : MonoBehaviour
             clickable.onClick.AddListener(delegate
             {
                 // The shop menu entry opens on the Bundles tab, the same as the first shop tab.
-                ChangeScreen((int)Constants.SHOP_SCREEN, ShopScreen.ScreenTypes.Bundles);
+                ChangeScreen(Constants.SHOP_SCREEN, ShopScreen.ScreenTypes.Bundles);
             });
 
             // Community
@@ -306,7 +306,7 @@ public partial class UI : MonoBehaviour
                     clickable.onClick.RemoveAllListeners();
                     clickable.onClick.AddListener(delegate
                     {
-                        ChangeScreen((int)Constants.COMMUNITY_SCREEN);
+                        ChangeScreen(Constants.COMMUNITY_SCREEN);
                     });
                 }
                 else
@@ -338,7 +338,7 @@ public partial class UI : MonoBehaviour
             clickable.onClick.RemoveAllListeners();
             clickable.onClick.AddListener(delegate
             {
-                ChangeScreen((int)Constants.SEARCH_SCREEN);
+                ChangeScreen(Constants.SEARCH_SCREEN);
                 // The search state is reset after switching to the search screen. The sidebar
                 // search tab does the same.
                 ClubSearchScreen.resetSearch();
@@ -351,38 +351,38 @@ public partial class UI : MonoBehaviour
             clickable.onClick.RemoveAllListeners();
             clickable.onClick.AddListener(delegate
             {
-                ChangeScreen((int)Constants.SQUAD_SCREEN);
+                ChangeScreen(Constants.SQUAD_SCREEN);
             });
             clickable = SideBar.transform.Find("ClubTabs/TacticsTab").GetComponent<Button>();
             clickable.onClick.RemoveAllListeners();
             clickable.onClick.AddListener(delegate
             {
-                ChangeScreen((int)Constants.TACTICS_SCREEN);
+                ChangeScreen(Constants.TACTICS_SCREEN);
             });
             clickable = SideBar.transform.Find("ClubTabs/ScheduleTab").GetComponent<Button>();
             clickable.onClick.RemoveAllListeners();
             clickable.onClick.AddListener(delegate
             {
-                ChangeScreen((int)Constants.SCHEDULE_SCREEN);
+                ChangeScreen(Constants.SCHEDULE_SCREEN);
             });
             clickable = SideBar.transform.Find("ClubTabs/FinanceTab").GetComponent<Button>();
             clickable.onClick.RemoveAllListeners();
             clickable.onClick.AddListener(delegate
             {
-                ChangeScreen((int)Constants.FINANACE_SCREEN);
+                ChangeScreen(Constants.FINANACE_SCREEN);
             });
             clickable = SideBar.transform.Find("ClubTabs/ClubTransfersTab").GetComponent<Button>();
         clickable.onClick.RemoveAllListeners();
 
         clickable.onClick.AddListener(delegate {
-            ChangeScreen((int)Constants.CLUB_TRANSFERS_SCREEN);
+            ChangeScreen(Constants.CLUB_TRANSFERS_SCREEN);
         });
 
         clickable = SideBar.transform.Find("ClubTabs/ManagerTab").GetComponent<Button>();
             clickable.onClick.RemoveAllListeners();
             clickable.onClick.AddListener(delegate
             {
-                ChangeScreen((int)Constants.MANAGER_SCREEN, ManagerScreen.ScreenTypes.Profile);
+                ChangeScreen(Constants.MANAGER_SCREEN, ManagerScreen.ScreenTypes.Profile);
             });
 
             // Facilities Tabs
@@ -391,7 +391,7 @@ public partial class UI : MonoBehaviour
             clickable.onClick.RemoveAllListeners();
             clickable.onClick.AddListener(delegate
             {
-                ChangeScreen((int)Constants.FACILITIES_OVERVIEW_SCREEN);
+                ChangeScreen(Constants.FACILITIES_OVERVIEW_SCREEN);
             });
 
             clickable = SideBar.transform.Find("FacilitiesTabs/Training").GetComponent<Button>();
@@ -400,28 +400,28 @@ public partial class UI : MonoBehaviour
             {
                 // Each facility sub-tab passes FacilityScreenStackOpts with forceScreen set to
                 // FACILITIES. The overview tab passes no options.
-                ChangeScreen((int)Constants.TRAINING_SCREEN, new FacilityScreenStackOpts() { forceScreen = (int)Constants.CONST_FACILITY_TECH_TREE_SCREEN });
+                ChangeScreen(Constants.TRAINING_SCREEN, new FacilityScreenStackOpts() { forceScreen = Constants.CONST_FACILITY_TECH_TREE_SCREEN });
             });
 
             clickable = SideBar.transform.Find("FacilitiesTabs/Scouting").GetComponent<Button>();
             clickable.onClick.RemoveAllListeners();
             clickable.onClick.AddListener(delegate
             {
-                ChangeScreen((int)Constants.SCOUT_SCREEN, new FacilityScreenStackOpts() { forceScreen = (int)Constants.CONST_FACILITY_TECH_TREE_SCREEN });
+                ChangeScreen(Constants.SCOUT_SCREEN, new FacilityScreenStackOpts() { forceScreen = Constants.CONST_FACILITY_TECH_TREE_SCREEN });
             });
 
             clickable = SideBar.transform.Find("FacilitiesTabs/Youth").GetComponent<Button>();
             clickable.onClick.RemoveAllListeners();
             clickable.onClick.AddListener(delegate
             {
-                ChangeScreen((int)Constants.YOUTH_SCREEN, new FacilityScreenStackOpts() { forceScreen = (int)Constants.CONST_FACILITY_TECH_TREE_SCREEN });
+                ChangeScreen(Constants.YOUTH_SCREEN, new FacilityScreenStackOpts() { forceScreen = Constants.CONST_FACILITY_TECH_TREE_SCREEN });
             });
 
             clickable = SideBar.transform.Find("FacilitiesTabs/Stadium").GetComponent<Button>();
             clickable.onClick.RemoveAllListeners();
             clickable.onClick.AddListener(delegate
             {
-                ChangeScreen((int)Constants.STADIUM_SCREEN, new FacilityScreenStackOpts() { forceScreen = (int)Constants.CONST_FACILITY_TECH_TREE_SCREEN });
+                ChangeScreen(Constants.STADIUM_SCREEN, new FacilityScreenStackOpts() { forceScreen = Constants.CONST_FACILITY_TECH_TREE_SCREEN });
             });
 
             // Shop
@@ -429,35 +429,35 @@ public partial class UI : MonoBehaviour
             clickable.onClick.RemoveAllListeners();
             clickable.onClick.AddListener(delegate
             {
-                ChangeScreen((int)Constants.SHOP_SCREEN, ShopScreen.ScreenTypes.Bundles);
+                ChangeScreen(Constants.SHOP_SCREEN, ShopScreen.ScreenTypes.Bundles);
             });
 
             clickable = SideBar.transform.Find("ShopTabs/Cash").GetComponent<Button>();
             clickable.onClick.RemoveAllListeners();
             clickable.onClick.AddListener(delegate
             {
-                ChangeScreen((int)Constants.SHOP_SCREEN, ShopScreen.ScreenTypes.Cash);
+                ChangeScreen(Constants.SHOP_SCREEN, ShopScreen.ScreenTypes.Cash);
             });
 
             clickable = SideBar.transform.Find("ShopTabs/Points").GetComponent<Button>();
             clickable.onClick.RemoveAllListeners();
             clickable.onClick.AddListener(delegate
             {
-                ChangeScreen((int)Constants.SHOP_SCREEN, ShopScreen.ScreenTypes.Points);
+                ChangeScreen(Constants.SHOP_SCREEN, ShopScreen.ScreenTypes.Points);
             });
 
             clickable = SideBar.transform.Find("ShopTabs/Credits").GetComponent<Button>();
             clickable.onClick.RemoveAllListeners();
             clickable.onClick.AddListener(delegate
             {
-                ChangeScreen((int)Constants.SHOP_SCREEN, ShopScreen.ScreenTypes.Credits);
+                ChangeScreen(Constants.SHOP_SCREEN, ShopScreen.ScreenTypes.Credits);
             });
 
             clickable = SideBar.transform.Find("ShopTabs/Spotlight").GetComponent<Button>();
             clickable.onClick.RemoveAllListeners();
             clickable.onClick.AddListener(delegate
             {
-                ChangeScreen((int)Constants.SHOP_SCREEN, ShopScreen.ScreenTypes.Spotlight);
+                ChangeScreen(Constants.SHOP_SCREEN, ShopScreen.ScreenTypes.Spotlight);
             });
 
             // China tabs
@@ -475,7 +475,7 @@ public partial class UI : MonoBehaviour
             clickable.onClick.RemoveAllListeners();
             clickable.onClick.AddListener(delegate
            {
-               ChangeScreen((int)Constants.SEARCH_SCREEN);
+               ChangeScreen(Constants.SEARCH_SCREEN);
                ClubSearchScreen.resetSearch();
            });
             // In the China build, the world search tab is hidden and gets no listener.
@@ -488,7 +488,7 @@ public partial class UI : MonoBehaviour
                 clickable.onClick.RemoveAllListeners();
                 clickable.onClick.AddListener(delegate
                 {
-                    ChangeScreen((int)Constants.WORLD_SCREEN);
+                    ChangeScreen(Constants.WORLD_SCREEN);
                 });
             }
             clickable = SideBar.transform.Find("SearchTabs/SearchClub").GetComponent<Button>();
@@ -499,38 +499,38 @@ public partial class UI : MonoBehaviour
             clickable.onClick.RemoveAllListeners();
             clickable.onClick.AddListener(delegate
             {
-                ChangeScreen((int)Constants.CLUB_SEARCH_SCREEN);
+                ChangeScreen(Constants.CLUB_SEARCH_SCREEN);
                 SearchClubScreen.resetSearch();
             });
             clickable = SideBar.transform.Find("TransfersTabs/AllTransfers").GetComponent<Button>();
             clickable.onClick.RemoveAllListeners();
             clickable.onClick.AddListener(delegate
             {
-                ChangeScreen((int)Constants.TRANSFER_SCREEN, TransferScreen.ScreenTypes.AllTransfers);
+                ChangeScreen(Constants.TRANSFER_SCREEN, TransferScreen.ScreenTypes.AllTransfers);
             });
             clickable = SideBar.transform.Find("TransfersTabs/TransferList").GetComponent<Button>();
             clickable.onClick.RemoveAllListeners();
             clickable.onClick.AddListener(delegate
             {
-                ChangeScreen((int)Constants.TRANSFER_SCREEN, TransferScreen.ScreenTypes.TransferList);
+                ChangeScreen(Constants.TRANSFER_SCREEN, TransferScreen.ScreenTypes.TransferList);
             });
             clickable = SideBar.transform.Find("TransfersTabs/LoanList").GetComponent<Button>();
             clickable.onClick.RemoveAllListeners();
             clickable.onClick.AddListener(delegate
             {
-                ChangeScreen((int)Constants.TRANSFER_SCREEN, TransferScreen.ScreenTypes.LoanList);
+                ChangeScreen(Constants.TRANSFER_SCREEN, TransferScreen.ScreenTypes.LoanList);
             });
             clickable = SideBar.transform.Find("TransfersTabs/ShortList").GetComponent<Button>();
             clickable.onClick.RemoveAllListeners();
             clickable.onClick.AddListener(delegate
             {
-                ChangeScreen((int)Constants.TRANSFER_SCREEN, TransferScreen.ScreenTypes.ShortList);
+                ChangeScreen(Constants.TRANSFER_SCREEN, TransferScreen.ScreenTypes.ShortList);
             });
             clickable = SideBar.transform.Find("TransfersTabs/FreeTransfer").GetComponent<Button>();
             clickable.onClick.RemoveAllListeners();
             clickable.onClick.AddListener(delegate
             {
-                ChangeScreen((int)Constants.TRANSFER_SCREEN, TransferScreen.ScreenTypes.FreeTransferList);
+                ChangeScreen(Constants.TRANSFER_SCREEN, TransferScreen.ScreenTypes.FreeTransferList);
             });
             // The free agent label is set before the tab may be hidden below for the China build.
             clickable.transform.Find("Text").GetComponent<Text>().text = Translation.GetText("free-agent");

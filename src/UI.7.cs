@@ -66,9 +66,9 @@ public partial class UI : MonoBehaviour
                         {
                             switch (screenID)
                             {
-                                case (int)Constants.MATCH_REPORT_SCREEEN:
-                                case (int)Constants.STADIUM_SCREEN:
-                                case (int)Constants.UNMANAGED_STADIUM_SCREEN:
+                                case Constants.MATCH_REPORT_SCREEEN:
+                                case Constants.STADIUM_SCREEN:
+                                case Constants.UNMANAGED_STADIUM_SCREEN:
                                     break;
                                 default:
                                     StartCoroutine(SlideScreenTransition(screens[screen], screenID));
@@ -79,7 +79,7 @@ public partial class UI : MonoBehaviour
                     }
                 }
                 // hide all the other screens so only this once shows
-                else if (screen != (int)Constants.DEBUG_TOOLS_PANEL)
+                else if (screen != Constants.DEBUG_TOOLS_PANEL)
                 {
                     if (screens[screen].activeSelf)
                         screens[screen].SetActive(false);
@@ -112,7 +112,7 @@ public partial class UI : MonoBehaviour
 
         // Reaching the start screen by normal navigation empties the history before the start
         // screen is pushed, so back cannot leave it.
-        if (screenID == (int)Constants.CLUB_OVERVIEW_SCREEN && !backBtnPressed)
+        if (screenID == Constants.CLUB_OVERVIEW_SCREEN && !backBtnPressed)
         {
             ClearStack();
         }
@@ -179,7 +179,7 @@ public partial class UI : MonoBehaviour
         // the unmanaged club screens.
         if (clubID == Game.instance.ManagedClub[0].ClubID) // n.b. we are using 0 (our club) to draw the new screen - rely on the topbar being correct, or logos won't show where needed.
         {
-            ChangeScreen((int)Constants.SQUAD_SCREEN);
+            ChangeScreen(Constants.SQUAD_SCREEN);
         }
         else
         {
@@ -195,21 +195,21 @@ public partial class UI : MonoBehaviour
             {
                 SquadScreenStackOpts stackOpts = new SquadScreenStackOpts();
                 stackOpts.clubID = clubID;
-                ChangeScreen((int)Constants.UNMANAGED_SQUAD_SCREEN, stackOpts);
+                ChangeScreen(Constants.UNMANAGED_SQUAD_SCREEN, stackOpts);
             });
 
             Button ScheduleTab = overlayCanvas.transform.Find("SideBar/OppClubTabs/ScheduleTab").GetComponent<Button>();
             ScheduleTab.onClick.RemoveAllListeners();
             ScheduleTab.onClick.AddListener(() =>
             {
-                ChangeScreen((int)Constants.UNMANAGED_SCHEDULE_SCREEN, oppClubID);
+                ChangeScreen(Constants.UNMANAGED_SCHEDULE_SCREEN, oppClubID);
             });
 
             Button ClubTransfersTab = overlayCanvas.transform.Find("SideBar/OppClubTabs/ClubTransfersTab").GetComponent<Button>();
             ClubTransfersTab.onClick.RemoveAllListeners();
             ClubTransfersTab.onClick.AddListener(() =>
             {
-                ChangeScreen((int)Constants.UNMANAGED_TRANSFERS_SCREEN, oppClubID);
+                ChangeScreen(Constants.UNMANAGED_TRANSFERS_SCREEN, oppClubID);
             });
 
 
@@ -219,14 +219,14 @@ public partial class UI : MonoBehaviour
             {
                 StadiumScreenStackOpts stackOpts = new StadiumScreenStackOpts();
                 stackOpts.clubID = oppClubID;
-                ChangeScreen((int)Constants.UNMANAGED_STADIUM_SCREEN, stackOpts);
+                ChangeScreen(Constants.UNMANAGED_STADIUM_SCREEN, stackOpts);
             });
 
             // The ChangeScreen call below runs HideSideBarTabsForOutsideClub, which sets this
             // tab's visibility again.
             ClubTransfersTab.gameObject.SetActive(false);
 
-            ChangeScreen((int)Constants.UNMANAGED_SQUAD_SCREEN, new SquadScreenStackOpts { clubID = clubID });
+            ChangeScreen(Constants.UNMANAGED_SQUAD_SCREEN, new SquadScreenStackOpts { clubID = clubID });
         }
     }
 
@@ -238,7 +238,7 @@ public partial class UI : MonoBehaviour
 
         switch (screenID)
         {
-            case (int)Constants.MANAGER_SCREEN:
+            case Constants.MANAGER_SCREEN:
                 if (!Game.isDesktop)
                 {
                     if (opts != null)
@@ -268,7 +268,7 @@ public partial class UI : MonoBehaviour
                     }
                 }
                 break;
-            case (int)Constants.SHOP_SCREEN:
+            case Constants.SHOP_SCREEN:
                 if (opts != null)
                 {
                     ShopScreen.ScreenTypes screenType = (ShopScreen.ScreenTypes)opts;
@@ -303,7 +303,7 @@ public partial class UI : MonoBehaviour
                 }
                 #endregion
                 break;
-            case (int)Constants.TRANSFER_SCREEN:
+            case Constants.TRANSFER_SCREEN:
                 if (opts != null)
                 {
                     TransferScreen.ScreenTypes screenType = (TransferScreen.ScreenTypes)opts;
@@ -316,7 +316,7 @@ public partial class UI : MonoBehaviour
                     }
                 }
                 break;
-            case (int)Constants.FACILITIES_OVERVIEW_SCREEN:
+            case Constants.FACILITIES_OVERVIEW_SCREEN:
                 faciltiiesOverviewScreen.DrawFacilitiesOverviewScreen();
                 if (!Game.isDesktop)
                 {
@@ -329,7 +329,7 @@ public partial class UI : MonoBehaviour
                     PlayerPrefs.SetInt("prefanalyticsvisitedfacilities", 1);
                 }
                 break;
-            case (int)Constants.TRAINING_SCREEN:
+            case Constants.TRAINING_SCREEN:
                 trainingScreen.RedrawAllUnlockedUnlockables();
                 if (!Game.isDesktop) { secondSideBars[currentSideBar].GetComponent<TabsBlue>().TabSelectedIndex(1); }
                 
@@ -347,7 +347,7 @@ public partial class UI : MonoBehaviour
                 }
 
                 break;
-            case (int)Constants.SCOUT_SCREEN:
+            case Constants.SCOUT_SCREEN:
                 if (!Game.isDesktop) { secondSideBars[currentSideBar].GetComponent<TabsBlue>().TabSelectedIndex(2); }
 
                 if (opts != null)
@@ -362,7 +362,7 @@ public partial class UI : MonoBehaviour
                 }
                 break;
 
-            case (int)Constants.STADIUM_SCREEN:
+            case Constants.STADIUM_SCREEN:
                 if (!Game.isDesktop) { secondSideBars[currentSideBar].GetComponent<TabsBlue>().TabSelectedIndex(3); }
 
                 if (opts != null)
@@ -401,7 +401,7 @@ public partial class UI : MonoBehaviour
 
                 stadiumScreen.drawStadiumScreen();
                 break;
-            case (int)Constants.YOUTH_SCREEN:
+            case Constants.YOUTH_SCREEN:
                 youthScreen.RedrawAllUnlockedUnlockables();
                 if (!Game.isDesktop) { secondSideBars[currentSideBar].GetComponent<TabsBlue>().TabSelectedIndex(4); }
 
@@ -416,10 +416,10 @@ public partial class UI : MonoBehaviour
                     youthScreen.SwitchScreens(2);
                 }
                 break;
-            case (int)Constants.MEDICAL_SCREEN:
+            case Constants.MEDICAL_SCREEN:
                 medicalScreen.RedrawAllUnlockedUnlockables();
                 break;
-            case (int)Constants.MATCHDAY_RESULTS_SCREEN:
+            case Constants.MATCHDAY_RESULTS_SCREEN:
                 if (opts != null)
                 {
                     MatchdayResultsFixturesScreenStackOpts matchdayResultsFixturesScreenStackOpts = (MatchdayResultsFixturesScreenStackOpts)opts;
@@ -427,7 +427,7 @@ public partial class UI : MonoBehaviour
                     matchdayResultsFixturesScreen.drawMatchdayFixtures(matchdayResultsFixturesScreenStackOpts);
                 }
                 break;
-            case (int)Constants.CONTINENTAL_COMP_SCREEN:
+            case Constants.CONTINENTAL_COMP_SCREEN:
                 // Casting null to a class type succeeds, so this cast is safe before the null
                 // check. A different opts type throws InvalidCastException.
                 ContinentalCompScreenStackOpts continentalCompScreenStackOpts = (ContinentalCompScreenStackOpts)opts;
@@ -451,14 +451,14 @@ public partial class UI : MonoBehaviour
                 }
 
                 break;
-            case (int)Constants.CLUB_INBOX_SCREEN:
+            case Constants.CLUB_INBOX_SCREEN:
                 inboxScreen.DrawInbox();
                 break;
-            case (int)Constants.INBOX_CONTENT_SCREEN:
+            case Constants.INBOX_CONTENT_SCREEN:
 
                 // The loop in ChangeScreen has just hidden the inbox screen. It is switched back
                 // on so it stays visible under the message.
-                screens[(int)Constants.CLUB_INBOX_SCREEN].SetActive(true);
+                screens[Constants.CLUB_INBOX_SCREEN].SetActive(true);
                 if (opts != null)
                 {
                     InboxScreenStackOpts inboxScreenStackOpts = (InboxScreenStackOpts)opts;
@@ -468,11 +468,11 @@ public partial class UI : MonoBehaviour
                     inboxScreen.DrawInbox();
                 }
                 break;
-            case (int)Constants.SQUAD_SCREEN:
+            case Constants.SQUAD_SCREEN:
                 squadScreen.DrawSquad(Game.instance.ManagedClub[0].ClubID);
                 if (!Game.isDesktop) { secondSideBars[currentSideBar].GetComponent<TabsBlue>().TabSelectedIndex(0); }
                 break;
-            case (int)Constants.UNMANAGED_SQUAD_SCREEN:
+            case Constants.UNMANAGED_SQUAD_SCREEN:
                 // opts must be a SquadScreenStackOpts. Null passes the cast but fails on the
                 // clubID read.
                 SquadScreenStackOpts squadScreenStackOpts = (SquadScreenStackOpts)opts;
@@ -485,7 +485,7 @@ public partial class UI : MonoBehaviour
                 if (!Game.isDesktop) { secondSideBars[currentSideBar].GetComponent<TabsBlue>().TabSelectedIndex(0); }
                 unmanagedSquadScreen.DrawSquad(clubID);
                 break;
-            case (int)Constants.UNMANAGED_STADIUM_SCREEN:
+            case Constants.UNMANAGED_STADIUM_SCREEN:
                 StadiumScreenStackOpts stadiumScreenStackOpts = (StadiumScreenStackOpts)opts;
                 clubID = stadiumScreenStackOpts.clubID;
                 oppClubID = stadiumScreenStackOpts.clubID;
@@ -495,13 +495,13 @@ public partial class UI : MonoBehaviour
                 unmanagedStadiumScreen.drawStadiumScreenUnmanaged(clubID);
                 topBar.transform.Find("PageName").GetComponent<Text>().text = StadiumData.GetName(Club.GetStadiumDataID(clubID));
                 break;
-            case (int)Constants.TACTICS_SCREEN:
+            case Constants.TACTICS_SCREEN:
                 // Setting redraw forces a full redraw on every visit.
                 tacticsScreen.redraw = true;
                 tacticsScreen.DrawTacticsScreen();
                 if (!Game.isDesktop) { secondSideBars[currentSideBar].GetComponent<TabsBlue>().TabSelectedIndex(1); }
                 break;
-            case (int)Constants.LEAGUE_TABLES_SCREEN:
+            case Constants.LEAGUE_TABLES_SCREEN:
                 // On a back press the previous table is left as it was drawn, and no tab is
                 // reselected.
                 if (!backBtnPressed)
@@ -518,14 +518,14 @@ public partial class UI : MonoBehaviour
                     if (!Game.isDesktop) { secondSideBars[currentSideBar].GetComponent<TabsBlue>().TabSelectedIndex(0); }
                 }
                 break;
-            case (int)Constants.SCHEDULE_SCREEN:
+            case Constants.SCHEDULE_SCREEN:
                 if (!backBtnPressed)
                 {
                     scheduleScreen.drawScheduleScreen(0);
                 }
                 if (!Game.isDesktop) { secondSideBars[currentSideBar].GetComponent<TabsBlue>().TabSelectedIndex(2); }
                 break;
-            case (int)Constants.FINANACE_SCREEN:
+            case Constants.FINANACE_SCREEN:
                 if (!Game.isDesktop)
                 {
                     if (!backBtnPressed) { financeScreen.drawFinanceScreen(); }
@@ -537,7 +537,7 @@ public partial class UI : MonoBehaviour
                     if (!backBtnPressed) { financeScreen.drawFinanceScreen(); }
                 }
                 break;
-            case (int)Constants.CLUB_LIST_SCREEEN:
+            case Constants.CLUB_LIST_SCREEEN:
                 if (!backBtnPressed)
                 {
                     if (opts != null)
@@ -546,30 +546,30 @@ public partial class UI : MonoBehaviour
                     }
                 }
                 break;
-            case (int)Constants.MATCH_REPORT_SCREEEN:
+            case Constants.MATCH_REPORT_SCREEEN:
                 if (opts != null)
                 {
                     MatchReportScreenStackOpts matchReportScreenStackOpts = (MatchReportScreenStackOpts)opts;
                     matchReportScreen.DrawMatchReport(matchReportScreenStackOpts.fixture);
                 }
                 break;
-            case (int)Constants.MATCH_PREVIEW_SCREEEN:
+            case Constants.MATCH_PREVIEW_SCREEEN:
                 if (opts != null)
                 {
                     MatchPreviewScreenStackOpts MatchPreviewScreenStackOpts = (MatchPreviewScreenStackOpts)opts;
                     matchPreviewScreen.DrawMatchPreview();
                 }
                 break;
-            case (int)Constants.CLUB_OVERVIEW_SCREEN:
+            case Constants.CLUB_OVERVIEW_SCREEN:
                 overviewScreen.DrawOverviewScreen(0);
                 break;
-			case (int)Constants.UNMANAGED_OVERVIEW_SCREEN:
+			case Constants.UNMANAGED_OVERVIEW_SCREEN:
 				if (opts != null)
 				{
 					overviewScreen.DrawOverviewScreen((int)opts);
 				}
 				break;
-            case (int)Constants.UNMANAGED_SCHEDULE_SCREEN:
+            case Constants.UNMANAGED_SCHEDULE_SCREEN:
                 if (opts != null)
                 {
                     unmanagedScheduleScreen.drawScheduleScreen((int)opts);
@@ -577,7 +577,7 @@ public partial class UI : MonoBehaviour
                     if (!Game.isDesktop) { secondSideBars[currentSideBar].GetComponent<TabsBlue>().TabSelectedIndex(1); }
                 }
                 break;
-            case (int)Constants.UNMANAGED_TRANSFERS_SCREEN:
+            case Constants.UNMANAGED_TRANSFERS_SCREEN:
                 if (opts != null)
                 {
                     unmanagedTransfersScreen.DrawClubTransfers((int)opts);
@@ -586,7 +586,7 @@ public partial class UI : MonoBehaviour
                 }
                 break;
 
-            case (int)Constants.CUP_DRAW_SCREEN:
+            case Constants.CUP_DRAW_SCREEN:
                 if (opts != null)
                 {
                     // Types are compared exactly, so a subclass of ContinentalComp or Cup draws
@@ -603,7 +603,7 @@ public partial class UI : MonoBehaviour
                     }
                 }
                 break;
-			case (int)Constants.SEARCH_SCREEN:
+			case Constants.SEARCH_SCREEN:
 				searchScreen.drawClubSearchScreen();
 				if (opts != null)
 				{
@@ -615,26 +615,26 @@ public partial class UI : MonoBehaviour
 				}
 				if (!Game.isDesktop) { secondSideBars[currentSideBar].GetComponent<TabsBlue>().TabSelectedIndex(0); }
 				break;
-            case (int)Constants.WORLD_SCREEN:
+            case Constants.WORLD_SCREEN:
                 if (!Game.isDesktop)
                 {
                     secondSideBars[currentSideBar].GetComponent<TabsBlue>().TabSelectedIndex(1);
                 }
                 break;
-            case (int)Constants.CLUB_SEARCH_SCREEN:
+            case Constants.CLUB_SEARCH_SCREEN:
                 if (!Game.isDesktop)
                 {
                     secondSideBars[currentSideBar].GetComponent<TabsBlue>().TabSelectedIndex(2);
                 }
                 break;
-            case (int) Constants.CLUB_TRANSFERS_SCREEN:
+            case Constants.CLUB_TRANSFERS_SCREEN:
                 clubTransfersScreen.DrawClubTransfers(0);
                 if (!Game.isDesktop)
                 {
                     secondSideBars[currentSideBar].GetComponent<TabsBlue>().TabSelectedIndex(3);
                 }
                 break;
-            case (int) Constants.CUP_SCREEN:
+            case Constants.CUP_SCREEN:
                 if (opts != null)
                 {
                     Cup cup = (Cup) opts;
@@ -646,7 +646,7 @@ public partial class UI : MonoBehaviour
                 }
 
                 break;
-            case (int)Constants.PLAYER_COMPARE_SCREEN:
+            case Constants.PLAYER_COMPARE_SCREEN:
                 if (opts != null)
                 {
                     // The list must hold at least two player ids. Only the first two are compared.
@@ -714,58 +714,58 @@ public partial class UI : MonoBehaviour
 
         switch (screenID)
         {
-            case (int)Constants.SQUAD_SCREEN:
-            case (int)Constants.SCHEDULE_SCREEN:
-            case (int)Constants.TACTICS_SCREEN:
-            case (int)Constants.MANAGER_SCREEN:
-            case (int)Constants.PLAYER_COMPARE_SCREEN:
-            case (int)Constants.CLUB_TRANSFERS_SCREEN:
-            case (int)Constants.FINANACE_SCREEN:
+            case Constants.SQUAD_SCREEN:
+            case Constants.SCHEDULE_SCREEN:
+            case Constants.TACTICS_SCREEN:
+            case Constants.MANAGER_SCREEN:
+            case Constants.PLAYER_COMPARE_SCREEN:
+            case Constants.CLUB_TRANSFERS_SCREEN:
+            case Constants.FINANACE_SCREEN:
                 ToggleSideBarTabs(SecondSideBars.ClubTabs);
                 break;
-            case (int)Constants.TRAINING_SCREEN:
-            case (int)Constants.YOUTH_SCREEN:
-            case (int)Constants.MEDICAL_SCREEN:
-            case (int)Constants.STADIUM_SCREEN:
-            case (int)Constants.SCOUT_SCREEN:
-            case (int)Constants.FACILITIES_OVERVIEW_SCREEN:
-            case (int)Constants.ASSISTANT_SCREEN:
+            case Constants.TRAINING_SCREEN:
+            case Constants.YOUTH_SCREEN:
+            case Constants.MEDICAL_SCREEN:
+            case Constants.STADIUM_SCREEN:
+            case Constants.SCOUT_SCREEN:
+            case Constants.FACILITIES_OVERVIEW_SCREEN:
+            case Constants.ASSISTANT_SCREEN:
                 ToggleSideBarTabs(SecondSideBars.FacilitiesTabs);
                 UpdateFacilitiesSideBarBlobs();
                 break;
 
-            case (int)Constants.LEAGUE_TABLES_SCREEN:
-            case (int)Constants.CONTINENTAL_COMP_SCREEN:
-            case (int)Constants.CUP_SCREEN:
+            case Constants.LEAGUE_TABLES_SCREEN:
+            case Constants.CONTINENTAL_COMP_SCREEN:
+            case Constants.CUP_SCREEN:
                 ToggleSideBarTabs(SecondSideBars.CompTabs);
                 break;
-            case (int)Constants.TRANSFER_SCREEN:
+            case Constants.TRANSFER_SCREEN:
                 ToggleSideBarTabs(SecondSideBars.TransferTabs);
                 break;
-            case (int)Constants.COMMUNITY_SCREEN:
+            case Constants.COMMUNITY_SCREEN:
                 ToggleSideBarTabs(SecondSideBars.CommunityTabs);
                 break;
-            case (int)Constants.SHOP_SCREEN:
+            case Constants.SHOP_SCREEN:
                 ToggleSideBarTabs(SecondSideBars.ShopTabs);
                 break;
-            case (int)Constants.SEARCH_SCREEN:
-            case (int)Constants.CLUB_LIST_SCREEEN:
-            case (int)Constants.CLUB_SEARCH_SCREEN:
-            case (int)Constants.WORLD_SCREEN:
+            case Constants.SEARCH_SCREEN:
+            case Constants.CLUB_LIST_SCREEEN:
+            case Constants.CLUB_SEARCH_SCREEN:
+            case Constants.WORLD_SCREEN:
                 ToggleSideBarTabs(SecondSideBars.SearchTabs);
                 break;
-            case (int)Constants.UNMANAGED_SQUAD_SCREEN:
-            case (int)Constants.UNMANAGED_OVERVIEW_SCREEN:
-            case (int)Constants.UNMANAGED_SCHEDULE_SCREEN:
-            case (int)Constants.UNMANAGED_TRANSFERS_SCREEN:
-            case (int) Constants.UNMANAGED_STADIUM_SCREEN:
+            case Constants.UNMANAGED_SQUAD_SCREEN:
+            case Constants.UNMANAGED_OVERVIEW_SCREEN:
+            case Constants.UNMANAGED_SCHEDULE_SCREEN:
+            case Constants.UNMANAGED_TRANSFERS_SCREEN:
+            case Constants.UNMANAGED_STADIUM_SCREEN:
                 if (clubID == Game.instance.ManagedClub[0].ClubID)
                 {
                 }
                 ToggleSideBarTabs(SecondSideBars.OppClubTabs);
                 HideSideBarTabsForOutsideClub();
                 break;
-            case (int)Constants.MATCH_REPORT_SCREEEN:
+            case Constants.MATCH_REPORT_SCREEEN:
                 if (!Game.isDesktop)
                 {
                     topBar.SetActive(false);
@@ -786,8 +786,8 @@ public partial class UI : MonoBehaviour
                     }
                 }
                 break;
-            case (int)Constants.MATCH_PREVIEW_SCREEEN:
-            case (int)Constants.CUP_DRAW_SCREEN:
+            case Constants.MATCH_PREVIEW_SCREEEN:
+            case Constants.CUP_DRAW_SCREEN:
                 ToggleSideBarTabs(null);
                 if (!Game.isDesktop)
                 {
@@ -867,7 +867,7 @@ public partial class UI : MonoBehaviour
         // attach the event listeners
         unmanagedClubBar.transform.Find("OverviewBtn").GetComponent<Button>().onClick.AddListener(() =>
         {
-            ChangeScreen((int)Constants.UNMANAGED_OVERVIEW_SCREEN, oppClubID);
+            ChangeScreen(Constants.UNMANAGED_OVERVIEW_SCREEN, oppClubID);
         });
 
         // Squad goes through DrawClubScreen, so it also rebuilds the side bar tab listeners and
@@ -879,12 +879,12 @@ public partial class UI : MonoBehaviour
 
         unmanagedClubBar.transform.Find("ScheduleBtn").GetComponent<Button>().onClick.AddListener(() =>
         {
-            ChangeScreen((int)Constants.UNMANAGED_SCHEDULE_SCREEN, oppClubID);
+            ChangeScreen(Constants.UNMANAGED_SCHEDULE_SCREEN, oppClubID);
         });
 
         unmanagedClubBar.transform.Find("TransfersBtn").GetComponent<Button>().onClick.AddListener(() =>
         {
-            ChangeScreen((int)Constants.UNMANAGED_TRANSFERS_SCREEN, oppClubID);
+            ChangeScreen(Constants.UNMANAGED_TRANSFERS_SCREEN, oppClubID);
         });
     }
 
@@ -893,16 +893,16 @@ public partial class UI : MonoBehaviour
     /// </summary>
     public bool IsOppositionClubScreen(int screenID)
     {
-        return screenID == (int)Constants.UNMANAGED_SQUAD_SCREEN ||
-            screenID == (int)Constants.UNMANAGED_STADIUM_SCREEN ||
-            screenID == (int)Constants.UNMANAGED_SCHEDULE_SCREEN ||
-            screenID == (int)Constants.UNMANAGED_TRANSFERS_SCREEN ||
-            screenID == (int)Constants.UNMANAGED_STADIUM_SCREEN;
+        return screenID == Constants.UNMANAGED_SQUAD_SCREEN ||
+            screenID == Constants.UNMANAGED_STADIUM_SCREEN ||
+            screenID == Constants.UNMANAGED_SCHEDULE_SCREEN ||
+            screenID == Constants.UNMANAGED_TRANSFERS_SCREEN ||
+            screenID == Constants.UNMANAGED_STADIUM_SCREEN;
     }
 
     public void hideScreens()
     {
-        screens[(int)Constants.SPLASH_SCREEN].SetActive(false);
+        screens[Constants.SPLASH_SCREEN].SetActive(false);
     }
 
     public Toast getToast()
