@@ -1,5 +1,5 @@
 /// <summary>
-/// Saveable date type behind the Date alias in Constants.3.cs. Nothing constructs or reads one;
+/// Saveable date type behind the Date alias in Constants.cs. Nothing constructs or reads one;
 /// dates are stored as System.DateTime.
 /// </summary>
 public class SerializableDateTime
