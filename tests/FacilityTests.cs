@@ -40,7 +40,7 @@ public class FacilityTests
         Career.Do("wait 1");
     }
 
-    // J14 and issue 3: the trees and their point totals come from CONST_FACILITY_TECH_TREES (merged from Constants.3.cs).
+    // The trees and their point totals come from CONST_FACILITY_TECH_TREES.
     [Fact]
     public void OverviewTotalsComeFromTheFacilityTechTrees()
     {
@@ -51,7 +51,7 @@ public class FacilityTests
         Assert.Contains("/ 202\"", Career.Screen(Overview + "ManagerHeading/Pointsspent"));
     }
 
-    // J14: spend a club point on the first training unlockable from its upgrade modal.
+    // Spend a club point on the first training unlockable from its upgrade modal.
     [Fact]
     public void ClubPointUpgradesATrainingFacility()
     {
@@ -72,7 +72,7 @@ public class FacilityTests
         CloseModal(Upgrade);
     }
 
-    // J14: the "Number of scouts" upgrade on the scout screen's tree hires a scout, listed with the others and free to go out.
+    // The "Number of scouts" upgrade on the scout screen's tree hires a scout, listed with the others and free to go out.
     [Fact]
     public void NumberOfScoutsUpgradeHiresAScout()
     {
@@ -92,7 +92,7 @@ public class FacilityTests
         Assert.Contains("ConfirmBtn", Career.Screen("OverlayCanvas/ModalPanel(Clone)/AssignScoutModal(Clone)/BottomPanel"));
     }
 
-    // J14: a locked tier, a full facility and an empty purse spend nothing.
+    // A locked tier, a full facility and an empty purse spend nothing.
     [Fact]
     public void UpgradeIsRefusedWhenLockedFullOrUnaffordable()
     {
@@ -143,7 +143,7 @@ public class FacilityTests
         Training.Process();
     }
 
-    // J12 and issue 7: the picked drill is trained for a week; the trained attributes of the squad go up
+    // The picked drill is trained for a week; the trained attributes of the squad go up
     // by what the training report says, and the report opens from its inbox message.
     [Fact]
     public void AWeekOfTrainingRaisesTheTrainedAttributes()
@@ -182,7 +182,7 @@ public class FacilityTests
         CloseModal("OverlayCanvas/ModalPanel(Clone)/TrainingReportModal(Clone)/");
     }
 
-    // J12: a session runs once a week, not for injured players, and no attribute passes the training cap.
+    // A session runs once a week, not for injured players, and no attribute passes the training cap.
     [Fact]
     public void TrainingRunsWeeklyForFitPlayersUpToTheCap()
     {
@@ -211,7 +211,7 @@ public class FacilityTests
         Assert.StartsWith(Player.GetLink((int)knock.Params[0]) + " picked up an injury (", knock.FullText);
     }
 
-    // J15: build a stand from the stadium builder; the cost is paid now and the seats come when the build ends.
+    // Build a stand from the stadium builder; the cost is paid now and the seats come when the build ends.
     [Fact]
     public void StadiumStandIsBoughtThenBuilt()
     {
@@ -242,7 +242,7 @@ public class FacilityTests
         Assert.Equal(capacity + seats, StadiumData.GetSize(Club.GetStadiumDataID(Mine.ClubID)));
     }
 
-    // J16: the finance screen, reached from the cash in the top bar, shows the club's money.
+    // The finance screen, reached from the cash in the top bar, shows the club's money.
     [Fact]
     public void FinanceScreenShowsTheClubsMoney()
     {
@@ -260,7 +260,7 @@ public class FacilityTests
             - b.TrainingGround - b.YouthAcademy - b.Administration - b.Overheads - b.TransfersOut);
     }
 
-    // J16: the weekly accounts move the club's cash by exactly what they book (wages and running costs out).
+    // The weekly accounts move the club's cash by exactly what they book (wages and running costs out).
     [Fact]
     public void WeeklyAccountsMoveTheCashByWhatTheyBook()
     {
@@ -272,7 +272,7 @@ public class FacilityTests
         Assert.Equal(Booked() - booked, Mine.Balance - cash, 2);
     }
 
-    // J17: staff are let go only while an assistant coach remains; the club pays the compensation.
+    // Staff are let go only while an assistant coach remains; the club pays the compensation.
     [Fact]
     public void ReleasingStaffKeepsOneAssistantAndPaysCompensation()
     {

@@ -47,7 +47,7 @@ public class SquadTests
     }
 
 
-    // J6: the squad list shows the first team; a row opens the profile; compare sets two players side by side.
+    // The squad list shows the first team; a row opens the profile; compare sets two players side by side.
     [Fact]
     public void SquadRowOpensTheProfileAndComparesTwoPlayers()
     {
@@ -75,7 +75,7 @@ public class SquadTests
         CloseProfile();
     }
 
-    // J7: list and unlist an own player, send him to the reserves and back to the first team.
+    // List and unlist an own player, send him to the reserves and back to the first team.
     [Fact]
     public void OwnPlayerIsListedAndMovedBetweenFirstTeamAndReserves()
     {
@@ -103,7 +103,7 @@ public class SquadTests
         CloseProfile();
     }
 
-    // J7: a player out on loan shows under "Loaned out"; the recall is refused in the loan's first four weeks.
+    // A player out on loan shows under "Loaned out"; the recall is refused in the loan's first four weeks.
     // Releasing a player (the squad kept above the chairman's 22) goes through the confirmation.
     [Fact]
     public void LoanedOutPlayerIsRecalledAndAnExtraPlayerReleased()
@@ -134,7 +134,7 @@ public class SquadTests
         Assert.DoesNotContain("Player" + extra + " [button]", Career.Screen(Rows));
     }
 
-    // J5: a formation places the line-up on its positions; team instructions step round their choices.
+    // A formation places the line-up on its positions; team instructions step round their choices.
     [Fact]
     public void FormationAndTeamInstructionsChangeTheClubsTactics()
     {
@@ -162,7 +162,7 @@ public class SquadTests
         Assert.Equal(start, Mine.TacklingStyle);
     }
 
-    // Issue 9 / J5: dragging a pitch shirt onto a bench shirt swaps the two in the line-up; a keeper can't take an outfield place.
+    // Dragging a pitch shirt onto a bench shirt swaps the two in the line-up; a keeper can't take an outfield place.
     [Fact]
     public void DraggingAShirtOntoAnotherSwapsThemInTheLineup()
     {
@@ -191,7 +191,7 @@ public class SquadTests
         Assert.Equal(substitute, lineup[slot]);
     }
 
-    // Issue 12: fitness on a date is the kept status for own players and a seeded estimate for others;
+    // Fitness on a date is the kept status for own players and a seeded estimate for others;
     // an injury on the match date keeps a player out of the picked team, and not once it has ended.
     [Fact]
     public void FitnessAndInjuryOnTheMatchDateDriveTheLineup()
@@ -256,7 +256,7 @@ public class SquadTests
         injuries.InjuryType[p].List.Add(142);
     }
 
-    // J13: an injured player is marked in the squad and on his profile; healing him costs 200 credits
+    // An injured player is marked in the squad and on his profile; healing him costs 200 credits
     // (bought in the shop when short) and ends the injury today.
     [Fact]
     public void InjuredPlayerIsHealedForCredits()
@@ -293,7 +293,7 @@ public class SquadTests
             Career.Do("click GameCanvas/youthScreen/ToggleButton");
     }
 
-    // J11 and issue 19: played past the 15th, the intake brings young players into the academy, each
+    // Played past the 15th, the intake brings young players into the academy, each
     // announced, listed with a card that opens his profile; one moved to the first team and one
     // released leave the list.
     [Fact]
@@ -326,7 +326,7 @@ public class SquadTests
         Assert.All(joined, p => Assert.DoesNotContain(" " + p + " [button]", list));
     }
 
-    // J11: an intake asks for no more players than the academy has room for, meets each request
+    // An intake asks for no more players than the academy has room for, meets each request
     // with a player of its position and potential band at the managed club, and drops it; the
     // bands run from their own minimum up to the next band's.
     [Fact]

@@ -74,7 +74,7 @@ public class TransferTests
         return RowIds(Rows, "Transfers").Where(p => Transfers.GetTransferBid(Mine.ClubID, p) == null && Transfers.getPendingTransfer(p, G.CurrentDate) == null).ToList();
     }
 
-    // J8 and issue 7: the selling club accepts the bid, the player accepts the contract, and on
+    // The selling club accepts the bid, the player accepts the contract, and on
     // completion the player, his wages and the fee move.
     [Fact]
     public void AcceptedBidMovesPlayerWagesAndFee()
@@ -103,7 +103,7 @@ public class TransferTests
         Assert.DoesNotContain(player, Club.GetPlayers(seller));
     }
 
-    // Issue 7: a bid the selling club turns down moves nothing, and the manager may bid again.
+    // A bid the selling club turns down moves nothing, and the manager may bid again.
     [Fact]
     public void RejectedBidMovesNothing()
     {
@@ -123,7 +123,7 @@ public class TransferTests
         Assert.Contains("MakeTransferBid [button]", Career.Screen(Profile + "ActionButtons"));
     }
 
-    // J8: a computer club bids for a listed player of ours; accepting in the inbox sells him.
+    // A computer club bids for a listed player of ours; accepting in the inbox sells him.
     [Fact]
     public void AcceptingABidInTheInboxSellsThePlayer()
     {
@@ -148,7 +148,7 @@ public class TransferTests
         Assert.False(Mine.PlayerStatus.ContainsKey(player));
     }
 
-    // J8: a loan bid from the loan list; the club lends the player at once.
+    // A loan bid from the loan list; the club lends the player at once.
     [Fact]
     public void LoanBidBringsThePlayerOnLoan()
     {
@@ -167,7 +167,7 @@ public class TransferTests
         Assert.Equal(parent, Transfers.GetLoanPlayerParentClubID(player));
     }
 
-    // J9: player search with filters picked in the modals lists only matching players.
+    // Player search with filters picked in the modals lists only matching players.
     [Fact]
     public void PlayerSearchFiltersByPositionAndClub()
     {
@@ -194,7 +194,7 @@ public class TransferTests
         Assert.Equal(Club.GetPlayers(club).Count(p => (Player.GetPosition(p) & Constants.GetAllPlayerPositions()[2]) != 0), found.Count);
     }
 
-    // J9: club search and world search lead to another club's squad, schedule and transfers.
+    // Club search and world search lead to another club's squad, schedule and transfers.
     [Fact]
     public void ClubAndWorldSearchOpenAnotherClub()
     {
@@ -223,7 +223,7 @@ public class TransferTests
         Assert.Contains("Transfers in", Career.Screen("GameCanvas/unmanagedTransfersScreen/ClubTransferButtons"));
     }
 
-    // J10: a scout sent to a country reports, after the days pass, on players at the position.
+    // A scout sent to a country reports, after the days pass, on players at the position.
     [Fact]
     public void ScoutReportsOnTheAssignedCountry()
     {
