@@ -6,8 +6,7 @@ public static partial class Constants
     /// </summary>
     public static int[] GetAllPlayerPositions()
     {
-        // Literal entries are consecutive powers of two, so each position can be OR-ed into one
-        // mask; the named constants stand in slots 7, 10 and 16 without their values shown here.
+        // Entries are consecutive powers of two, so each position can be OR-ed into one mask.
         int[] retValue = {
                       1, //goalkeeper
                       2, //r. back
@@ -15,16 +14,16 @@ public static partial class Constants
                       8, //cr mid
                       16, //l mid
                       32, //r mid
-                      CONST_FACILITY_STADIUM_ADVANCED_MEDICAL_CENTRE, //st
+                      64, //st
                       128, // dc
                       256,  //dr
-                      CONST_MESSAGE_TYPE_TRAINING_ATTRIBUTES_CHANGE, //dl
+                      512, //dl
                       1024,   //amc
                       2048,   //aml
                       4096,   //amr
                       8192,   //sc
                       16384, //fc
-                      MAX_SEED // goalmouth
+                      32768 // goalmouth
                   };
 
         return retValue;
