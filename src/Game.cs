@@ -4708,14 +4708,14 @@ public class Game : MonoBehaviour
             if (fixture.clubid[0] == managedClubID)
             {
                 float merchBoost = Facilities.GetFacilityBoost(56);
-                float bpnsorBoost = Facilities.GetFacilityBoost(59);
+                float corporateHospitalityBoost = Facilities.GetFacilityBoost(59);
                 float moneymultp0 = Facilities.GetFacilityBoost(63);
-                homegate = fixture.attendance * (instance.ManagedClub[instance.g_currUser].TicketPrice * moneymultp0) * 1.6 * bpnsorBoost;
+                homegate = fixture.attendance * (instance.ManagedClub[instance.g_currUser].TicketPrice * moneymultp0) * 1.6 * corporateHospitalityBoost;
                 sponsor = (fixture.attendance * instance.ManagedClub[instance.g_currUser].TicketPrice * 0.56) *
                           merchBoost;
                 merchandise = (fixture.attendance * instance.ManagedClub[instance.g_currUser].TicketPrice * 0.16) *
-                          merchBoost * bpnsorBoost;
-                othersources = (fixture.attendance * instance.ManagedClub[instance.g_currUser].TicketPrice * 0.05) * bpnsorBoost;
+                          merchBoost * corporateHospitalityBoost;
+                othersources = (fixture.attendance * instance.ManagedClub[instance.g_currUser].TicketPrice * 0.05) * corporateHospitalityBoost;
                 tvmoney = 0;
                 float maintenanceRepairsBoost = Facilities.GetFacilityBoost(72);
                 maintenanceoutgoing = fixture.attendance * instance.ManagedClub[instance.g_currUser].TicketPrice * 0.23 * maintenanceRepairsBoost;
@@ -4734,11 +4734,11 @@ public class Game : MonoBehaviour
 
             if (fixture.competitiontype == 2)
             {
-                float boostHog = Facilities.GetFacilityBoost(58);
-                float o6 = Facilities.GetFacilityBoost(60);
+                float clubChannelBoost = Facilities.GetFacilityBoost(58);
+                float globalBrandingBoost = Facilities.GetFacilityBoost(60);
 
-                sponsor = sponsor * boostHog * o6;
-                tvmoney = instance.ManagedClub[instance.g_currUser].TvMoney * boostHog * o6;
+                sponsor = sponsor * clubChannelBoost * globalBrandingBoost;
+                tvmoney = instance.ManagedClub[instance.g_currUser].TvMoney * clubChannelBoost * globalBrandingBoost;
             }
             else if (fixture.competitiontype == 3)
             {
