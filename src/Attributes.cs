@@ -942,7 +942,7 @@ public class Attributes
         int physicalBasis = 0;
         int mentalBasis = 0;
         double topAttributesAdj = attrrank;
-        double votedAttributesAdwj = 0.0;
+        double votedAttributesAdj = 0.0;
         
         if (rating >= 39)
         {
@@ -992,16 +992,16 @@ public class Attributes
 
             if (attrPosition != 0 && attrPosition <= numberOfTopAttributes)
             {
-                votedAttributesAdwj = 0.9;
+                votedAttributesAdj = 0.9;
             }
             else
             {
-                votedAttributesAdwj = 0.8;
+                votedAttributesAdj = 0.8;
             }
 
-            if (votedAttributesAdwj > attrrank)
+            if (votedAttributesAdj > attrrank)
             {
-                attrrank = votedAttributesAdwj;
+                attrrank = votedAttributesAdj;
             }
         }
 
