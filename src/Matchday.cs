@@ -466,7 +466,7 @@ public class Matchday
         int managerWasKnacked = 0;
         int pid = 0;
         int timeScored = 0;
-        bool cC25 = false;
+        bool wonToNil = false;
         // Slots for goals by other sides stay 0. The hat-trick and distinct-scorer checks either
         // skip those slots or treat them as one shared id.
         int[] userTeamScorers = new int[totalscore];
@@ -656,14 +656,14 @@ public class Matchday
                     if(homescore > 0)
                     {
                         Game.instance.g_ClubData[currclubid].cleanSheetsTally++;
-                        cC25 = true;
+                        wonToNil = true;
                     }
                     else
                     {
                         Game.instance.g_ClubData[currclubid].cleanSheetsTally = 1;
-                        cC25 = false;
+                        wonToNil = false;
                     }
-                    Achievements.SetCleanSheetAchievement(Game.instance.g_ClubData[currclubid].cleanSheetsTally, currclubid, cC25);
+                    Achievements.SetCleanSheetAchievement(Game.instance.g_ClubData[currclubid].cleanSheetsTally, currclubid, wonToNil);
                 }
                 else
                 {
@@ -719,14 +719,14 @@ public class Matchday
                     if (awayscore > 0)
                     {
                         Game.instance.g_ClubData[currclubid].cleanSheetsTally++;
-                        cC25 = true;
+                        wonToNil = true;
                     }
                     else
                     {
                         Game.instance.g_ClubData[currclubid].cleanSheetsTally = 1;
-                        cC25 = false;
+                        wonToNil = false;
                     }
-                    Achievements.SetCleanSheetAchievement(Game.instance.g_ClubData[currclubid].cleanSheetsTally, currclubid, cC25);
+                    Achievements.SetCleanSheetAchievement(Game.instance.g_ClubData[currclubid].cleanSheetsTally, currclubid, wonToNil);
                 }
                 else
                 {
