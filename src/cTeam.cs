@@ -2318,42 +2318,42 @@ public class cTeam
 
         float FACTOR = 104f;
         float FACTOR2 = 78f;
-        float Foo = FACTOR / 2;
-        float FOO = FACTOR2 / 2;
+        float halfLength = FACTOR / 2;
+        float halfWidth = FACTOR2 / 2;
 
         cMatchSetup.cDimensions ds = soccerEngine.matchSetup.dimensions;
 
         v3d ball = null;
         v3d kicker = null;
 
-        const float OOH67 = 0.7071f;
+        const float COS_45 = 0.7071f;
 
-        float xoffset = ds.cornerarc * OOH67;
+        float xoffset = ds.cornerarc * COS_45;
 
         if (boundaryInfo[1] == 1)
         {
             if (crossPos.vy < 0f)
             {
-                ball = new v3d(Foo - xoffset, -FOO + xoffset, 0f);
-                kicker = new v3d(Foo, -FOO, 0f);
+                ball = new v3d(halfLength - xoffset, -halfWidth + xoffset, 0f);
+                kicker = new v3d(halfLength, -halfWidth, 0f);
             }
             else
             {
-                ball = new v3d(Foo - xoffset, FOO - xoffset, 0f);
-                kicker = new v3d(Foo, FOO, 0f);
+                ball = new v3d(halfLength - xoffset, halfWidth - xoffset, 0f);
+                kicker = new v3d(halfLength, halfWidth, 0f);
             }
         }
         else
         {
             if (crossPos.vy < 0f)
             {
-                ball = new v3d(-Foo + xoffset, -FOO + xoffset, 0f);
-                kicker = new v3d(-Foo, -FOO, 0f);
+                ball = new v3d(-halfLength + xoffset, -halfWidth + xoffset, 0f);
+                kicker = new v3d(-halfLength, -halfWidth, 0f);
             }
             else
             {
-                ball = new v3d(-Foo + xoffset, FOO - xoffset, 0f);
-                kicker = new v3d(-Foo, FOO, 0f);
+                ball = new v3d(-halfLength + xoffset, halfWidth - xoffset, 0f);
+                kicker = new v3d(-halfLength, halfWidth, 0f);
             }
         }
 
