@@ -10,7 +10,7 @@ using TMPro;
 public partial class UI : MonoBehaviour
 {
 	/// <summary>
-	/// Keyed by ScreenNames values cast to int. ChangeScreen relies on these keys being
+	/// Keyed by the Constants screen ids. ChangeScreen relies on these keys being
 	/// non-negative.
 	/// </summary>
 	public static Dictionary<int, GameObject> screens = new Dictionary<int, GameObject>();
