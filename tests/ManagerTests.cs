@@ -74,16 +74,16 @@ public class ManagerTests
         RandomEvent.AnswerQuestion("0", fineHim.msgID, question.Type, fineHim.qType);
         Assert.Equal(balance + fine, Mine.Balance);
         Assert.Equal(Math.Max(1, morale - 2), Player.GetMorale(player, DateTime.MinValue));
-        Assert.Equal(question.Type == Constants.CONST_MESSAGE_RANDEV_DISCIPLINE_TRAINING ? 671 : 677, Mine.messages.Last().Type);
+        Assert.Equal(question.Type == Constants.CONST_MESSAGE_RANDEV_DISCIPLINE_TRAINING ? Constants.CONST_MESSAGE_RANDEV_DISCIPLINE_TRAINING_RESP_0 : Constants.CONST_MESSAGE_RANDEV_DISCIPLINE_NIGHTCLUB_RESP_0, Mine.messages.Last().Type);
 
         RandEvReaction[] followUps = G.g_futureRespQueue.Skip(queued).ToArray();
-        Assert.Equal(new[] { 660, 663, 666 }, followUps.Select(r => r.msgType));
+        Assert.Equal(new[] { Constants.CONST_MESSAGE_RANDEV_DISCIPLINE_RESP_0, Constants.CONST_MESSAGE_RANDEV_DISCIPLINE_RESP_0_F1, Constants.CONST_MESSAGE_RANDEV_DISCIPLINE_RESP_0_F2 }, followUps.Select(r => r.msgType));
         Assert.Equal(new[] { 7, 14, 21 }, followUps.Select(r => (int)(r.date - G.CurrentDate).TotalDays));
         RandomEvent.isDisciplineEvent();
-        Assert.DoesNotContain(Mine.messages, m => m.Type == 660 && m.Date == G.CurrentDate);
+        Assert.DoesNotContain(Mine.messages, m => m.Type == Constants.CONST_MESSAGE_RANDEV_DISCIPLINE_RESP_0 && m.Date == G.CurrentDate);
         followUps[0].date = G.CurrentDate;
         RandomEvent.isDisciplineEvent();
-        Assert.Contains(Mine.messages, m => m.Type == 660 && m.Date == G.CurrentDate);
+        Assert.Contains(Mine.messages, m => m.Type == Constants.CONST_MESSAGE_RANDEV_DISCIPLINE_RESP_0 && m.Date == G.CurrentDate);
         Assert.DoesNotContain(followUps[0], G.g_futureRespQueue);
     }
 
