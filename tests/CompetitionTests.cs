@@ -52,7 +52,7 @@ public class CompetitionTests
         if (G.g_continentalCompetitions.Values.All(c => c.Status != ContinentalCompStatus.NotInitialised)) return;
         Career.Do("click OverlayCanvas/TopBar/Home");
         Career.Do("click OverlayCanvas/TopBar/ContinueBtn");
-        if (UI.GetInstance().g_currentscreen == 36) Career.Do("click GameCanvas/cupDrawScreen/Container/CupDraw/FinishDrawButton");
+        if (UI.GetInstance().g_currentscreen == Constants.CUP_DRAW_SCREEN) Career.Do("click GameCanvas/cupDrawScreen/Container/CupDraw/FinishDrawButton");
     }
 
     [Fact]

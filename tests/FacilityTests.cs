@@ -30,7 +30,7 @@ public class FacilityTests
     static void Continue()
     {
         Career.Do("click OverlayCanvas/TopBar/ContinueBtn");
-        if (UI.GetInstance().g_currentscreen == 36)
+        if (UI.GetInstance().g_currentscreen == Constants.CUP_DRAW_SCREEN)
             Career.Do("click GameCanvas/cupDrawScreen/Container/CupDraw/FinishDrawButton");
     }
 
