@@ -80,9 +80,7 @@ public class PlayerCompareScreen : MonoBehaviour
 
 			// Rows with no StatBars child are skipped without updating their values.
 			if (playerCompareCanvas.transform.Find("ComparisonContent/Stat" + i + "/StatBars") != null) {
-				if (i < 6 || !(player1.isKeeper || player2.isKeeper)) {
-					playerCompareCanvas.transform.Find("ComparisonContent/Stat" + i).gameObject.SetActive(true);
-				}
+				playerCompareCanvas.transform.Find("ComparisonContent/Stat" + i).gameObject.SetActive(true);
 				updateStatsBarWidth(playerCompareCanvas.transform.Find("ComparisonContent/Stat" + i + "/StatBars").gameObject,
 					player1.groupedAttrs[i],
 					player2.groupedAttrs[i]);
