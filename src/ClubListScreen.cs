@@ -50,15 +50,17 @@ class SortRatingThenMatchdayRatingThenAge : System.Collections.Generic.IComparer
             }
             else
             {
-                // Equal third values return -1 rather than 0, so two identical rows never compare
-                // as equal and their order is not stable.
                 if (a[2] < b[2])
                 {
                     return 1;
                 }
-                else
+                else if (a[2] > b[2])
                 {
                     return -1;
+                }
+                else
+                {
+                    return 0;
                 }
             }
         }

@@ -47,6 +47,11 @@ public class CupDrawScreen : MonoBehaviour
 
 		// The group draw works by reference on the competition's own group list.
 		this.groups = comp.groups;
+		this.currGroup = 0;
+		this.currTeam = 0;
+		this.useNextGroup = false;
+		this.removeOldGroupRows();
+		this.cupDrawContents.transform.Find("NextTeam").gameObject.SetActive(true);
 
 		// Setup next team button.
 		this.cupDrawContents.transform.Find("GroupTable/HeaderRow/Title").GetComponent<Text>().text = Translation.GetText("Group") + " " + Helpers.GetCupGroupLetter(0);

@@ -422,8 +422,8 @@ public class FinanceScreen : MonoBehaviour {
                     points.Add(new UnityEngine.Vector2(week, (float)monthTotal / 100000f));
                     week += 1;
 
-                    groups.Add(group);
                     group = current_time.ToString("MMMM");
+                    groups.Add(group);
                     current_time = date;
 
                     

@@ -3089,9 +3089,9 @@ public class Game : MonoBehaviour
         }
         else
         {
-            for (int i = g_scheduledMessages.Count, j = 0; j < i; j++)
+            for (int i = g_scheduledMessages.Count, j = 0; j <= i; j++)
             {
-                if (g_scheduledMessages[j].date >= date)
+                if (j == i || g_scheduledMessages[j].date >= date)
                 {
                     g_scheduledMessages.Insert(j, m);
                     break;

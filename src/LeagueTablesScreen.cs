@@ -969,6 +969,8 @@ public class LeagueTablesScreen : MonoBehaviour
                     lastFixtureIndex = i - 1;
                     nextFixtureIndex = i;
                     break;
+                } else if (i == schedule.Count - 1 && scheduleInfo.Played) {
+                    lastFixtureIndex = i;
                 }
             } else {
                 if (i == 0 && !schedule[i].Played) {
@@ -1018,7 +1020,7 @@ public class LeagueTablesScreen : MonoBehaviour
             //if there is no logo, then load the default graphics
             if (string.Compare(homeTeamLogo, "") == 0)
             {
-                Game.instance.LoadDefaultImage("https://images.example/images/logos/clubs/", details.transform.Find ("HomeTeamImage").GetComponent<Image>());
+                Game.instance.LoadDefaultImage("https://images.example/images/logos/clubs/", lastFixture.transform.Find ("HomeTeamImage").GetComponent<Image>());
             } else {
                 StartCoroutine(Game.instance.LoadImage(Helpers.GetClubImageUrl(homeTeamLogo) , homeTeamLogo, 
                     lastFixture.transform.Find("HomeTeamImage").GetComponent<Image>(), Game.instance.cachedClubImages, "SM2018_club_image_cache", "https://images.example/images/logos/clubs/"));
@@ -1027,7 +1029,7 @@ public class LeagueTablesScreen : MonoBehaviour
             //if there is no logo, then load the default graphics
             if (string.Compare(awayTeamLogo, "") == 0)
             {
-                Game.instance.LoadDefaultImage("https://images.example/images/logos/clubs/", details.transform.Find ("AwayTeamImage").GetComponent<Image>());
+                Game.instance.LoadDefaultImage("https://images.example/images/logos/clubs/", lastFixture.transform.Find ("AwayTeamImage").GetComponent<Image>());
             } else {
                 StartCoroutine(Game.instance.LoadImage(Helpers.GetClubImageUrl(awayTeamLogo) , awayTeamLogo, 
                     lastFixture.transform.Find("AwayTeamImage").GetComponent<Image>(), Game.instance.cachedClubImages, "SM2018_club_image_cache", "https://images.example/images/logos/clubs/"));
@@ -1082,7 +1084,7 @@ public class LeagueTablesScreen : MonoBehaviour
             //if there is no logo, then load the default graphics
             if (string.Compare(homeTeamLogo, "") == 0)
             {
-                Game.instance.LoadDefaultImage("https://images.example/images/logos/clubs/", details.transform.Find ("HomeTeamImage").GetComponent<Image>());
+                Game.instance.LoadDefaultImage("https://images.example/images/logos/clubs/", nextFixture.transform.Find ("HomeTeamImage").GetComponent<Image>());
             } else {
                 StartCoroutine(Game.instance.LoadImage(Helpers.GetClubImageUrl(homeTeamLogo) , homeTeamLogo, 
                     nextFixture.transform.Find("HomeTeamImage").GetComponent<Image>(), Game.instance.cachedClubImages, "SM2018_club_image_cache", "https://images.example/images/logos/clubs/"));
@@ -1092,7 +1094,7 @@ public class LeagueTablesScreen : MonoBehaviour
             //if there is no logo, then load the default graphics
             if (string.Compare(awayTeamLogo, "") == 0)
             {
-                Game.instance.LoadDefaultImage("https://images.example/images/logos/clubs/", details.transform.Find ("AwayTeamImage").GetComponent<Image>());
+                Game.instance.LoadDefaultImage("https://images.example/images/logos/clubs/", nextFixture.transform.Find ("AwayTeamImage").GetComponent<Image>());
             } else {
                 StartCoroutine(Game.instance.LoadImage(Helpers.GetClubImageUrl(awayTeamLogo) , awayTeamLogo, 
                     nextFixture.transform.Find("AwayTeamImage").GetComponent<Image>(), Game.instance.cachedClubImages, "SM2018_club_image_cache", "https://images.example/images/logos/clubs/"));

@@ -186,6 +186,7 @@ public class OverviewScreen : MonoBehaviour
 			if (Game.CanHaveSpecialOffer())
 			{
 				updateSpecialOffer = true;
+				regDate = Game.GetSpecialOfferDate();
 			}
 
 			if (updateSpecialOffer)

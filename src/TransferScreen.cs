@@ -55,8 +55,8 @@ public class TransferScreen : MonoBehaviour
         // both labels on two lines.
         if (Game.isDesktop)
         {
-            AllTransfersHeader.transform.Find("Date").GetComponent<Text>().text = Translation.GetText("amount");
-            AllTransfersHeader.transform.Find("Amount").GetComponent<Text>().text = Translation.GetText("date");
+            AllTransfersHeader.transform.Find("Date").GetComponent<Text>().text = Translation.GetText("date");
+            AllTransfersHeader.transform.Find("Amount").GetComponent<Text>().text = Translation.GetText("amount");
         }
         else
         {

@@ -3243,9 +3243,9 @@ public partial class cMatch
 		}
 		squish(flags);
 		squish(soccerEngine.rand.seed);
-		squishByte(match.engineState);
-		squishByte(match.nextEngineState);
-		squishByte(match.prevEngineState);
+		squish(match.engineState);
+		squish(match.nextEngineState);
+		squish(match.prevEngineState);
 		squishByte(match.playerOnBall);
 		squishByte(match.nextPlayerOnBall);
 		squishByte(match.prevPlayerOnBall);
@@ -3419,9 +3419,9 @@ public partial class cMatch
 		match.teamInPlay = (((flags & 2) == 0) ? "home" : "away");
 		match.nextTeamInPlay = (((flags & 4) == 0) ? "home" : "away");
 		match.prevTeamInPlay = (((flags & 8) == 0) ? "home" : "away");
-		match.engineState = unsquishByte();
-		match.nextEngineState = unsquishByte();
-		match.prevEngineState = unsquishByte();
+		match.engineState = unsquish();
+		match.nextEngineState = unsquish();
+		match.prevEngineState = unsquish();
 		match.playerOnBall = unsquishByte();
 		match.nextPlayerOnBall = unsquishByte();
 		match.prevPlayerOnBall = unsquishByte();

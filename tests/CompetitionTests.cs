@@ -65,6 +65,17 @@ public class CompetitionTests
         Assert.Equal(league.ClubIX.Take(league.NumClubs).Select(i => Club.GetName(league.ClubID[i])),
             Column(tables + "LeagueTableContainer/LeagueContainer/ScrollView/LeaguePanel", "ClubName"));
         Assert.Contains("\"" + Club.GetName(Mine) + "\"", Career.Screen(tables + "LeagueTableContainer/LeagueContainer/ScrollView/LeaguePanel"));
+        // A row's More shows the club's next fixture, with the default badge for a club without a
+        // logo; a club that has played all its fixtures shows the last one.
+        const string panel = tables + "LeagueTableContainer/LeagueContainer/ScrollView/LeaguePanel/";
+        Career.Do("click " + panel + "Club " + Mine + "/More");
+        Assert.NotNull(GameObject.Find("/" + panel + "Details " + Mine + "/NextFixture/HomeTeamImage").GetComponent<Image>().sprite);
+        int done = league.ClubID[league.ClubIX.First(i => league.ClubID[i] != Mine)];
+        List<Fixture> unplayed = Club.GetSchedule(done).Select(s => s.Fixture).Where(f => !Fixture.IsPlayed(f)).ToList();
+        unplayed.ForEach(f => f.possession[0] = 50);
+        Career.Do("click " + panel + "Club " + done + "/More");
+        unplayed.ForEach(f => f.possession[0] = 0);
+        Assert.Equal(Club.GetSchedule(done).Last().Date.ToString("dddd d MMMM yyyy"), GameObject.Find("/" + panel + "Details " + done + "/LastFixture/Date").GetComponent<Text>().text);
 
         Career.Do("click GameCanvas/leagueTablesScreen/Headings/Headers/FixturesTab");
         FixtureSet next = G.g_season.Schedule.schedule.List.First(s => s.Fixtures.Any(f => Fixture.IsLeague(f) && f.competitionid == league.LeagueDataID && !Fixture.IsPlayed(f)));
@@ -151,6 +162,12 @@ public class CompetitionTests
         Assert.Equal(comp.groups.Count, Column(groups, "GroupHeader/GroupName").Count);
         string screen = Career.Screen(groups);
         Assert.All(comp.clubs, c => Assert.Contains("ClubName \"" + Club.GetName(c) + "\"", screen));
+
+        // A later group draw on the screen starts over at the first club of group A.
+        Show(36, comp);
+        Career.Do("click GameCanvas/cupDrawScreen/Container/CupDraw/NextTeam");
+        Assert.Equal("Group A", GameObject.Find("/" + table + "/HeaderRow/Title").GetComponent<Text>().text);
+        Assert.Equal(new[] { Club.GetName(comp.groups[0].clubid[comp.groups[0].clubix[0]]) }, Column(table, "Name"));
     }
 
     [Fact]

@@ -332,7 +332,8 @@ public class TransferTests
         Mine.messages.RemoveAll(m => m.Type == Constants.CONST_MESSAGE_TYPE_TRANSFER_BID_RECEIVED && (int)m.Params[1] == players[0]);
     }
 
-    // The windows come from the league data: the pre-season one, and the month six months on.
+    // The windows come from the league data: the pre-season one, and the month six months on;
+    // the manager is reminded before one opens and before it closes.
     [Fact]
     public void TransferWindowsFollowTheLeagueData()
     {
@@ -349,5 +350,12 @@ public class TransferTests
         Assert.True(Transfers.IsInsideTransferWindow(england, mid));
         Assert.True(Transfers.IsInsideTransferWindow(england, new DateTime(mid.Year, mid.Month, DateTime.DaysInMonth(mid.Year, mid.Month))));
         Assert.False(Transfers.IsInsideTransferWindow(england, mid.AddMonths(1)));
+        // A reminder dated after every one waiting is queued last, as the one before a window closes
+        // comes after the one before it opens.
+        DateTime soon = G.g_scheduledMessages.Select(m => m.date).DefaultIfEmpty(G.CurrentDate).Max().AddDays(1);
+        G.ScheduleMessage(new object[] { Constants.CONST_MESSAGE_TYPE_TRANSFER_WINDOW_OPEN_SOON, england, soon }, soon);
+        G.ScheduleMessage(new object[] { Constants.CONST_MESSAGE_TYPE_TRANSFER_WINDOW_CLOSED_SOON, england, soon.AddDays(30) }, soon.AddDays(30));
+        Assert.Equal(soon.AddDays(30), G.g_scheduledMessages.Last().date);
+        G.g_scheduledMessages.RemoveAll(m => m.date >= soon);
     }
 }
